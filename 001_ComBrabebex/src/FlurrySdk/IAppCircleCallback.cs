@@ -1,0 +1,18 @@
+using System;
+using Android.Runtime;
+
+namespace FlurrySdk
+{
+	/// <summary>
+	/// Java binding. The Register strings must match the Java names and JNI signatures exactly.
+	/// </summary>
+	[Register ("com/flurry/android/AppCircleCallback", "", "Com.Flurry.Android.IAppCircleCallbackInvoker")]
+	public interface IAppCircleCallback : IJavaObject, IDisposable
+	{
+		[Register ("onAdsUpdated", "(Lcom/flurry/android/CallbackEvent;)V", "GetOnAdsUpdated_Lcom_flurry_android_CallbackEvent_Handler:Com.Flurry.Android.IAppCircleCallbackInvoker, Flurry")]
+		void OnAdsUpdated (CallbackEvent p0);
+
+		[Register ("onMarketAppLaunchError", "(Lcom/flurry/android/CallbackEvent;)V", "GetOnMarketAppLaunchError_Lcom_flurry_android_CallbackEvent_Handler:Com.Flurry.Android.IAppCircleCallbackInvoker, Flurry")]
+		void OnMarketAppLaunchError (CallbackEvent p0);
+	}
+}

@@ -1,0 +1,12 @@
+namespace Com.Brabebex.Gui
+{
+	public enum DialogType
+	{
+		/// <summary>
+		/// Kinds of choice dialog.
+		/// </summary>
+		ListDialogType,
+		CheckboxDialogType,
+		MultiChoiceDialogType
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+
+using Java.Lang;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+
+namespace Com.Brabebex.Gui.Panels
+{
+	public class ChatItem : Java.Lang.Object
+	{
+		/// <summary>
+		/// The first half are images for the current user and the second half for the other user;
+		/// BitmapIndex relies on this split and on the count being even.
+		/// </summary>
+		public static readonly int[] UserBitmapsId =  {Resource.Drawable.men01, Resource.Drawable.men02, Resource.Drawable.men03, Resource.Drawable.men04,
+		                              Resource.Drawable.women01, Resource.Drawable.women02, Resource.Drawable.women03, Resource.Drawable.women04};
+
+		static readonly int BitmapsCount = UserBitmapsId.Count();
+		
+		global::Brabebex.Connector.Bit bit;
+		StrokeType strokeType;
+		bool strokeIsVisible;
+		int bitmapIndex;
+		bool currentUser;
+		
+		public ChatItem (global::Brabebex.Connector.Bit bit, bool currentUser)
+		{
+			this.bit = bit;
+			this.currentUser = currentUser;
+			strokeType = GetStrokeType(bit);
+			
+			// Determine user or opponent bitmap by ID
+			int sum = 0;
+			for (int i = 0; i < bit.ID.Length; i++) {
+				sum += bit.ID[i];
+				sum %= 10;
+			}
+			while (sum > BitmapsCount/2 - 1) {
+				sum -= BitmapsCount/2;
+			}
+			
+			if (currentUser)
+				bitmapIndex = sum;
+			else
+				bitmapIndex = sum + BitmapsCount / 2;
+		}
+
+		public global::Brabebex.Connector.Bit Bit { get {return bit;} }
+		
+		public int BitmapIndex {get {return bitmapIndex;}}
+
+		public bool IsCurrentUser {get {return currentUser;}}
+		
+		public DateTime BitTime {
+			get {return bit.DateTime;}
+		}
+		
+		public StrokeType StrokeType {
+			get {return strokeType;}
+		}
+		
+		public bool StrokeIsVisible {get {return strokeIsVisible;}}
+		
+		// Calculate stroke type by bitTime
+		private static StrokeType GetStrokeType(global::Brabebex.Connector.Bit bit)
+		{
+			DateTime dateTime = bit.DateTime;
+			
+			var nowTime = DateTime.UtcNow;
+
+			// The day difference is measured from midnight UTC today, and any positive fraction is
+			// rounded up. A bit from yesterday at 15:00 is 0.375 days back, which becomes 1, or
+			// Yesterday. A bit from today is negative and truncates to 0, or Today. Anything under
+			// 60 minutes old is LessOneHour whichever day it falls on.
+			var diffDay = (nowTime.Date - dateTime).TotalDays;
+			var diffDay2 = (int)(diffDay > 0 ? diffDay + 1 : diffDay);
+
+			if (diffDay2 < 2) {
+				if ((nowTime - dateTime).TotalMinutes < 60) {
+					return StrokeType.LessOneHour;
+				}
+				if (diffDay2 == 0) {
+					return StrokeType.Today;
+				} else {
+					return StrokeType.Yesterday;
+				}
+			} else if (diffDay2 < 7) {
+				if (diffDay2 == 2) {
+					return StrokeType.TwoDaysAgo;
+				} else if (diffDay2 == 3) {
+					return StrokeType.ThreeDaysAgo;
+				} else if (diffDay2 == 4) {
+					return StrokeType.FourDaysAgo;
+				} else if (diffDay2 == 5) {
+					return StrokeType.FiveDaysAgo;
+				} else if (diffDay2 == 6) {
+					return StrokeType.SixDaysAgo;
+				}
+			} else {
+				return StrokeType.Date;
+			}
+			return StrokeType.Date;
+		}
+		
+		// Update stroke type and stroke is visible
+		public void RefreshStroke(StrokeType type)
+		{
+			strokeType = GetStrokeType(bit);
+			
+			if (type == StrokeType.Null) 
+			{
+				strokeIsVisible = true;
+			} else 
+			{
+				strokeIsVisible = !(type == strokeType);
+			}
+		}
+	}
+	
+	
+	// Holds views of chat row
+	public class ViewHolder : Java.Lang.Object
+	{
+		public ViewGroup timeAgoLayout;
+		public TextView timeAgoText;
+		public ImageView curBitImage;
+		public ImageView curPlayImage;
+		public ImageView oppBitImage;
+		public ImageView oppPlayImage;
+	}
+}

@@ -1,0 +1,10 @@
+namespace Com.Brabebex.Gui.SlidingMenu
+{
+	public interface IOnClosedListener
+	{
+		/// <summary>
+		/// Called once the menu has closed.
+		/// </summary>
+		void OnClosed ();
+	}
+}

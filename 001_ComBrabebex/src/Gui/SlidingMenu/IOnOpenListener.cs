@@ -1,0 +1,10 @@
+namespace Com.Brabebex.Gui.SlidingMenu
+{
+	public interface IOnOpenListener
+	{
+		/// <summary>
+		/// Called when the menu starts to open.
+		/// </summary>
+		void OnOpen ();
+	}
+}

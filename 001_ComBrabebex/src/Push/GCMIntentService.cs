@@ -1,0 +1,211 @@
+using System;
+using System.Text;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Util;
+using Android.OS;
+using TinyIoC;
+using Brabebex.Services;
+using Com.Brabebex.Push.Gcm;
+using Com.Brabebex.Gui;
+
+namespace Com.Brabebex.Push
+{
+	[Service]
+	public class GCMIntentService : GCMBaseIntentService
+	{
+		public GCMIntentService() : base("YOUR_GCM_SENDER_ID") {}
+		
+		protected override void OnRegistered (Context context, string registrationId)
+		{
+			Log.Verbose("GCMIntentService", "GCM Registered: " + registrationId);
+			
+			// Broadcasts the registration id so other components can pick it up.
+			Intent i = new Intent("com.brabebex.push.REGISTERED");
+			i.PutExtra("regId", registrationId);
+			context.SendBroadcast(i);
+		}
+		
+		protected override void OnUnRegistered(Context context, string registrationId)
+		{
+			Log.Verbose("GCMIntentService", "GCM Unregistered: " + registrationId);
+		}
+		
+		protected override void OnMessage(Context context, Intent intent)
+		{	
+			Log.Info("GCMIntentService", "GCM Message Received!");
+			
+			StringBuilder s = new StringBuilder();
+			NotificationType t = NotificationType.NullNotification;
+			string bitId = null, chatId = null, username = null, userId = null, channelId = null, channelName = null;
+			
+			if (intent != null && intent.Extras != null)
+			{
+				foreach (string key in intent.Extras.KeySet()) 
+				{
+					var value = intent.Extras.Get(key).ToString();
+					
+					if (key.Equals("bitId")) { bitId = value; }
+					else if (key.Equals("chatId")) { chatId = value; }
+					else if (key.Equals("type") && !string.IsNullOrEmpty(value)) { t = (NotificationType)Convert.ToInt32(value); }
+					else if (key.Equals("username")) { username = value; }
+					else if (key.Equals("userId")) { userId = value; }
+					else if (key.Equals("channelId")) { channelId = value; }
+					else if (key.Equals("channelName")) { channelName = value; }
+				    
+					s.AppendLine(key + "=" + value);
+				}
+			}
+			
+			// The raw payload is saved before any type or settings check, so filtered or unknown
+			// messages are still stored, as lines like "chatId=7".
+			var settings = this.GetSharedPreferences(context.PackageName, FileCreationMode.Private);
+		    var editor = settings.Edit();
+			editor.PutString("last_msg", s.ToString());
+			editor.Commit();
+			
+			var p = TinyIoCContainer.Current.Resolve<PushNotificationsSettings>();
+			var a = TinyIoCContainer.Current.Resolve<ApplicationSettings>();
+			
+			if (t == NotificationType.NewBitNotification && a.Notifications.Contains(NotificationsEnum.NewMessages))
+			{
+				if (!String.IsNullOrEmpty(bitId) && !String.IsNullOrEmpty(chatId))
+				{
+					// Counts are kept per chat: the first message sets 1, and a chat already at 2
+					// becomes 3.
+					if (p.NewMessages.Where(q => q.Key == chatId).Count() > 0)
+						p.SetNewMessages(chatId, p.NewMessages.First(q => q.Key == chatId).Value + 1);
+					else
+						p.SetNewMessages(chatId, 1);
+
+					var m = p.MissedNewMessages;
+					
+					var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_message), m);
+					var resultIntent = CreateNotificationIntent (this, t);
+					CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+				}
+			}
+			else if (t == NotificationType.NewGeoChannelNotification && a.Notifications.Contains(NotificationsEnum.NewChannels))
+			{
+				// Channels are deduplicated by id, so repeated pushes for one channel notify only
+				// once.
+				if (!String.IsNullOrEmpty(channelName) && !String.IsNullOrEmpty(channelId) && !p.NewChannels.Contains(channelId))
+				{
+					p.SetNewChannels(channelId);
+					
+					var m = p.MissedNewChannels;
+					
+					var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_channel), m);
+					var resultIntent = CreateNotificationIntent (this, t);
+					CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+				}
+			}
+			else if (t == NotificationType.ContactRegisteredNotification && a.Notifications.Contains(NotificationsEnum.FriendsJoined) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !p.FriendsJoined.Contains(userId))
+			{
+				p.SetFriendsJoined(userId);
+					
+				var m = p.MissedFriendsJoined;
+					
+				var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_friends_joined), username);
+				var resultIntent = CreateNotificationIntent (this, t);
+				resultIntent.PutExtra("username", username);
+				resultIntent.PutExtra("userId", userId);
+				CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+			}
+		}
+		
+		protected static Intent CreateNotificationIntent(Context context, NotificationType type)
+		{
+			//Create new distinct intent for each notification
+			var time = Java.Lang.JavaSystem.CurrentTimeMillis();
+			var resultIntent = new Intent(context, typeof(MainActivity));
+			// SingleTop delivers the intent to an existing MainActivity on top instead of stacking
+			// a new one.
+			resultIntent.SetFlags(ActivityFlags.SingleTop);
+			// Intents that differ only in extras count as equal to PendingIntent, so a per-call
+			// action keeps each notification's extras from reusing another's.
+			resultIntent.SetAction("com.brabebex" + time);
+			
+			var extras = new Bundle();
+			extras.PutInt("type", (int)type);
+			resultIntent.PutExtras(extras);
+			
+			return resultIntent;
+		}
+		
+		protected override bool OnRecoverableError(Context context, string errorId)
+		{
+			Log.Warn("GCMIntentService", "Recoverable Error: " + errorId);
+			// The base result decides whether the registration is retried.
+			return base.OnRecoverableError(context, errorId);
+		}
+
+		protected override void OnError(Context context, string errorId)
+		{
+			Log.Error("GCMIntentService", "GCM Error: " + errorId);
+		}
+		
+		public static void CreateNotification(Context context, string title, string desc, NotificationType type, Intent notificationIntent) 
+		{
+			NotificationManager noti = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
+            Notification note = new Android.App.Notification(Resource.Drawable.Icon, title);
+            note.Flags = NotificationFlags.AutoCancel;
+
+            // Request code 0 with UpdateCurrent replaces the extras of a matching pending intent
+            // instead of keeping stale ones.
+            note.SetLatestEventInfo(context, title, desc, PendingIntent.GetActivity(context, 0, notificationIntent, PendingIntentFlags.UpdateCurrent));
+
+            // The notification id is the type, so each type shows at most one notification, which
+            // is replaced on update and cancelled by ClearNotifications.
+            noti.Notify((int)type, note);
+		}
+		
+		public static void ClearNotifications(Context context, NotificationType type)
+		{
+			NotificationManager noti = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
+			noti.Cancel((int)type);
+		}
+		
+		public static void UpdateNotifications(Context context, NotificationType type)
+		{
+			var settings = TinyIoCContainer.Current.Resolve<PushNotificationsSettings>();
+			
+			var count = 0;
+			string message = null;
+			
+			if (type == NotificationType.NewBitNotification)
+			{
+				count = settings.MissedNewMessages;
+				message = String.Format(context.Resources.GetText(Resource.String.notifications_new_message), count);
+			}
+			else if (type == NotificationType.NewGeoChannelNotification)
+			{
+				count = settings.MissedNewChannels;
+				message = String.Format(context.Resources.GetText(Resource.String.notifications_new_channel), count);
+			}
+			
+			// Types other than messages and channels keep count at 0, so they are always cleared
+			// here.
+			if (count == 0)
+			{
+				ClearNotifications(context, type);
+				return;
+			}
+			
+			if (message != null)
+			{
+				var resultIntent = CreateNotificationIntent(context, type);
+				CreateNotification(context, context.Resources.GetText(Resource.String.app_name), message, type, resultIntent);
+			}
+		}
+		
+		public static void Test(Context context)
+		{
+			var intent = CreateNotificationIntent(context, NotificationType.NewBitNotification);
+			intent.PutExtra("bitId", "2323");
+			intent.PutExtra("chatId", "23233");
+			CreateNotification(context, context.Resources.GetText(Resource.String.app_name), "LaLaLa", NotificationType.NewBitNotification, intent);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+namespace Com.Brabebex.Shared.CrashManager {
+	/// <summary>
+	/// Default listener; override members to change crash-report behavior.
+	/// </summary>
+	public class CrashManagerListener {
+		public virtual bool ignoreDefaultHandler () {
+			return false;
+		}
+		
+		public virtual bool onCrashesFound () {
+			return false;
+		}
+		
+		public virtual void onCrashesSent () {
+		}
+		
+		public virtual void onCrashesNotSent () {
+		}
+		
+		public virtual void onUserDeniedCrashes () {
+		}
+		
+		/// <summary>
+		/// Null means no contact, description or user id is sent.
+		/// </summary>
+		public string getContact () {
+			return null;
+		}
+		
+		public string getDescription () {
+			return null;
+		}
+		
+		public string getUserID () {
+			return null;
+		}
+	}
+}
