@@ -250,6 +250,9 @@ namespace Brabebex.Connector.Client
 			}
 		}
 
+		// The server offers no invitation call, so, like the other calls it lacks, this one throws.
+		public override void InviteNewParticipant(User newParticipant) { throw new UnauthorizedAccessException(); }
+
 		internal event Action<ChatClient> OnChatEnter;
 
 		public override Bit SendBit(byte[] audio, TimeSpan duration)

@@ -11,7 +11,7 @@ namespace Brabebex.Connector.Client
 		static readonly Tuple<string, Chat.Type>[] chatTypeMappings = new Tuple<string, Chat.Type>[] 
 		{
 			Tuple.Create("PUBLIC", Chat.Type.Public),
-			Tuple.Create("GEO", Chat.Type.Location),
+			Tuple.Create("GEO", Chat.Type.GeoEnabled),
 			Tuple.Create("CHAT", Chat.Type.Private),
 		};
 

@@ -59,8 +59,8 @@ namespace Brabebex.Connector.Client
             _currentUserProxy = new UserClientProxy();
             _notificationListener = new NotificationListener(_restApi, listenerHost, listenerPort, device, this);
             _notificationListener.OnNewBitID += bit => FireChatBitEvent(this, new BitEventArgs { Bit = bit });
-            _notificationListener.OnConnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Connected, null));
-            _notificationListener.OnDisconnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Disconnected, null));
+            _notificationListener.OnConnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Online, null));
+            _notificationListener.OnDisconnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Offline, null));
             _notificationListener.OnConnectionError += error => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Error, error));
 
             ConnectAs(credentials);
@@ -88,13 +88,13 @@ namespace Brabebex.Connector.Client
             {
                 Console.WriteLine("BACKGROUND METADATA UPDATE");
                 _restApi.InvalidateChannels();
-                QueryAvailableChatsAsync(Chat.Type.Channel);
+                QueryAvailableChatsAsync(Chat.Type.Public);
 
                 // Private and geo chat lists are fetched only for a signed-in user; guests refresh
                 // public channels only.
                 if (_currentUserProxy.IsLoggedIn)
                 {
-                    QueryAvailableChatsAsync(Chat.Type.Chat);
+                    QueryAvailableChatsAsync(Chat.Type.Private);
                     QueryAvailableChatsAsync(Chat.Type.GeoDisabled);
                     QueryAvailableChatsAsync(Chat.Type.GeoEnabled);
                 }
@@ -285,7 +285,7 @@ namespace Brabebex.Connector.Client
         {
             switch (chatType)
             {
-                case Chat.Type.Channel:
+                case Chat.Type.Public:
                     {
                         lock (_monitor)
                         {
@@ -308,7 +308,7 @@ namespace Brabebex.Connector.Client
                         }
                     }
 
-                case Chat.Type.Chat:
+                case Chat.Type.Private:
                     {
                         lock (_monitor)
                         {

@@ -28,7 +28,7 @@ namespace Brabebex.Connector.Client
             return avatarClient;
         }
 
-        public override void UpdateProfile(Brabebex.Connector.Client.Profile profile)
+        public override void UpdateProfile(Brabebex.Connector.Profile profile)
         { 
             // Login, Domain and OnlineStatus are not sent; only the editable fields go to the
             // server.

@@ -47,11 +47,11 @@ namespace Brabebex.Connector.Client
 
         internal override void UpdateModel(Brabebex.Connector.Client.Model.User user) { _model = user; }
 
-        public override Brabebex.Connector.Client.Profile Profile
+        public override Brabebex.Connector.Profile Profile
         {
             get
             {
-                return new Brabebex.Connector.Client.Profile
+                return new Brabebex.Connector.Profile
                 {
                     AboutMe = _model.AboutMe,
                     Domain = _model.Domain.DeserializeDomain(),
@@ -139,7 +139,7 @@ namespace Brabebex.Connector.Client
 
         public override Avatar CreateNewAvatar(byte[] avatar, bool setAsCurrent = false) { throw new UnauthorizedAccessException(); }
 
-        public override void UpdateProfile(Brabebex.Connector.Client.Profile profile) { throw new UnauthorizedAccessException(); }
+        public override void UpdateProfile(Brabebex.Connector.Profile profile) { throw new UnauthorizedAccessException(); }
 
         public override bool ChangePassword(string oldPassword, string newPassword) { throw new UnauthorizedAccessException(); }
 

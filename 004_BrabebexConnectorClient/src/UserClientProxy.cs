@@ -43,7 +43,7 @@ namespace Brabebex.Connector.Client
             return ActualUserClient.CreateNewAvatar(avatar, setAsDefault);
         }
 
-        public override void UpdateProfile(Brabebex.Connector.Client.Profile profile)
+        public override void UpdateProfile(Brabebex.Connector.Profile profile)
         {
             ActualUserClient.UpdateProfile(profile);
         }
@@ -53,7 +53,7 @@ namespace Brabebex.Connector.Client
             return ActualUserClient.ChangePassword(oldPassword, newPassword);
         }
 
-        public override Brabebex.Connector.Client.Profile Profile { get { return ActualUserClient.Profile; } }
+        public override Brabebex.Connector.Profile Profile { get { return ActualUserClient.Profile; } }
         public override bool IsBlocked { get { return ActualUserClient.IsBlocked; } }
         public override Avatar Avatar { get { return ActualUserClient.Avatar; } }
         public override int BitsCount { get { return ActualUserClient.BitsCount; } }

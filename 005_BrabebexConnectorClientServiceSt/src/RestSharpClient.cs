@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using Brabebex.Connector.Client.Model;
 using RestSharp;
+using RestSharp.Authenticators;
 using Brabebex.Caching;
 using System.Globalization;
 using System.IO;
@@ -11,6 +11,8 @@ using System.Text;
 
 namespace Brabebex.Connector.Client.ServiceStack
 {
+	using Brabebex.Connector.Client.Model;
+
 	public class RestSharpClient : IRestApi
 	{
 		private readonly RestClient _client;
@@ -257,8 +259,8 @@ namespace Brabebex.Connector.Client.ServiceStack
 				user.ID = Encoding.Unicode.GetString(
 					_cacheOfQueries.Request(
 						queryKey,
-						onMiss: _ => { throw e; },
-						onHit: (_, bytes) => bytes)
+						fetchNewData: _ => { throw e; },
+						updateExpiredData: (_, bytes) => bytes)
 				);
 
 				// Both device and user are kept so that GoOnline can redo the full login on
@@ -393,13 +395,13 @@ namespace Brabebex.Connector.Client.ServiceStack
 
 			string typeReportAsString;
 			switch(typeReport) {
-			case TypeReport.SEXUALLY_EXPLICIT:
+			case TypeReport.SexuallyExplicit:
 				typeReportAsString = "SEXUALLY_EXPLICIT";
 				break;
-			case TypeReport.REPORT_HARASSMENT:
+			case TypeReport.Harrassment:
 				typeReportAsString = "REPORT_HARASSMENT";
 				break;
-			case TypeReport.REPORT_SPAM:
+			case TypeReport.Spam:
 				typeReportAsString = "REPORT_SPAM";
 				break;
 			default:
@@ -699,7 +701,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 		{
 			return cache.Request(
 				key,
-				onMiss: requestKey => {
+				fetchNewData: requestKey => {
 					try { 
 						var result = request(requestKey); 
 						GoOnline(); return result;
@@ -708,7 +710,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 						GoOffline(); throw; 
 					}
 				},
-				onHit: (requestKey, cachedData) => {
+				updateExpiredData: (requestKey, cachedData) => {
 					try { 
 						var result = request(requestKey); 
 						GoOnline(); return result; 

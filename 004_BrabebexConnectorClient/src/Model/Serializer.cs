@@ -11,9 +11,9 @@ namespace Brabebex.Connector.Client.Model
 	public static class DomainSerializationExtension
 	{
 		static readonly Tuple<string, Domain>[] domainMappings = {
-			Tuple.Create("BRABEBEX", Domain.BRABEBEX),
-			Tuple.Create("FACEBOOK", Domain.FACEBOOK),
-			Tuple.Create("TWITTER", Domain.TWITTER)
+			Tuple.Create("BRABEBEX", Domain.Brabebex),
+			Tuple.Create("FACEBOOK", Domain.Facebook),
+			Tuple.Create("TWITTER", Domain.Twitter)
 		};
 
 		public static string Serialize(this Domain? domain)
@@ -40,8 +40,8 @@ namespace Brabebex.Connector.Client.Model
 	public static class GenderSerializationExtension
 	{
 		static readonly Tuple<string, Gender>[] genderMappings = {
-			Tuple.Create("MALE", Gender.MALE),
-			Tuple.Create("FEMALE", Gender.FEMALE)
+			Tuple.Create("MALE", Gender.Male),
+			Tuple.Create("FEMALE", Gender.Female)
 		};
 
 		public static string Serialize(this Gender? gender)
@@ -61,8 +61,8 @@ namespace Brabebex.Connector.Client.Model
 	{
 
 		static readonly Tuple<string, OnlineStatus>[] onlineStatusMappings = {
-			Tuple.Create("ONLINE", OnlineStatus.ONLINE),
-			Tuple.Create("OFFLINE", OnlineStatus.OFFLINE)
+			Tuple.Create("ONLINE", OnlineStatus.Online),
+			Tuple.Create("OFFLINE", OnlineStatus.Offline)
 		};
 
 		public static string Serialize(this OnlineStatus? onlineStatus)
@@ -83,11 +83,11 @@ namespace Brabebex.Connector.Client.Model
 	public static class OrientationSerializationExtension
 	{
 		static readonly Tuple<string, Orientation>[] orientationMappings = {
-			Tuple.Create("BISEXUAL", Orientation.BISEXUAL),
-			Tuple.Create("GAY", Orientation.GAY),
-			Tuple.Create("HETERO", Orientation.HETERO),
-			Tuple.Create("NO_ANSWER", Orientation.NO_ANSWER),
-			Tuple.Create("OTHER", Orientation.OTHER)
+			Tuple.Create("BISEXUAL", Orientation.Bi),
+			Tuple.Create("GAY", Orientation.Gay),
+			Tuple.Create("HETERO", Orientation.Hetero),
+			Tuple.Create("NO_ANSWER", Orientation.NoAnswer),
+			Tuple.Create("OTHER", Orientation.Other)
 		};
 
 		public static string Serialize(this Orientation? orientation)
@@ -108,15 +108,15 @@ namespace Brabebex.Connector.Client.Model
 	{
 
 		static readonly Tuple<string, RelationshipStatus>[] relashionshipStatusMappings = {
-			Tuple.Create("DIVORCED", RelationshipStatus.DIVORCED),
-			Tuple.Create("ENGAGED", RelationshipStatus.ENGAGED),
-			Tuple.Create("IN_A_RELATIONSHIP", RelationshipStatus.IN_A_RELATIONSHIP),
-			Tuple.Create("ITS_COMPLICATED", RelationshipStatus.ITS_COMPLICATED),
-			Tuple.Create("MARRIED", RelationshipStatus.MARRIED),
-			Tuple.Create("OPEN_RELATIONSHIP", RelationshipStatus.OPEN_RELATIONSHIP),
-			Tuple.Create("SEPARATED", RelationshipStatus.SEPARATED),
-			Tuple.Create("SINGLE", RelationshipStatus.SINGLE),
-			Tuple.Create("WIDOWED", RelationshipStatus.WIDOWED)
+			Tuple.Create("DIVORCED", RelationshipStatus.Divorced),
+			Tuple.Create("ENGAGED", RelationshipStatus.Engaged),
+			Tuple.Create("IN_A_RELATIONSHIP", RelationshipStatus.InARelationship),
+			Tuple.Create("ITS_COMPLICATED", RelationshipStatus.ItsComplicated),
+			Tuple.Create("MARRIED", RelationshipStatus.Married),
+			Tuple.Create("OPEN_RELATIONSHIP", RelationshipStatus.OpenRelationship),
+			Tuple.Create("SEPARATED", RelationshipStatus.Separated),
+			Tuple.Create("SINGLE", RelationshipStatus.Single),
+			Tuple.Create("WIDOWED", RelationshipStatus.Widowed)
 		};
 
 		public static string Serialize(this RelationshipStatus? relationshipStatus)
