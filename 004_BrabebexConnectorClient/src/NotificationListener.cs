@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
-using RestSharp;
+using Newtonsoft.Json;
 using Brabebex.Caching;
 using Brabebex.Connector.Client.Model;
 
@@ -112,7 +112,7 @@ namespace Brabebex.Connector.Client
                                 {
                                     try
                                     {
-                                        var notification = SimpleJson.DeserializeObject<Notification>(data);
+                                        var notification = JsonConvert.DeserializeObject<Notification>(data);
                                         // Lines that fail to parse are skipped, and reading goes
                                         // on.
                                         if (notification.Type == (int)NotificationType.NEW_BIT)

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using RestSharp;
 using RestSharp.Authenticators;
+using Newtonsoft.Json;
 using Brabebex.Caching;
 using System.Globalization;
 using System.IO;
@@ -58,22 +59,23 @@ namespace Brabebex.Connector.Client.ServiceStack
 		private string RegisterUnsafe(Device device, bool justPublishPushToken = false)
 		{
 			if (!justPublishPushToken)
+			{
 				SetCredentials(null);
+				_user = null;
+			}
 
 			InitializeCaching(device.DeviceID, device.ClientVersion);
-
-			_user = null;
 
 			var content = InvokeRestRequest(() =>
 				_client.Post(new RestRequest(WithLog("connect"))
 					.AddHeader("Accept", "application/json")
 					.AddHeader("X-Device-Id", device.DeviceID)
-					.AddBody(device)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(device), ParameterType.RequestBody)),
 				HttpStatusCode.OK).Content;
 
 			// The response must contain "apiVersion"; a missing key throws from the dictionary
 			// indexer.
-			var parameters = RestSharp.SimpleJson.DeserializeObject<IDictionary<string, string>>(content);
+			var parameters = JsonConvert.DeserializeObject<IDictionary<string, string>>(content);
 
 			checkApiVersion(device.ClientVersion, parameters["apiVersion"]);
 
@@ -97,7 +99,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 			InvokeRestRequest(() =>
 				_client.Post(new RestRequest(WithLog((string) (string.Format("users/{0}/contacts", _user.ID)) ))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)  
-					.AddBody(contacts)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(contacts), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
 		}
 
@@ -106,8 +108,11 @@ namespace Brabebex.Connector.Client.ServiceStack
 			InvokeRestRequest(() =>
 				_client.Post(new RestRequest(WithLog("track"))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
-					.AddBody(new GeoData { LatitudeDegrees = latitude, LongitudeDegrees = longitude })),
+					.AddParameter("application/json", JsonConvert.SerializeObject(new GeoData { LatitudeDegrees = latitude, LongitudeDegrees = longitude }), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
+
+			// A tracked location can unlock geo channels, so the lists are fetched anew.
+			InvalidateChannels();
 		}
 
 		/// <summary>
@@ -170,7 +175,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 					_client.Post(new RestRequest(WithLog("users"))
 					.AddHeader("Accept", "text/plain")
 					.AddHeader("X-Device-Id", device.DeviceID)
-					.AddBody(user)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(user), ParameterType.RequestBody)),
 				HttpStatusCode.Created).Content;
 
 			InitializeCaching(device.DeviceID, device.ClientVersion);
@@ -198,7 +203,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 					_client.Post(new RestRequest(WithLog("connect"))
 						.AddHeader("Accept", "application/json")
 						.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
-						.AddBody(_registeredDevice)),
+						.AddParameter("application/json", JsonConvert.SerializeObject(_registeredDevice), ParameterType.RequestBody)),
 					HttpStatusCode.OK).Content;
 
 				_user = null;
@@ -220,14 +225,14 @@ namespace Brabebex.Connector.Client.ServiceStack
 				_client.Post(new RestRequest(WithLog("connect"))
 					.AddHeader("Accept", "application/json")
 					.AddHeader("X-Device-Id", device.DeviceID)
-					.AddBody(device)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(device), ParameterType.RequestBody)),
 				HttpStatusCode.OK).Content;
 
 			_registeredDevice = device;
 
 			InvalidateChannels();
 
-			var parameters = RestSharp.SimpleJson.DeserializeObject<IDictionary<string, string>>(content);
+			var parameters = JsonConvert.DeserializeObject<IDictionary<string, string>>(content);
 
 			checkApiVersion(device.ClientVersion, parameters["apiVersion"]);
 
@@ -244,6 +249,9 @@ namespace Brabebex.Connector.Client.ServiceStack
 		{
 			var queryKey = user.Domain + "/" + user.Login;
 
+			// The login map is kept in the device's own cache folder, where a new client looks.
+			_user = null;
+
 			try
 			{
 				_needDeferredRegister = null;
@@ -254,8 +262,17 @@ namespace Brabebex.Connector.Client.ServiceStack
 				// Stored as UTF-16 to match the Encoding.Unicode read in the fallback below.
 				_cacheOfQueries.Put(queryKey, Encoding.Unicode.GetBytes(user.ID));
 			}
+			catch (IncompatibleServerVersion)
+			{
+				throw;
+			}
 			catch (RestApiException e)
 			{
+				// A server that answered (wrong credentials and the like) is final; the cached
+				// id stands in only when the server can't be reached.
+				if (e.InnerException is InvalidOperationException && !(e.InnerException is WebException))
+					throw;
+
 				user.ID = Encoding.Unicode.GetString(
 					_cacheOfQueries.Request(
 						queryKey,
@@ -269,8 +286,10 @@ namespace Brabebex.Connector.Client.ServiceStack
 				_needDeferredLogin = user;
 			}
 
-			// The profile is read through the query cache, so it also succeeds offline when it was
-			// fetched before.
+			// The profile is read through the user's own query cache, so it also succeeds offline
+			// when it was fetched before.
+			_user = user;
+			InitializeCaching(device.DeviceID, device.ClientVersion);
 			return _user = GetUserProfile(user.ID);
 		}
 
@@ -415,7 +434,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 			InvokeRestRequest(() =>
 				_client.Post(new RestRequest(WithLog("users/reported"))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
-					.AddBody(data)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(data), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
 		}
 
@@ -484,7 +503,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 					_client.Put(new RestRequest(WithLog(profileResource))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
 					.AddHeader("Accept", "application/json")
-					.AddBody(user)),
+					.AddParameter("application/json", JsonConvert.SerializeObject(user), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
 
 			_cacheOfQueries.Invalidate(profileResource);
@@ -521,7 +540,9 @@ namespace Brabebex.Connector.Client.ServiceStack
 				Comment = "",
 				Duration = duration.TotalSeconds,
 				RecordTime = (long)(DateTime.UtcNow.Subtract(new System.DateTime(1970, 1, 1, 0, 0, 0))).TotalMilliseconds,
-				Url = (string)response.Headers.First(x => x.Name == "Location").Value
+				Url = (string)response.Headers.First(x => x.Name == "Location").Value,
+				User = _user,
+				Avatar = avatar
 			};
 		}
 
@@ -567,14 +588,14 @@ namespace Brabebex.Connector.Client.ServiceStack
 			data["userId1"] = ownerId;
 			data["userId2"] = subscriberId;
 
-			request.AddBody(data);
+			request.AddParameter("application/json", JsonConvert.SerializeObject(data), ParameterType.RequestBody);
 
 			var response = InvokeRestRequest(() =>
 					_client.Post(request), HttpStatusCode.OK);
 
 			InvalidateChannels();
 
-			return RestSharp.SimpleJson.DeserializeObject<Channel>(response.Content);
+			return JsonConvert.DeserializeObject<Channel>(response.Content);
 		}
 
 		private void EnterChatUnsafe(Channel channel)
@@ -765,7 +786,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 								.AddHeader("Accept", "application/json")),
 						HttpStatusCode.OK).Content);
 
-			return RestSharp.SimpleJson.DeserializeObject<TResult>(content);
+			return JsonConvert.DeserializeObject<TResult>(content);
 		}
 
 		/// <summary>
@@ -783,7 +804,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 								.AddHeader("Accept", "application/json")),
 						HttpStatusCode.OK).Content);
 
-			return RestSharp.SimpleJson.DeserializeObject<TResult>(content);
+			return JsonConvert.DeserializeObject<TResult>(content);
 		}
 
 		/// <summary>

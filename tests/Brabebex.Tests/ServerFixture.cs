@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Brabebex.Connector;
+using Brabebex.Connector.Client;
+using Brabebex.Connector.Client.ServiceStack;
+using Brabebex.Server;
+using TinyIoC;
+
+namespace Brabebex.Tests
+{
+	/// <summary>
+	/// Starts the backend stand-in on free loopback ports and joins the connector to it as the app does.
+	/// </summary>
+	public sealed class ServerFixture : IDisposable
+	{
+		public readonly BrabebexServer Server;
+		public readonly TestLocationProvider Location = new TestLocationProvider();
+		readonly int _tcpPort = FreePort();
+
+		public ServerFixture()
+		{
+			// each cache holds a pool thread while it waits to save its index
+			ThreadPool.SetMinThreads(64, 64);
+			TinyIoCContainer.Current.Register<ILocationProvider>(Location);
+			Server = new BrabebexServer(FreePort(), _tcpPort, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "channels.json"));
+			Server.Start();
+		}
+
+		public void Dispose()
+		{
+			Server.Stop();
+		}
+
+		static int FreePort()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		public BrabebexService NewService(string deviceId = null)
+		{
+			return new BrabebexServiceClient(new RestSharpClientFactory(Server.BaseAddress, Server.BaseAddress),
+				"tcp://127.0.0.1:" + _tcpPort, deviceId ?? Guid.NewGuid().ToString("N"));
+		}
+
+		public Credentials SignUp(BrabebexService service, string name)
+		{
+			var login = name + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.org";
+			return service.Register(new Profile { Domain = Domain.Brabebex, Login = login, EMail = login, Name = name }, "secret");
+		}
+
+		public Session SignIn(string name)
+		{
+			var service = NewService();
+			return service.Connect(SignUp(service, name));
+		}
+
+		public static bool WaitFor(Func<bool> condition)
+		{
+			for (var i = 0; i < 200 && !condition(); i++)
+				Thread.Sleep(100);
+			return condition();
+		}
+	}
+
+	public sealed class TestLocationProvider : ILocationProvider
+	{
+		public event Action<Location> OnSignificantLocationChange;
+
+		public Location CurrentLocation { get { return LastKnownLocation; } }
+
+		public Location LastKnownLocation { get; private set; }
+
+		public void Move(double latitude, double longitude)
+		{
+			LastKnownLocation = new Location { LatitudeDegrees = latitude, LongitudeDegrees = longitude };
+			if (OnSignificantLocationChange != null)
+				OnSignificantLocationChange(LastKnownLocation);
+		}
+	}
+}
