@@ -15,9 +15,9 @@ namespace Com.Brabebex {
         protected override void OnCreate(Bundle bundle) {
             base.OnCreate(bundle);
 
-            SetContentView(Resource.Layout.EnableLocations);
+            SetContentView(Resource.Layout.EnableLocationsDialog);
 
-            Button turnOn = FindViewById<Button>(Resource.Id.TurnOnButton);
+            Button turnOn = FindViewById<Button>(Resource.Id.EnableLocationsPositiveButton);
             turnOn.Click += (object sender, EventArgs args) =>
             {
                 Intent gpsOptionsIntent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
@@ -26,7 +26,7 @@ namespace Com.Brabebex {
                 StartActivityForResult(gpsOptionsIntent, 1);
             };
 
-            Button cancel = FindViewById<Button>(Resource.Id.CancelButton);
+            Button cancel = FindViewById<Button>(Resource.Id.EnableLocationsNegativeButton);
             cancel.Click += (object sender, EventArgs args) =>
             {
                 Finish();

@@ -26,7 +26,7 @@ namespace Com.Brabebex {
 			// Same file that FileLogger appends to, so this screen shows the existing log followed
 			// by live updates.
 			String file = Android.OS.Environment.ExternalStorageDirectory + "/location.log";
-			logWindow = FindViewById<TextView>(Resource.Id.LocationLogText);
+			logWindow = FindViewById<TextView>(Resource.Id.LocationLogEditText);
 
 			// The file is created empty first so that ReadAllText does not throw on the first run.
 			if (!File.Exists(file)) {

@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+[assembly: Android.Runtime.ResourceDesigner("Com.Brabebex.Resource", IsApplication=true)]
+
 namespace Com.Brabebex {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Novell.MonoDroid.Build.Tasks", "1.0.0.0")]
 	public class Resource {
@@ -299,6 +301,12 @@ namespace Com.Brabebex {
 			
 			// aapt resource value: 0x7f090000
 			public const int menu_item_padding = 2131296256;
+			
+			// aapt resource value: 0x7f090012
+			public const int slidingmenu_offset = 2131296274;
+			
+			// aapt resource value: 0x7f090013
+			public const int tutorial_preview_size = 2131296275;
 			
 			private Dimension() {
 			}
@@ -1095,6 +1103,12 @@ namespace Com.Brabebex {
 			// aapt resource value: 0x7f07003f
 			public const int InviteWithPhonebook = 2131165247;
 			
+			// aapt resource value: 0x7f0700ef
+			public const int LayoutLeftPanel = 2131165423;
+			
+			// aapt resource value: 0x7f0700ee
+			public const int LayoutMainPanel = 2131165422;
+			
 			// aapt resource value: 0x7f070048
 			public const int LocationLogEditText = 2131165256;
 			
@@ -1616,6 +1630,12 @@ namespace Com.Brabebex {
 			
 			// aapt resource value: 0x7f070000
 			public const int margin = 2131165184;
+			
+			// aapt resource value: 0x7f0700f0
+			public const int menu_frame = 2131165424;
+			
+			// aapt resource value: 0x7f0700f1
+			public const int panels_space = 2131165425;
 			
 			// aapt resource value: 0x7f070014
 			public const int previewLayout = 2131165204;
@@ -2168,6 +2188,9 @@ namespace Com.Brabebex {
 			
 			// aapt resource value: 0x7f0a0058
 			public const int SendInvitesButtonText = 2131361880;
+			
+			// aapt resource value: 0x7f0a00b8
+			public const int ServerBaseApiAddress = 2131361976;
 			
 			// aapt resource value: 0x7f0a009e
 			public const int SettingsLogOutFailedText = 2131361950;

@@ -167,7 +167,7 @@ namespace Com.Brabebex
 			base.OnDestroy ();
 			
 			// Frees the splash images right away instead of waiting for the collector.
-			Utils.UnbindDrawables (FindViewById<ViewGroup>(Resource.Id.root));
+			Utils.UnbindDrawables (FindViewById<ViewGroup>(Resource.Id.SplashRootView));
 			System.GC.Collect ();
 		}
 	}

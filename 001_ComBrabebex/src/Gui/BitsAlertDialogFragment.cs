@@ -72,7 +72,7 @@ namespace Com.Brabebex.Gui
 		/// The layout must contain all three ids, because each one is looked up and wired on every
 		/// OnCreateView.
 		/// </summary>
-		private static readonly int[] positiveButtonsResources = {Resource.Id.positiveButton, Resource.Id.positiveButton2, Resource.Id.positiveButton3};
+		private static readonly int[] positiveButtonsResources = {Resource.Id.AlertDialogPositive1Button, Resource.Id.AlertDialogPositive2Button, Resource.Id.AlertDialogPositive3Button};
 		private Button[] positiveButtons = new Button[positiveButtonsResources.Count()];
 		
 		private Button negativeButton;
@@ -102,7 +102,7 @@ namespace Com.Brabebex.Gui
 		{   
 			// Must be called before the content is added, or the window throws.
 			Dialog.Window.RequestFeature(WindowFeatures.NoTitle); 
-			Android.Views.View view = inflater.Inflate (Resource.Layout.BitsAlertDialogLayout, container, true);
+			Android.Views.View view = inflater.Inflate (Resource.Layout.AlertDialog, container, true);
 				
 			Android.Content.Res.Resources rsc = context.Resources;
 			string[] buttonLabels = null;
@@ -141,7 +141,7 @@ namespace Com.Brabebex.Gui
 				}
 			}
 			
-			negativeButton = view.FindViewById<Button> (Resource.Id.negativeButton);
+			negativeButton = view.FindViewById<Button> (Resource.Id.AlertDialogNegativeButton);
 			negativeButton.Click += NegativeButtonClick;
 			
 			// For the negative button, title, message and icon, 0 means "hide that view".
@@ -154,7 +154,7 @@ namespace Com.Brabebex.Gui
 				negativeButton.Visibility = ViewStates.Gone;
 			}
 			
-			Android.Widget.TextView title = view.FindViewById<TextView>(Resource.Id.Title);
+			Android.Widget.TextView title = view.FindViewById<TextView>(Resource.Id.AlertDialogTitle);
 			if (titleResId != 0)
 			{
 				title.Text = rsc.GetText (titleResId);
@@ -164,7 +164,7 @@ namespace Com.Brabebex.Gui
 				title.Visibility = ViewStates.Gone;
 			}
 			
-			Android.Widget.TextView message = view.FindViewById<TextView>(Resource.Id.Message);
+			Android.Widget.TextView message = view.FindViewById<TextView>(Resource.Id.AlertDialogMessage);
 			if (messageResId != 0)
 			{
 				message.Text = rsc.GetText (messageResId);
@@ -174,7 +174,7 @@ namespace Com.Brabebex.Gui
 				message.Visibility = ViewStates.Gone;
 			}
 			
-			Android.Widget.ImageView icon = view.FindViewById<ImageView>(Resource.Id.TitleIcon);
+			Android.Widget.ImageView icon = view.FindViewById<ImageView>(Resource.Id.AlertDialogIcon);
 			if (iconResId != 0)
 			{
 				icon.SetImageDrawable (rsc.GetDrawable (iconResId));

@@ -72,9 +72,9 @@ namespace Com.Brabebex.Gui {
 
             // Guarded so the menu and the controller are built once per instance.
             if (null == panelsController) {
-                SetContentView(Resource.Layout.main);
+                SetContentView(Resource.Layout.Main);
 
-                SetBehindContentView(Resource.Layout.menu_frame);
+                SetBehindContentView(Resource.Layout.SlidingMenuLayout);
                 SetSlidingActionBarEnabled(true);
 
                 SlidingMenuLayout sm = GetSlidingMenu();

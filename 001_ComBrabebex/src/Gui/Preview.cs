@@ -38,7 +38,7 @@ namespace Com.Brabebex.Gui
 		internal Preview (Context context) : base(context)
 		{
 			mSurfaceView = new SurfaceView(context);
-			var previewRecording = FindViewById<LinearLayout>(Resource.Id.previewRecording);
+			var previewRecording = FindViewById<LinearLayout>(Resource.Id.previewLayout);
 			if (previewRecording != null)	
 				previewRecording.AddView(mSurfaceView);
 			AddView(mSurfaceView, new LayoutParams(LayoutParams.FillParent, LayoutParams.FillParent));

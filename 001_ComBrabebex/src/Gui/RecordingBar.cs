@@ -175,7 +175,7 @@ namespace Com.Brabebex.Gui {
 			if (recordingState == RecordingState.RecorderMode ||
 			    recordingState == RecordingState.RecorderModeWaitingForSend) {
 				recordButton.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
-				recordButton.SetText(Resource.String.Record);
+				recordButton.SetText(Resource.String.StreamSendText);
 			} else {
 				recordButton.SetCompoundDrawablesWithIntrinsicBounds(null, micDrawable, null, null);
 				recordButton.Text = "";

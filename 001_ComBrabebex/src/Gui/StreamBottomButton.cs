@@ -73,8 +73,8 @@ namespace Com.Brabebex.Gui
 			if (this.Visibility == ViewStates.Gone) {
 						this.Visibility = ViewStates.Visible;
 					}
-					SetText (Resource.String.record_message);
-					Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.record_icon);
+					SetText (Resource.String.StreamDiscardText);
+					Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.StreamDiscardButton);
 					this.SetCompoundDrawablesWithIntrinsicBounds (null, topDrawable, null, null);
 			} else {
 				if (!showPlayPause) {
@@ -83,12 +83,12 @@ namespace Com.Brabebex.Gui
 						this.Visibility = ViewStates.Visible;
 					}
 					if (playState == PlayState.PlayStateProcessing) {
-						SetText (Resource.String.play_stream_loading);
-						Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.play_icon);
+						SetText (Resource.String.StreamPlayText);
+						Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.StreamPlayButton);
 						this.SetCompoundDrawablesWithIntrinsicBounds (null, topDrawable, null, null);
 					} else {
-						SetText (Resource.String.play_pause_message);
-						Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.pause_icon);
+						SetText (Resource.String.StreamPauseText);
+						Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.StreamPauseButton);
 						this.SetCompoundDrawablesWithIntrinsicBounds (null, topDrawable, null, null);
 					}
 			}

@@ -49,7 +49,7 @@ namespace Com.Brabebex.Gui
 		{
 			base.OnCreate (bundle);
 
-			SetContentView (Resource.Layout.tutorial_layout);
+			SetContentView (Resource.Layout.TutorialMain);
 
 			fragments = new List<Android.Support.V4.App.Fragment> ();
 			for (int i = 0; i < FragmentsCount; i++) {
@@ -58,14 +58,14 @@ namespace Com.Brabebex.Gui
 
 			mAdapter = new TutorialFragmentAdapter (SupportFragmentManager, fragments);
 
-			mPager = FindViewById<ViewPager> (Resource.Id.viewpager);
+			mPager = FindViewById<ViewPager> (Resource.Id.TutorialPager);
 			mPager.Adapter = mAdapter;
 			// The 10 dp margin is converted to pixels. For example, at density 2.0 the margin
 			// becomes 20 px.
 			mPager.PageMargin = (int)TypedValue.ApplyDimension (ComplexUnitType.Dip, 10, Resources.DisplayMetrics);
 
 
-			mIndicator = FindViewById<CirclePageIndicator> (Resource.Id.viewpgerindicator);
+			mIndicator = FindViewById<CirclePageIndicator> (Resource.Id.TutorialIndicator);
 			// The listener is set on the indicator, not the pager. The indicator is itself the
 			// pager's listener and forwards the events, so setting one on the pager would replace
 			// it.
@@ -73,7 +73,7 @@ namespace Com.Brabebex.Gui
 			//for next actio (skip or close)
 			mIndicator.SetOnPageChangeListener (new MyPageChangeListener (this));
 
-			skipButton = FindViewById<Button> (Resource.Id.skip_button);
+			skipButton = FindViewById<Button> (Resource.Id.TutorialSkipButton);
 			// The completion flag is committed before MainActivity starts. Finish removes the
 			// tutorial from the back stack.
 			skipButton.Click += (sender, e) => {
@@ -93,7 +93,7 @@ namespace Com.Brabebex.Gui
 			base.OnDestroy();
 			// This runs after base.OnDestroy. Drawables are unbound from the root layout so the
 			// tutorial bitmaps can be released.
-			Com.Brabebex.Shared.Utils.UnbindDrawables (FindViewById<ViewGroup> (Resource.Id.rootView));
+			Com.Brabebex.Shared.Utils.UnbindDrawables (FindViewById<ViewGroup> (Resource.Id.TutorialMainRootView));
 			System.GC.Collect ();
 		}
 
@@ -111,8 +111,8 @@ namespace Com.Brabebex.Gui
 
 			public MyPageChangeListener(TutorialActivity parent){
 				this.parent = parent;
-				skipText = parent.Resources.GetText (Resource.String.tutorial_skip);
-				closeText = parent.Resources.GetText (Resource.String.tutorial_close);
+				skipText = parent.Resources.GetText (Resource.String.TutorialSkipButtonText);
+				closeText = parent.Resources.GetText (Resource.String.TutorialCloseButtonText);
 			}
 
 			public void OnPageScrollStateChanged (int state) {}
@@ -189,21 +189,21 @@ namespace Com.Brabebex.Gui
 			Android.Support.V4.App.FragmentActivity parent = Activity;
 			
 			// attachToRoot is false because the pager adds the returned view itself.
-			View view = inflater.Inflate (Resource.Layout.tutorial_fragment_layout, container, false);
+			View view = inflater.Inflate (Resource.Layout.Tutorial, container, false);
 			
-			rootView = view.FindViewById<ViewGroup> (Resource.Id.pager_fragment);
+			rootView = view.FindViewById<ViewGroup> (Resource.Id.TutorialRootView);
 
-			View step1_1 = view.FindViewById<View> (Resource.Id.step1_1);
-			View step1_2 = view.FindViewById<View> (Resource.Id.step1_2);
-			View step2_1 = view.FindViewById<View> (Resource.Id.step2_1);
-			View step2_2 = view.FindViewById<View> (Resource.Id.step2_2);
-			View step3_1 = view.FindViewById<View> (Resource.Id.step3_1);
-			View step3_2 = view.FindViewById<View> (Resource.Id.step3_2);
-			View step3_3 = view.FindViewById<View> (Resource.Id.step3_3);
-			View step4_1 = view.FindViewById<View> (Resource.Id.step4_1);
-			View step4_2 = view.FindViewById<View> (Resource.Id.step4_2);
+			View step1_1 = view.FindViewById<View> (Resource.Id.TutorialStep1Arrows);
+			View step1_2 = view.FindViewById<View> (Resource.Id.TutorialStep1Text);
+			View step2_1 = view.FindViewById<View> (Resource.Id.TutorialStep2Arrow);
+			View step2_2 = view.FindViewById<View> (Resource.Id.TutorialStep2Text);
+			View step3_1 = view.FindViewById<View> (Resource.Id.TutorialStep3Arrow);
+			View step3_2 = view.FindViewById<View> (Resource.Id.TutorialStep3Button);
+			View step3_3 = view.FindViewById<View> (Resource.Id.TutorialStep3Text);
+			View step4_1 = view.FindViewById<View> (Resource.Id.TutorialStep4Image);
+			View step4_2 = view.FindViewById<View> (Resource.Id.TutorialStep4Text);
 
-			gallery = view.FindViewById<Brabebex.Gui.BrabebexGallery.BitsGallery> (Resource.Id.tutorial4_gallery);
+			gallery = view.FindViewById<Brabebex.Gui.BrabebexGallery.BitsGallery> (Resource.Id.TutorialBitsGallery);
 			imageAdapter = new ImageAdapter (parent,
 			                                gallery);
 
@@ -289,13 +289,13 @@ namespace Com.Brabebex.Gui
 		/// <summary>
 		/// Entries may repeat. Count is the array length, 7.
 		/// </summary>
-		private int[] thumbIds = new int[] {Resource.Drawable.cloudroom3,
-			Resource.Drawable.cloudroom2,
-			Resource.Drawable.cloudroom4,
-			Resource.Drawable.cloudroom5,
-			Resource.Drawable.cloudroom6,
-			Resource.Drawable.cloudroom3,
-			Resource.Drawable.cloudroom2
+		private int[] thumbIds = new int[] {Resource.Drawable.TutorialFace2,
+			Resource.Drawable.TutorialFace1,
+			Resource.Drawable.TutorialFace3,
+			Resource.Drawable.TutorialFace4,
+			Resource.Drawable.TutorialFace5,
+			Resource.Drawable.TutorialFace2,
+			Resource.Drawable.TutorialFace1
 		};
 				
 		public ImageAdapter(Context context, Brabebex.Gui.BrabebexGallery.BitsGallery gallery) {
@@ -328,11 +328,11 @@ namespace Com.Brabebex.Gui
 			
 			if (v == null) {
 				v = new FrameLayout (parent.Context);
-				inflater.Inflate (Resource.Layout.tutorial_gallery_item_layout, v, true);
+				inflater.Inflate (Resource.Layout.GalleryItem, v, true);
 			}
 			
-			var selectedCover = v.FindViewById<View> (Resource.Id.selected_photo);
-			var selectedBackground = v.FindViewById<View> (Resource.Id.selected_photo_background);
+			var selectedCover = v.FindViewById<View> (Resource.Id.GallerySelectionItemImage);
+			var selectedBackground = v.FindViewById<View> (Resource.Id.GallerySelectionArrowImage);
 			
 			if (position == SelectedItem) {
 				selectedCover.Visibility = ViewStates.Visible;
@@ -342,7 +342,7 @@ namespace Com.Brabebex.Gui
 				selectedBackground.Visibility = ViewStates.Gone;
 			}
 			
-			var chatPhoto = v.FindViewById<ImageView> (Resource.Id.chat_photo) as ImageView;
+			var chatPhoto = v.FindViewById<ImageView> (Resource.Id.GalleryItemImage) as ImageView;
 			
 			var thumbImage = context.Resources.OpenRawResource (thumbIds [position]);
 			var bitmap = BitmapFactory.DecodeStream(thumbImage);

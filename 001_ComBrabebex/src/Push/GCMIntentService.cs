@@ -81,9 +81,9 @@ namespace Com.Brabebex.Push
 
 					var m = p.MissedNewMessages;
 					
-					var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_message), m);
+					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewBitNotification), m);
 					var resultIntent = CreateNotificationIntent (this, t);
-					CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
 				}
 			}
 			else if (t == NotificationType.NewGeoChannelNotification && a.Notifications.Contains(NotificationsEnum.NewChannels))
@@ -96,9 +96,9 @@ namespace Com.Brabebex.Push
 					
 					var m = p.MissedNewChannels;
 					
-					var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_channel), m);
+					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewGeoChannelNotification), m);
 					var resultIntent = CreateNotificationIntent (this, t);
-					CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
 				}
 			}
 			else if (t == NotificationType.ContactRegisteredNotification && a.Notifications.Contains(NotificationsEnum.FriendsJoined) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !p.FriendsJoined.Contains(userId))
@@ -107,11 +107,11 @@ namespace Com.Brabebex.Push
 					
 				var m = p.MissedFriendsJoined;
 					
-				var msg = String.Format(context.Resources.GetText(Resource.String.notifications_new_friends_joined), username);
+				var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsContactRegistered), username);
 				var resultIntent = CreateNotificationIntent (this, t);
 				resultIntent.PutExtra("username", username);
 				resultIntent.PutExtra("userId", userId);
-				CreateNotification(this, context.Resources.GetText(Resource.String.app_name), msg, t, resultIntent);
+				CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
 			}
 		}
 		
@@ -177,12 +177,12 @@ namespace Com.Brabebex.Push
 			if (type == NotificationType.NewBitNotification)
 			{
 				count = settings.MissedNewMessages;
-				message = String.Format(context.Resources.GetText(Resource.String.notifications_new_message), count);
+				message = String.Format(context.Resources.GetText(Resource.String.NotificationsNewBitNotification), count);
 			}
 			else if (type == NotificationType.NewGeoChannelNotification)
 			{
 				count = settings.MissedNewChannels;
-				message = String.Format(context.Resources.GetText(Resource.String.notifications_new_channel), count);
+				message = String.Format(context.Resources.GetText(Resource.String.NotificationsNewGeoChannelNotification), count);
 			}
 			
 			// Types other than messages and channels keep count at 0, so they are always cleared
@@ -196,7 +196,7 @@ namespace Com.Brabebex.Push
 			if (message != null)
 			{
 				var resultIntent = CreateNotificationIntent(context, type);
-				CreateNotification(context, context.Resources.GetText(Resource.String.app_name), message, type, resultIntent);
+				CreateNotification(context, context.Resources.GetText(Resource.String.AppName), message, type, resultIntent);
 			}
 		}
 		
@@ -205,7 +205,7 @@ namespace Com.Brabebex.Push
 			var intent = CreateNotificationIntent(context, NotificationType.NewBitNotification);
 			intent.PutExtra("bitId", "2323");
 			intent.PutExtra("chatId", "23233");
-			CreateNotification(context, context.Resources.GetText(Resource.String.app_name), "LaLaLa", NotificationType.NewBitNotification, intent);
+			CreateNotification(context, context.Resources.GetText(Resource.String.AppName), "LaLaLa", NotificationType.NewBitNotification, intent);
 		}
 	}
 }

@@ -44,31 +44,31 @@ namespace Com.Brabebex.Gui.Panels
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			base.OnCreateView (inflater, container, savedInstanceState);
-			View layout = inflater.Inflate (Resource.Layout.ask_phone_panel, container, false);
+			View layout = inflater.Inflate (Resource.Layout.AskPhone, container, false);
 			
 			PrepareCommonButtons (layout);
 			
 			PreparePanel (Id);
 
-			rootView = layout.FindViewById<ViewGroup> (Resource.Id.root_panel);
+			rootView = layout.FindViewById<ViewGroup> (Resource.Id.CommonRootView);
 			
-			check = layout.FindViewById<ImageView> (Resource.Id.ask_phone_icon_number);
-			number = layout.FindViewById<EditText>(Resource.Id.ask_phone_number);
+			check = layout.FindViewById<ImageView> (Resource.Id.AskPhoneCheckImage);
+			number = layout.FindViewById<EditText>(Resource.Id.AskPhoneNumberEdit);
 			number.TextChanged += (sender, e) => {
 			};
 
-			View skipButton = layout.FindViewById<View> (Resource.Id.ask_phone_skip);
+			View skipButton = layout.FindViewById<View> (Resource.Id.AskPhoneSkipButton);
 			skipButton.Click += delegate(object sender, EventArgs args) {
 				panelObserver.RegistrationFinished();
 			};
 			
-			View doneButton = layout.FindViewById<View> (Resource.Id.ask_phone_done);
+			View doneButton = layout.FindViewById<View> (Resource.Id.AskPhoneOkButton);
 			doneButton.Click += delegate(object sender, EventArgs args) {
 				
 				// Only empty text is rejected here. Any non-empty text is sent as the phone number
 				// as typed.
 				if (number.Text.Length == 0) {
-					ShowError (Resource.String.fieldIsEmpty);
+					ShowError (Resource.String.AskPhoneNumberNotEnteredText);
 					return;
 				}
 				
@@ -82,7 +82,7 @@ namespace Com.Brabebex.Gui.Panels
 				// so the new phone stays on it even if the update fails.
 				Profile profile = panelObserver.Session.User.Profile;
 				profile.Phone = number.Text;
-				string message = Resources.GetText (Resource.String.progress_updating);
+				string message = Resources.GetText (Resource.String.AskPhoneUpdatingProfileText);
 				// Shown modal and not cancelable (last argument false), so the user cannot tap
 				// again until the continuation dismisses it.
 				progressDialog = ProgressDialog.Show (Activity, "", message, true, false);
@@ -114,7 +114,7 @@ namespace Com.Brabebex.Gui.Panels
 						}
 						else
 						{
-							ShowError (Resource.String.updating_failed);
+							ShowError (Resource.String.AskPhoneFailedToUpdateProfileText);
 						}
 					}
 				}, uiScheduler);
@@ -150,7 +150,7 @@ namespace Com.Brabebex.Gui.Panels
 				}
 			}
 
-			BitsAlertDialogFragment dialogFragment = BitsAlertDialogFragment.NewInstance (Activity, errorMessageRes, 0, 0, Resource.String.ok, 0);
+			BitsAlertDialogFragment dialogFragment = BitsAlertDialogFragment.NewInstance (Activity, errorMessageRes, 0, 0, Resource.String.AlertDialogCommonPositiveButton, 0);
 			dialogFragment.Show (FragmentManager, BitsAlertDialogFragment.BitsAlertDialog);
 		}
 	}

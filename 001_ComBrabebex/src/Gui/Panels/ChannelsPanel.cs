@@ -227,28 +227,28 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
         base.OnCreateView(inflater, container, savedInstanceState);
 
         Activity activity = Activity;
-        View view = inflater.Inflate(Resource.Layout.ChannelsPanel, container, false);
+        View view = inflater.Inflate(Resource.Layout.Channels, container, false);
         PrepareCommonButtons(view);
         PreparePanel(Id);
 
-        rootView = view.FindViewById<ViewGroup>(Resource.Id.ChannelsViewRoot);
+        rootView = view.FindViewById<ViewGroup>(Resource.Id.CommonRootView);
 
-        Button inviteButton = view.FindViewById<Button>(Resource.Id.inviteButton);
+        Button inviteButton = view.FindViewById<Button>(Resource.Id.ChannelsInviteFriendButton);
         inviteButton.SetOnClickListener(this);
 
-        LinearLayout menuButton = view.FindViewById<LinearLayout>(Resource.Id.menuButton);
+        LinearLayout menuButton = view.FindViewById<LinearLayout>(Resource.Id.ChannelsMenuLayout);
         menuButton.Click += (sender, args) =>
         {
             panelObserver.ToggleSlidingMenu();
         };
 
         // buttons for filters
-        filterAvailableButton = view.FindViewById<Button>(Resource.Id.buttonAvailableChannels);
+        filterAvailableButton = view.FindViewById<Button>(Resource.Id.ChannelsAvailableButton);
         filterAvailableButton.SetOnTouchListener(this);
-        filterLockedButton = view.FindViewById<Button>(Resource.Id.buttonLockedChannels);
+        filterLockedButton = view.FindViewById<Button>(Resource.Id.ChannelsLockedButton);
         filterLockedButton.SetOnTouchListener(this);
 
-        channelsList = (ListView)view.FindViewById<ListView>(Resource.Id.ChannelsList);
+        channelsList = (ListView)view.FindViewById<ListView>(Resource.Id.ChannelsListView);
         channelsAdapter = new ChannelsAdapter(Activity, panelObserver);
         channelsList.Adapter = channelsAdapter;
         channelsList.ItemClick += (sender, args) =>
@@ -256,7 +256,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
             // Locked channels cannot be opened; tapping one only shows an explanation dialog.
             if (channelsAdapter.Filter == ChannelsFilter.LockedChannels)
             {
-                Utils.ShowDialog(activity, Resource.String.locked_channels_title, Resource.String.locked_channels_message);
+                Utils.ShowDialog(activity, Resource.String.AlertDialogChannelIsLockedTitle, Resource.String.AlertDialogChannelIsLockedMessage);
                 return;
             }
 
@@ -273,7 +273,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
             }
         };
 
-        progress = view.FindViewById<ProgressBar>(Resource.Id.ChannelsProgress);
+        progress = view.FindViewById<ProgressBar>(Resource.Id.ChannelsProgressBar);
 
         // channelsAdapter must exist before this call because FilterSelected sets its Filter.
         // currentFilter is still null here, so the call is never skipped.
@@ -340,7 +340,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
 
     void View.IOnClickListener.OnClick(View v)
     {
-        if (v.Id == Resource.Id.inviteButton)
+        if (v.Id == Resource.Id.ChannelsInviteFriendButton)
         {
             panelObserver.SwitchToPanel(PanelId.InvitePanel, null);
         }
@@ -362,8 +362,8 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
         {
             this.context = context;
             this.panelObserver = panelObserver;
-            distanceFormat = context.GetString(Resource.String.distance_format);
-            distanceKmFormat = context.GetString(Resource.String.distance_km_format);
+            distanceFormat = context.GetString(Resource.String.ChannelsDistanceText);
+            distanceKmFormat = context.GetString(Resource.String.ChannelsDistanceKmText);
         }
 
         public List<Chat> AvailableChannelsList
@@ -465,20 +465,20 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
             if (v == null)
             {
                 // Rows are inflated without a parent and reused through convertView.
-                v = context.LayoutInflater.Inflate(Resource.Layout.ChannelsRow, null);
+                v = context.LayoutInflater.Inflate(Resource.Layout.ChannelsListItem, null);
             }
 
-            ImageView geoIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.GeoChannelIcon);
-            ImageView distanceIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.DistanceChannelIcon);
-            TextView distTextView = (TextView)v.FindViewById<TextView>(Resource.Id.DistanceChannelText);
-            ImageView newChatIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.NewChatIcon);
+            ImageView geoIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemGlobeIcon);
+            ImageView distanceIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemDistIcon);
+            TextView distTextView = (TextView)v.FindViewById<TextView>(Resource.Id.ChannelItemDistText);
+            ImageView newChatIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemNotVisited);
 
             Chat channel = GetChannel(position);
 
-            TextView nameTextView = v.FindViewById<TextView>(Resource.Id.ChannelsRowName);
+            TextView nameTextView = v.FindViewById<TextView>(Resource.Id.ChannelItemChannelName);
             nameTextView.Text = channel.Name;
 
-            TextView userCountTextView = v.FindViewById<TextView>(Resource.Id.ChannelsRowUserCountValue);
+            TextView userCountTextView = v.FindViewById<TextView>(Resource.Id.ChannelItemUsersCount);
             userCountTextView.Text = channel.UsersCount.ToString();
 
             // dodanie ikonki dla nowego czatu

@@ -44,14 +44,14 @@ namespace Com.Brabebex.Gui.Panels {
             this.context = context;
             this.currentUser = currentUser;
             this.inflater = LayoutInflater.From(context);
-            this.strokeArray = context.Resources.GetStringArray(Resource.Array.chat_strokes);
+            this.strokeArray = context.Resources.GetStringArray(Resource.Array.PrivateChatStrokes);
 
             for (int i = 0; i < ChatItem.UserBitmapsId.Count(); ++i) {
                 this.userBitmaps.Add(context.Resources.GetDrawable(ChatItem.UserBitmapsId[i]));
             }
 
-            this.playButtonDrawable = context.Resources.GetDrawable(Resource.Drawable.play);
-            this.pauseButtonDrawable = context.Resources.GetDrawable(Resource.Drawable.pause);
+            this.playButtonDrawable = context.Resources.GetDrawable(Resource.Drawable.PrivateChatPlay);
+            this.pauseButtonDrawable = context.Resources.GetDrawable(Resource.Drawable.PrivateChatPause);
         }
 
         public List<Bit> Bits {
@@ -122,14 +122,14 @@ namespace Com.Brabebex.Gui.Panels {
 
             View view = convertView;
             if (view == null) {
-                view = inflater.Inflate(Resource.Layout.Chat_Stream_Item, null);
+                view = inflater.Inflate(Resource.Layout.PrivateChatListItem, null);
                 holder = new ViewHolder();
-                holder.timeAgoLayout = view.FindViewById<ViewGroup>(Resource.Id.TimeAgoLayout);
-                holder.timeAgoText = view.FindViewById<TextView>(Resource.Id.TimeAgoText);
-                holder.curBitImage = view.FindViewById<ImageView>(Resource.Id.CurUserImage);
-                holder.curPlayImage = view.FindViewById<ImageView>(Resource.Id.CurUserPlayButton);
-                holder.oppBitImage = view.FindViewById<ImageView>(Resource.Id.OtherUserImage);
-                holder.oppPlayImage = view.FindViewById<ImageView>(Resource.Id.OtherUserPlayButton);
+                holder.timeAgoLayout = view.FindViewById<ViewGroup>(Resource.Id.PrivateChatItemTimeAgoLayout);
+                holder.timeAgoText = view.FindViewById<TextView>(Resource.Id.PrivateChatItemTimeAgoText);
+                holder.curBitImage = view.FindViewById<ImageView>(Resource.Id.PrivateChatItemCurBitImage);
+                holder.curPlayImage = view.FindViewById<ImageView>(Resource.Id.PrivateChatItemCurPlayImage);
+                holder.oppBitImage = view.FindViewById<ImageView>(Resource.Id.PrivateChatItemOppBitImage);
+                holder.oppPlayImage = view.FindViewById<ImageView>(Resource.Id.PrivateChatItemOppPlayImage);
                 view.Tag = holder;
             } else {
                 holder = (ViewHolder)view.Tag;

@@ -14,8 +14,8 @@ namespace Com.Brabebex.Gui.Panels
 		/// The first half are images for the current user and the second half for the other user;
 		/// BitmapIndex relies on this split and on the count being even.
 		/// </summary>
-		public static readonly int[] UserBitmapsId =  {Resource.Drawable.men01, Resource.Drawable.men02, Resource.Drawable.men03, Resource.Drawable.men04,
-		                              Resource.Drawable.women01, Resource.Drawable.women02, Resource.Drawable.women03, Resource.Drawable.women04};
+		public static readonly int[] UserBitmapsId =  {Resource.Drawable.PrivateChatRec1, Resource.Drawable.PrivateChatRec2, Resource.Drawable.PrivateChatRec3, Resource.Drawable.PrivateChatRec4,
+		                              Resource.Drawable.PrivateChatRec5, Resource.Drawable.PrivateChatRec6, Resource.Drawable.PrivateChatRec7, Resource.Drawable.PrivateChatRec8};
 
 		static readonly int BitmapsCount = UserBitmapsId.Count();
 		

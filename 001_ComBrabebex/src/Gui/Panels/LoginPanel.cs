@@ -88,22 +88,22 @@ namespace Com.Brabebex.Gui.Panels
 			LoginViewModel = TinyIoCContainer.Current.Resolve<EmailLoginViewModel> ();
 			
 			var activity = Activity;
-			var rootView = inflater.Inflate (Resource.Layout.loginLayout, container, false);
+			var rootView = inflater.Inflate (Resource.Layout.Login, container, false);
 	
 			PrepareCommonButtons (rootView);
 			PreparePanel (Id);
 			
-			signUpTabButton = rootView.FindViewById<Button> (Resource.Id.loginSignUpButton);
+			signUpTabButton = rootView.FindViewById<Button> (Resource.Id.LoginSignUpTabButton);
 			signUpTabButton.SetOnTouchListener (this);
 			
-			loginTabButton = rootView.FindViewById<Button> (Resource.Id.loginLoginButton);
+			loginTabButton = rootView.FindViewById<Button> (Resource.Id.LoginLoginTabButton);
 			loginTabButton.SetOnTouchListener (this);
 	
-			signUpMainLayout = rootView.FindViewById<View> (Resource.Id.loginSignUpMainLayout);
-			signUpEmailLayout = rootView.FindViewById<View> (Resource.Id.loginSignUpEmailLayout);
-			loginEmailLayout = rootView.FindViewById<View> (Resource.Id.loginLoginEmailLayout);
+			signUpMainLayout = rootView.FindViewById<View> (Resource.Id.LoginSignUpMainLayout);
+			signUpEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailLayout);
+			loginEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginLoginEmailLayout);
 	
-			var loginSignUpButton = rootView.FindViewById<View> (Resource.Id.loginSignUpFacebookButton);
+			var loginSignUpButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpFacebookButton);
 			loginSignUpButton.Click += delegate {
 				FlurryAgent.LogEvent ("Enter FB login screen");
 				isLogin = true;
@@ -118,11 +118,11 @@ namespace Com.Brabebex.Gui.Panels
 				}
 			};
 			
-			var loginSignUpTwitterButton = rootView.FindViewById<View> (Resource.Id.loginSignUpTwitterButton);
+			var loginSignUpTwitterButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpTwitterButton);
 			loginSignUpTwitterButton.Click += delegate {
 				FlurryAgent.LogEvent ("Enter Twitter login screen");
 				isLogin = true;
-				var message = Activity.Resources.GetText (Resource.String.login_connecting);
+				var message = Activity.Resources.GetText (Resource.String.LoginLoginProgressText);
 				progressDialog = ProgressDialog.Show (Activity, "", message, true, false);
 				twitterWaitingBrowser = true;
 				consumer = new CommonsHttpOAuthConsumer (CONSUMER_KEY, CONSUMER_SECRET);
@@ -142,45 +142,45 @@ namespace Com.Brabebex.Gui.Panels
 							if (ex != null && ex.StackTrace != null && ex.StackTrace.IndexOf ("unable to resolve", StringComparison.OrdinalIgnoreCase) >= 0) {
 								Utils.ShowNoConnectionDialog (Activity, null);
 							} else {
-								ShowError (Resource.String.login_generic_error);
+								ShowError (Resource.String.LoginLoginCommonErrorText);
 							}
 						}
 				}, scheduler);
 			};
 			
-			var signUpEmailButton = rootView.FindViewById<View> (Resource.Id.loginSignUpEmailButton);
+			var signUpEmailButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailButton);
 			signUpEmailButton.Click += delegate {
 				signUpMainLayout.Visibility = ViewStates.Gone;
 				signUpEmailLayout.Visibility = ViewStates.Visible;
 			};
 			
-			var loginSignUpEmailEdit = rootView.FindViewById<EditText> (Resource.Id.loginSignUpEmailEdit);
-			var loginSignUpNameEdit = rootView.FindViewById<EditText> (Resource.Id.loginSignUpNameEdit);
-			var loginSignUpPasswordEdit = rootView.FindViewById<EditText> (Resource.Id.loginSignUpPasswordEdit);
+			var loginSignUpEmailEdit = rootView.FindViewById<EditText> (Resource.Id.LoginSignUpEmailEdit);
+			var loginSignUpNameEdit = rootView.FindViewById<EditText> (Resource.Id.LoginSignUpNameEdit);
+			var loginSignUpPasswordEdit = rootView.FindViewById<EditText> (Resource.Id.LoginSignUpPasswordEdit);
 			
-			var loginSignUpBackView = rootView.FindViewById<View> (Resource.Id.loginSignUpBackView);
+			var loginSignUpBackView = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailCancelButton);
 			loginSignUpBackView.Click += delegate {
 				signUpEmailLayout.Visibility = ViewStates.Gone;
 				signUpMainLayout.Visibility = ViewStates.Visible;
 			};
 			
-			var loginSignUpSubmitButton = rootView.FindViewById<View> (Resource.Id.loginSignUpSubmitButton);
+			var loginSignUpSubmitButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailOkButton);
 			loginSignUpSubmitButton.Click += delegate {
 				if (loginSignUpEmailEdit.Text.Length == 0) {
-					ShowError (Resource.String.registration_empty_email);
+					ShowError (Resource.String.LoginEmailNotEnteredText);
 				} else if (!IsEmailValid (loginSignUpEmailEdit.Text)) {
-					ShowError (Resource.String.registration_wrong_email);
+					ShowError (Resource.String.LoginEmailNotValidText);
 				} else if (loginSignUpNameEdit.Text.Length == 0) {
-					ShowError (Resource.String.registration_empty_name);
+					ShowError (Resource.String.LoginNameNotEnteredText);
 				} else if (loginSignUpPasswordEdit.Text.Length == 0) {
-					ShowError (Resource.String.registration_wrong_password);
+					ShowError (Resource.String.LoginPasswordNotEnteredText);
 				} else if (loginSignUpPasswordEdit.Text.Length < MinPasswordLength) {
-					ShowError (Resource.String.registration_wrong_password_size);
+					ShowError (Resource.String.LoginPasswordAtLeastSixCharactersText);
 				} else {
 					var inputManager = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
 					inputManager.HideSoftInputFromWindow (((Activity)activity).CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
 					isLogin = false;
-					var message = activity.Resources.GetText (Resource.String.login_signing_up);
+					var message = activity.Resources.GetText (Resource.String.LoginRegisterProgressText);
 					progressDialog = ProgressDialog.Show (activity, "", message, true, false);
 					var viewModel = RegistrationViewModel;
 					viewModel.Login = loginSignUpEmailEdit.Text;
@@ -192,25 +192,25 @@ namespace Com.Brabebex.Gui.Panels
 				}
 			};
 			
-			var loginLoginEmailEdit = rootView.FindViewById<EditText> (Resource.Id.loginLoginEmailEdit);
-			var loginLoginPasswordEdit = rootView.FindViewById<EditText> (Resource.Id.loginLoginPasswordEdit);
+			var loginLoginEmailEdit = rootView.FindViewById<EditText> (Resource.Id.LoginLoginEmailEdit);
+			var loginLoginPasswordEdit = rootView.FindViewById<EditText> (Resource.Id.LoginLoginPasswordEdit);
 			
-			var loginLoginSubmitButton = rootView.FindViewById<View> (Resource.Id.loginLoginSubmitButton);
+			var loginLoginSubmitButton = rootView.FindViewById<View> (Resource.Id.LoginLoginEmailOkButton);
 			loginLoginSubmitButton.Click += delegate {
 				if (loginLoginEmailEdit.Text.Length == 0) {
-					ShowError (Resource.String.registration_empty_email);
+					ShowError (Resource.String.LoginEmailNotEnteredText);
 				} else if (!IsEmailValid (loginLoginEmailEdit.Text)) {
-					ShowError (Resource.String.registration_wrong_email);
+					ShowError (Resource.String.LoginEmailNotValidText);
 				} else if (loginLoginPasswordEdit.Text.Length == 0) {
-					ShowError (Resource.String.registration_wrong_password);
+					ShowError (Resource.String.LoginPasswordNotEnteredText);
 				} else if (loginLoginPasswordEdit.Text.Length < MinPasswordLength) {
-					ShowError (Resource.String.registration_wrong_password_size);
+					ShowError (Resource.String.LoginPasswordAtLeastSixCharactersText);
 				} else {
 					FlurryAgent.LogEvent ("Enter email login screen");
 					var inputManager = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
 					inputManager.HideSoftInputFromWindow (((Activity)activity).CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
 					isLogin = true;
-					var message = activity.Resources.GetText (Resource.String.login_connecting);
+					var message = activity.Resources.GetText (Resource.String.LoginLoginProgressText);
 					progressDialog = ProgressDialog.Show (activity, "", message, true, false);
 					var viewModel = LoginViewModel;
 					viewModel.Domain = Domain.Brabebex;
@@ -224,10 +224,10 @@ namespace Com.Brabebex.Gui.Panels
 
 			TabSelected (signUpTabButton);
 			
-			var backButton = rootView.FindViewById<View> (Resource.Id.loginBackButton);
+			var backButton = rootView.FindViewById<View> (Resource.Id.LoginBackButton);
 			backButton.Click += (o, args) => panelObserver.Back ();
 			
-			var legalView = rootView.FindViewById<TextView> (Resource.Id.loginLegalView);
+			var legalView = rootView.FindViewById<TextView> (Resource.Id.LoginRegisterLinksText);
 			legalView.MovementMethod = LinkMovementMethod.Instance;
 
 			RegistrationViewModel.OnRegistrationSuccess += (Credentials newSession) => {
@@ -239,7 +239,7 @@ namespace Com.Brabebex.Gui.Panels
 				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
 					Utils.ShowNoConnectionDialog (Activity, null);
 				} else {
-					ShowError (Resource.String.login_generic_error);
+					ShowError (Resource.String.LoginRegisterCommonErrorText);
 				}
 			};
 
@@ -252,12 +252,12 @@ namespace Com.Brabebex.Gui.Panels
 				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
 					Exception ex = exception.InnerException.InnerException;
 					if (ex != null && (ex.Message.Contains ("Invalid user ID") || ex.Message.Contains ("Invalid password"))) {
-						 ShowError (Resource.String.login_wrong_credentials);
+						 ShowError (Resource.String.LoginInvalidUserOrPassText);
 					} else {
 						 Utils.ShowNoConnectionDialog (Activity, null);
 					}
 				} else {
-					ShowError (Resource.String.login_generic_error);
+					ShowError (Resource.String.LoginLoginCommonErrorText);
 				}
 			};
 
@@ -312,9 +312,9 @@ namespace Com.Brabebex.Gui.Panels
 					((Activity) Activity).RunOnUiThread(() => {
 					progressDialog.Dismiss ();
 					if (isLogin) {
-						ShowMessage (Resource.String.login_login_success_message);
+						ShowMessage (Resource.String.LoginLoginSuccessfulText);
 					} else {
-						ShowMessage (Resource.String.login_signin_success_message);
+						ShowMessage (Resource.String.LoginRegisterSuccessfulText);
 					}
 					panelObserver.RegistrationFinished ();
 					}
@@ -323,9 +323,9 @@ namespace Com.Brabebex.Gui.Panels
 			} else {
 				progressDialog.Dismiss ();
 				if (isLogin) {
-					ShowMessage (Resource.String.login_login_success_message);
+					ShowMessage (Resource.String.LoginLoginSuccessfulText);
 				} else {
-					ShowMessage (Resource.String.login_signin_success_message);
+					ShowMessage (Resource.String.LoginRegisterSuccessfulText);
 				}
 				panelObserver.RegistrationFinished ();
 			}
@@ -341,7 +341,7 @@ namespace Com.Brabebex.Gui.Panels
 				new ResponseHandler (FacebookRequestHandler)
 				)
 			);
-			var message = Activity.Resources.GetText (Resource.String.login_connecting);
+			var message = Activity.Resources.GetText (Resource.String.LoginLoginProgressText);
 			progressDialog = ProgressDialog.Show (Activity, "", message, true, false);
 		}
 		
@@ -515,7 +515,7 @@ namespace Com.Brabebex.Gui.Panels
 					errorMessageRes,
 					0,
 					0,
-					Resource.String.common_ok,
+					Resource.String.LoginOkText,
 					0);
 			if (needToShowKeyboard) {
 				newFragment.OnPositiveClick += delegate {

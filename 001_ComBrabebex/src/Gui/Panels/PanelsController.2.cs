@@ -393,7 +393,7 @@ namespace Com.Brabebex.Gui.Panels
 					}
 				}
 				
-				int educationMessageString = Resource.String.TwiceToCloseTheAppText;
+				int educationMessageString = Resource.String.ConfirmExitText;
 				if (toast != null)
 				{
 					toast.SetText(educationMessageString);
@@ -567,7 +567,7 @@ namespace Com.Brabebex.Gui.Panels
 		public void StartRegistration(RegFromType type)
 		{
 			regFromType = type;
-			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.RegNeededText, Resource.String.NotNowText, Resource.Drawable.dialog_background, Resource.String.OkText, Resource.String.RegistrationText);
+			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterNegativeButton, Resource.Color.dialog_background, Resource.String.AlertDialogCommonPositiveButton, Resource.String.AlertDialogRegisterPositiveButton);
 			alert.OnPositiveClick += () => 
 			{
 				// Remember back stack position before moving to registration.

@@ -74,19 +74,19 @@ namespace Com.Brabebex.Gui.Panels
 		{
 			base.OnCreateView(inflater, container, savedInstanceState);
 
-			View root = inflater.Inflate(Resource.Layout.ci_privatechatpanel, container, false);
+			View root = inflater.Inflate(Resource.Layout.PrivateChat, container, false);
 			PrepareCommonButtons(root);
 			PreparePanel(Id);
 
-			var backButtonArrowLayout = root.FindViewById<View>(Resource.Id.back_button_arrow_layout);
+			var backButtonArrowLayout = root.FindViewById<View>(Resource.Id.PrivateChatBackButton);
 			backButtonArrowLayout.Click += (sender, args) => 
 			{ 
 				panelObserver.Back(); // NOTES: can be dangerious, because when user plays a bit and returned to the last panel, play still on 
 			}; 
 			
 			// Setup list of bits
-			chatList = root.FindViewById<ListView>(Resource.Id.chatList);
-			View headerView = inflater.Inflate(Resource.Layout.ci_privatechatpanel_header, chatList, false);
+			chatList = root.FindViewById<ListView>(Resource.Id.PrivateChatListView);
+			View headerView = inflater.Inflate(Resource.Layout.PrivateChatListHeader, chatList, false);
 			chatList.AddHeaderView(headerView, null, false);
 			chatAdapter = new ChatAdapter(Activity, panelObserver.Session.User);
 			chatList.Adapter = chatAdapter;
@@ -118,20 +118,20 @@ namespace Com.Brabebex.Gui.Panels
 			};
 			
 			// Set up recording bar
-			Button upButton = root.FindViewById<Button>(Resource.Id.upButton);
-			StreamBottomButton streamButton = root.FindViewById<StreamBottomButton>(Resource.Id.Button02);
+			Button upButton = root.FindViewById<Button>(Resource.Id.PrivateChatRecordButton);
+			StreamBottomButton streamButton = root.FindViewById<StreamBottomButton>(Resource.Id.PrivateChatBottomButton);
 			recordingBar = new RecordingBar(this, upButton, streamButton, false);
 
-			recordingLayout = root.FindViewById<ViewGroup>(Resource.Id.recordingLayout);
-			recordingProgressBar = root.FindViewById<ProgressBar>(Resource.Id.recordingProgressBar);
-			recordingTime = root.FindViewById<TextView>(Resource.Id.recordingTime);
-			userName = root.FindViewById<TextView>(Resource.Id.userName);
-			userImage = root.FindViewById<ImageView>(Resource.Id.userImage);
-			loadingProgressBar = root.FindViewById<ProgressBar>(Resource.Id.loadingProgressBar);
+			recordingLayout = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatRecordingLayout);
+			recordingProgressBar = root.FindViewById<ProgressBar>(Resource.Id.PrivateChatRecordingView);
+			recordingTime = root.FindViewById<TextView>(Resource.Id.PrivateChatRecordingTimeText);
+			userName = root.FindViewById<TextView>(Resource.Id.PrivateChatUserNameText);
+			userImage = root.FindViewById<ImageView>(Resource.Id.PrivateChatUserImage);
+			loadingProgressBar = root.FindViewById<ProgressBar>(Resource.Id.PrivateChatLoadingProgressBar);
 			
-			buttonsLayout = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatLinearLayout);
+			buttonsLayout = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatButtonsLayout);
 
-			rootView = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatRelativeLayout);
+			rootView = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatRootView);
 
 			Player.Instance.OnCompletion += PlayerHandleOnCompletion;
 			Player.Instance.OnProgress += PlayerHandleOnProgress;

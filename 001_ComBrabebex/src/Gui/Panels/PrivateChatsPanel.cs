@@ -84,11 +84,11 @@ namespace Com.Brabebex.Gui.Panels {
                 }
 
                 if (days < 2) {
-                    return context.Resources.GetText(Resource.String.yesterdayLabel);
+                    return context.Resources.GetText(Resource.String.PrivateChatsTimeYesterdayText);
                 }
 
                 if (days < 7) {
-                    String format = context.Resources.GetText(Resource.String.dayAgoLabel);
+                    String format = context.Resources.GetText(Resource.String.PrivateChatsTimeDaysAgoText);
                     return String.Format(format, days);
                 }
 
@@ -149,15 +149,15 @@ namespace Com.Brabebex.Gui.Panels {
                 this.context = context;
                 this.privateChatsList = privateChatsList;
                 inflater = LayoutInflater.From(context);
-                imageWidth = imageHeight = (int)context.Resources.GetDimension(Resource.Dimension.friend_avatar_size);
+                imageWidth = imageHeight = (int)context.Resources.GetDimension(Resource.Dimension.PrivateChatsAvatarHeight);
 
-                Stream myStream = context.Resources.OpenRawResource(Resource.Raw.default_avatar);
+                Stream myStream = context.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
                 Bitmap rawDefaultBitmap = BitmapFactory.DecodeStream(myStream);
                 defaultBitmap = Com.Brabebex.Shared.Utils.PrepareBitmap(rawDefaultBitmap, imageWidth, imageHeight);
                 // Only the scaled copy is kept, so the raw decode is recycled at once.
                 rawDefaultBitmap.Recycle();
 
-                noChatsText = context.Resources.GetText(Resource.String.NoChats);
+                noChatsText = context.Resources.GetText(Resource.String.PrivateChatsNoPrivateChats);
             }
 
             public void SetList(List<PrivateChatsItem> chatsList) {
@@ -209,14 +209,14 @@ namespace Com.Brabebex.Gui.Panels {
                 ViewHolder holder;
 
                 if (view == null) {
-                    view = inflater.Inflate(Resource.Layout.Private_Chat_Item, null);
+                    view = inflater.Inflate(Resource.Layout.PrivateChatsListItem, null);
                     holder = new ViewHolder();
-                    holder.userInfoLayout = view.FindViewById<ViewGroup>(Resource.Id.UserInfoLayout);
-                    holder.userAvatar = view.FindViewById<ImageView>(Resource.Id.UserAvatar);
-                    holder.userName = view.FindViewById<TextView>(Resource.Id.UserName);
-                    holder.lastBitTime = view.FindViewById<TextView>(Resource.Id.LastBitTime);
-                    holder.missedBits = view.FindViewById<TextView>(Resource.Id.MissedBits);
-                    holder.noChats = view.FindViewById<TextView>(Resource.Id.noChats);
+                    holder.userInfoLayout = view.FindViewById<ViewGroup>(Resource.Id.PrivateChatsItemUserInfoLayout);
+                    holder.userAvatar = view.FindViewById<ImageView>(Resource.Id.PrivateChatsItemUserAvatar);
+                    holder.userName = view.FindViewById<TextView>(Resource.Id.PrivateChatsItemUserName);
+                    holder.lastBitTime = view.FindViewById<TextView>(Resource.Id.PrivateChatsItemLastBitTime);
+                    holder.missedBits = view.FindViewById<TextView>(Resource.Id.PrivateChatsItemMissedBits);
+                    holder.noChats = view.FindViewById<TextView>(Resource.Id.PrivateChatsItemNoChats);
                     view.Tag = holder;
                 } else {
                     holder = (ViewHolder)view.Tag;
@@ -445,19 +445,19 @@ namespace Com.Brabebex.Gui.Panels {
             base.OnCreateView(inflater, container, savedInstanceState);
             var activity = this.Activity;
 
-            View view = inflater.Inflate(Resource.Layout.Private_Chats_Panel, container, false);
+            View view = inflater.Inflate(Resource.Layout.PrivateChats, container, false);
             PrepareCommonButtons(view);
             PreparePanel(Id);
 
             rootView = view.FindViewById<ViewGroup>(Resource.Id.PrivateChatsRootView);
 
             // set main title click
-            LinearLayout mainTitle = view.FindViewById<LinearLayout>(Resource.Id.MainTitle);
+            LinearLayout mainTitle = view.FindViewById<LinearLayout>(Resource.Id.PrivateChatsMenuLayout);
             mainTitle.Click += (sender, args) => {
                 panelObserver.ToggleSlidingMenu();
             };
 
-            this.privateChatsList = view.FindViewById<ListView>(Resource.Id.PrivateChatsList);
+            this.privateChatsList = view.FindViewById<ListView>(Resource.Id.PrivateChatsListView);
             privateChatsAdapter = new PrivateChatsAdapter(activity, privateChatsList);
             this.privateChatsList.Adapter = privateChatsAdapter;
             privateChatsList.ItemClick += (sender, args) => {
@@ -467,7 +467,7 @@ namespace Com.Brabebex.Gui.Panels {
                 }
             };
 
-            this.progress = view.FindViewById<ProgressBar>(Resource.Id.privateChatsProgress);
+            this.progress = view.FindViewById<ProgressBar>(Resource.Id.PrivateChatsProgressBar);
             return view;
         }
 

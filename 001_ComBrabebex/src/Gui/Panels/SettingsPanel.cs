@@ -59,11 +59,11 @@ namespace Com.Brabebex.Gui.Panels
             // Id.
             PreparePanel(this.Id);
 
-            workInbackground = this.Resources.GetStringArray(Resource.Array.WorkInBackgroundArray);
-            notificationsStringArray = this.Resources.GetStringArray(Resource.Array.NotificationsArray);
+            workInbackground = this.Resources.GetStringArray(Resource.Array.WorkInBackgroundOptions);
+            notificationsStringArray = this.Resources.GetStringArray(Resource.Array.NotificationsOptions);
 
             {
-                View aboutButton = view.FindViewById<View>(Resource.Id.ButtonAbout);
+                View aboutButton = view.FindViewById<View>(Resource.Id.AboutLayout);
 
                 aboutButton.Click += delegate(object sender, EventArgs args)
                 {
@@ -74,7 +74,7 @@ namespace Com.Brabebex.Gui.Panels
             }
 
             {
-                View backButton = view.FindViewById<View>(Resource.Id.ButtonBack);
+                View backButton = view.FindViewById<View>(Resource.Id.SettingsBackButton);
 
                 backButton.Click += delegate(object sender, EventArgs args)
                 {
@@ -90,7 +90,7 @@ namespace Com.Brabebex.Gui.Panels
 
             int notificationArraySize = notificationsStringArray.Length;
 
-            CheckBox wifiOnlyCheckBox = view.FindViewById<CheckBox>(Resource.Id.WiFiOnlyCheck);
+            CheckBox wifiOnlyCheckBox = view.FindViewById<CheckBox>(Resource.Id.WiFiOnlyCheckbox);
             wifiOnlyCheckBox.Checked = applicationSettings.WiFiOnly;
             wifiEnabled = applicationSettings.WiFiOnly;
 
@@ -107,7 +107,7 @@ namespace Com.Brabebex.Gui.Panels
                 }
             };
 
-            view.FindViewById<View>(Resource.Id.WiFiButton).Click += (sender, args) =>
+            view.FindViewById<View>(Resource.Id.WiFiLayout).Click += (sender, args) =>
             {
                 // This flips the stored flag rather than reading the check box. Because of that,
                 // the CheckedChange handler sees no difference and skips its own commit.
@@ -117,7 +117,7 @@ namespace Com.Brabebex.Gui.Panels
                 wifiOnlyCheckBox.Checked = wifiEnabled;
             };
 
-            TextView workInBackgroundStatusText = view.FindViewById<TextView>(Resource.Id.StoreLocationTracksText);
+            TextView workInBackgroundStatusText = view.FindViewById<TextView>(Resource.Id.CurrentBackgroundStatus);
             // When the status is Unset, the text keeps whatever the layout defines, and the array
             // is not indexed.
             if (applicationSettings.WorkInBackground != WorkInBackgroundStatus.Unset)
@@ -125,12 +125,12 @@ namespace Com.Brabebex.Gui.Panels
                 workInBackgroundStatusText.Text = workInbackground[workInBackgroundPos];
             }
 
-            view.FindViewById<View>(Resource.Id.StoreLocationTracksButton).Click += delegate(object sender, EventArgs args)
+            view.FindViewById<View>(Resource.Id.WorkInBackgroundLayout).Click += delegate(object sender, EventArgs args)
             {
                 BitsDialogFragment dialogFragment = BitsDialogFragment.NewInstance(
                     context,
                     DialogType.CheckboxDialogType,
-                    Resource.String.WorkInBackground,
+                    Resource.String.SettingsWorkInBackgroundDlg,
                     workInbackground,
                     workInBackgroundPos != -1 ? workInBackgroundPos : 0);
                 dialogFragment.PositionSet += delegate(object dialogSender, int position)
@@ -146,11 +146,11 @@ namespace Com.Brabebex.Gui.Panels
                 dialogFragment.Show(FragmentManager, "workInBackgroundDialog");
             };
 
-            notificationsStatusText = view.FindViewById<TextView>(Resource.Id.AppNotificationsText);
+            notificationsStatusText = view.FindViewById<TextView>(Resource.Id.CurrentNotificationsStatus);
             bool[] notifications = FetchNotificationsAsArray(applicationSettings.Notifications, notificationArraySize);
             RefreshNotificationsText(notifications);
 
-            view.FindViewById<View>(Resource.Id.AppNotificationsButton).Click += delegate(object sender, EventArgs args)
+            view.FindViewById<View>(Resource.Id.NotificationsLayout).Click += delegate(object sender, EventArgs args)
             {
                 // The array is rebuilt from the saved settings on every open. Toggles made in a
                 // cancelled dialog are therefore dropped, not carried into the next one.
@@ -158,11 +158,11 @@ namespace Com.Brabebex.Gui.Panels
 
                 BitsDialogFragment dialogFragment = BitsDialogFragment.NewMultiChoiceInstance(
                     context,
-                    Resource.String.Notifications,
+                    Resource.String.SettingsNotificationDlg,
                     notificationsStringArray,
                     notifications,
-                    Resource.String.Confirm,
-                    Resource.String.Cancel);
+                    Resource.String.SettingsNotificationDlgOk,
+                    Resource.String.SettingsNotificationDlgCancel);
                 dialogFragment.MultiChoiceConfirmed += delegate(object dialogSender)
                 {
                     // The settings list is cleared and refilled in place. Index i of
@@ -190,18 +190,18 @@ namespace Com.Brabebex.Gui.Panels
                 dialogFragment.Show(FragmentManager, "notificationsDialog");
             };
 
-            view.FindViewById<LinearLayout>(Resource.Id.ReportProblemButton).Click += (sender, args) =>
+            view.FindViewById<LinearLayout>(Resource.Id.SupportLayout).Click += (sender, args) =>
             {
-                Shared.Utils.SendEmail(this.Activity, Resources.GetStringArray(Resource.Array.ReportProblemAddress), Resources.GetString(Resource.String.EmailSubject), null);
+                Shared.Utils.SendEmail(this.Activity, Resources.GetStringArray(Resource.Array.BrabebexEmailAddresses), Resources.GetString(Resource.String.SettingsSendEmailSubject), null);
             };
 
             // This is captured on the UI thread during view creation. The logoff continuation can
             // then touch dialogs and views.
             var uiContext = TaskScheduler.FromCurrentSynchronizationContext();
-            logoutButton = view.FindViewById<LinearLayout>(Resource.Id.ButtonLogout);
+            logoutButton = view.FindViewById<LinearLayout>(Resource.Id.LogoutLayout);
             logoutButton.Click += delegate(object sender, EventArgs args)
             {
-                var progressMessage = this.Activity.Resources.GetText(Resource.String.LogoutProgressMessage);
+                var progressMessage = this.Activity.Resources.GetText(Resource.String.SettingsLoggingOutText);
                 // The dialog is indeterminate and not cancelable, so it stays up until the logoff
                 // task completes.
                 this.progressDialog = ProgressDialog.Show(this.Activity, "", progressMessage, true, false);
@@ -224,7 +224,7 @@ namespace Com.Brabebex.Gui.Panels
                         // visibility is recomputed.
                         UpdateLogoutButton();
 
-                        Shared.Utils.ShowDialog(this.Activity, Resource.String.LogoutOk);
+                        Shared.Utils.ShowDialog(this.Activity, Resource.String.SettingsLogOutSuccessfulText);
                     }
                     else if (result.Exception.InnerException is RestApiException)
                     {
@@ -232,13 +232,13 @@ namespace Com.Brabebex.Gui.Panels
                     }
                     else
                     {
-                        Shared.Utils.ShowDialog(this.Activity, Resource.String.LogoutFailed);
+                        Shared.Utils.ShowDialog(this.Activity, Resource.String.SettingsLogOutFailedText);
                     }
                 }, uiContext);
             };
             UpdateLogoutButton();
 
-            view.FindViewById<LinearLayout>(Resource.Id.LocationLogButton).Click += delegate(object sender, EventArgs args)
+            view.FindViewById<LinearLayout>(Resource.Id.InvisibleButton).Click += delegate(object sender, EventArgs args)
             {
                 Intent intent = new Intent();
                 intent.SetClass(this.Activity, typeof(LocationLogActivity));

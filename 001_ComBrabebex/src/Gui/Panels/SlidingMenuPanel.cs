@@ -97,11 +97,11 @@ namespace Com.Brabebex.Gui.Panels {
             /// Row order here is the order shown and the position numbers used by SelectedPosition.
             /// </summary>
             readonly SlidingMenuItem[] items = new SlidingMenuItem[] {
-                new SlidingMenuItem(Resource.String.menu_item_stream, Resource.Drawable.streams_1, Resource.Drawable.streams_sel_1, PanelId.StreamPanel),
-                new SlidingMenuItem(Resource.String.menu_item_channels, Resource.Drawable.channels_1, Resource.Drawable.channels_sel_1, PanelId.ChannelsPanel, Resource.Drawable.channels_ev_1),
-                new SlidingMenuItem(Resource.String.menu_item_private_chats, Resource.Drawable.privates_1, Resource.Drawable.privates_sel_1, PanelId.PrivateChatsPanel, Resource.Drawable.privates_ev_1), 
-                new SlidingMenuItem(Resource.String.menu_item_profile, Resource.Drawable.profile_1, Resource.Drawable.profile_sel_1, PanelId.ProfilePanel), 
-                new SlidingMenuItem(Resource.String.menu_item_setting, Resource.Drawable.setting_1, Resource.Drawable.setting_sel_1, PanelId.SettingsPanel), 
+                new SlidingMenuItem(Resource.String.SlidingMenuCurrentChanelText, Resource.Drawable.SlidingMenuCurrentChanel, Resource.Drawable.SlidingMenuCurrentChanelSelected, PanelId.StreamPanel),
+                new SlidingMenuItem(Resource.String.SlidingMenuChannelsText, Resource.Drawable.SlidingMenuChannels, Resource.Drawable.SlidingMenuChannelsSelected, PanelId.ChannelsPanel, Resource.Drawable.SlidingMenuChannelsEvents),
+                new SlidingMenuItem(Resource.String.SlidingMenuPrivateChatsText, Resource.Drawable.SlidingMenuPrivateChats, Resource.Drawable.SlidingMenuPrivateChatsSelected, PanelId.PrivateChatsPanel, Resource.Drawable.SlidingMenuPrivateChatsEvent), 
+                new SlidingMenuItem(Resource.String.SlidingMenuMyProfileText, Resource.Drawable.SlidingMenuMyProfile, Resource.Drawable.SlidingMenuMyProfileSelected, PanelId.ProfilePanel), 
+                new SlidingMenuItem(Resource.String.SlidingMenuSettingsText, Resource.Drawable.SlidingMenuSettings, Resource.Drawable.SlidingMenuSettingsSelected, PanelId.SettingsPanel), 
             };
                 
 
@@ -132,12 +132,12 @@ namespace Com.Brabebex.Gui.Panels {
                 // again or old state would leak into another row.
                 if (null == convertView) {
                     convertView = LayoutInflater.From(context)
-                        .Inflate(Resource.Layout.slidingmenu_item, null);
+                        .Inflate(Resource.Layout.SlidingMenuRow, null);
                 }
 
-                ImageView icon = (ImageView)convertView.FindViewById(Resource.Id.icon);
-                TextView text = (TextView)convertView.FindViewById(Resource.Id.text);
-                TextView badge = (TextView)convertView.FindViewById(Resource.Id.badge);
+                ImageView icon = (ImageView)convertView.FindViewById(Resource.Id.SlidingMenuRowIcon);
+                TextView text = (TextView)convertView.FindViewById(Resource.Id.SlidingMenuRowTitle);
+                TextView badge = (TextView)convertView.FindViewById(Resource.Id.SlidingMenuRowMissedBits);
 
                 SlidingMenuItem item = this[position];
 
@@ -212,8 +212,8 @@ namespace Com.Brabebex.Gui.Panels {
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) {
             base.OnCreateView(inflater, container, savedInstanceState);
-            View v = inflater.Inflate(Resource.Layout.slidingmenu_panel, null);
-            rootView = v.FindViewById<ViewGroup>(Resource.Id.slidingmenu_panel);
+            View v = inflater.Inflate(Resource.Layout.SlidingMenu, null);
+            rootView = v.FindViewById<ViewGroup>(Resource.Id.SlidingMenuRootView);
 
             return v;
         }

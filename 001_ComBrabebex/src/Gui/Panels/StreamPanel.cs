@@ -43,10 +43,10 @@ namespace Com.Brabebex.Gui.Panels
             public ImageAdapter(Context context, BitsGallery gallery)
             {
                 this.context = context;
-                imageWidth = imageHeight = (int)context.Resources.GetDimension(Resource.Dimension.BitContainerLayoutHeight);
+                imageWidth = imageHeight = (int)context.Resources.GetDimension(Resource.Dimension.StreamGalleryHeight);
                 inflater = (LayoutInflater)context.GetSystemService(Android.Content.Context.LayoutInflaterService);
                 this.gallery = gallery;
-                var defStream =  context.Resources.OpenRawResource(Resource.Drawable.NoAvatar);
+                var defStream =  context.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
                 var def = BitmapFactory.DecodeStream(defStream);
                 // The decoded resource is recycled after the rounded copy is made; defaultBitmap
                 // is shared by every cell and must never be recycled.
@@ -134,8 +134,8 @@ namespace Com.Brabebex.Gui.Panels
                     inflater.Inflate(Resource.Layout.GalleryItem, frameLayout);
                 }
 
-                var left = frameLayout.FindViewById<View>(Resource.Id.l);
-                var right = frameLayout.FindViewById<View>(Resource.Id.r);
+                var left = frameLayout.FindViewById<View>(Resource.Id.GallerySelectionItemImage);
+                var right = frameLayout.FindViewById<View>(Resource.Id.GallerySelectionArrowImage);
                 // Only the selected cell shows its side markers; SelectedItem's setter calls
                 // NotifyDataSetChanged so every visible cell redraws with the new state.
                 if (position == SelectedItem)
@@ -149,7 +149,7 @@ namespace Com.Brabebex.Gui.Panels
                     right.Visibility = ViewStates.Gone;
                 }
 
-                var picUser = frameLayout.FindViewById<ImageView>(Resource.Id.galleryPictureUser);
+                var picUser = frameLayout.FindViewById<ImageView>(Resource.Id.GalleryItemImage);
                 // Set the placeholder first, because a recycled convertView may still show the
                 // avatar of another position.
                 picUser.SetImageBitmap(defaultBitmap);
@@ -179,7 +179,7 @@ namespace Com.Brabebex.Gui.Panels
                                 var view = gallery.GetView(bitCounter);
                                 if (view != null)
                                 {
-                                    var pic = view.FindViewById<ImageView>(Resource.Id.galleryPictureUser);
+                                    var pic = view.FindViewById<ImageView>(Resource.Id.GalleryItemImage);
                                     if (x.IsFaulted || x.IsCanceled)
                                     {
                                         pic.SetImageBitmap(defaultBitmap);
@@ -194,12 +194,12 @@ namespace Com.Brabebex.Gui.Panels
                         }
                     }
                 }
-                var bitDuration = frameLayout.FindViewById<TextView>(Resource.Id.galleryBitDuration);
+                var bitDuration = frameLayout.FindViewById<TextView>(Resource.Id.GalleryTimeText);
                 // Format gives minutes, seconds and at most one tenth-digit, for example 01:05.3;
                 // F drops a trailing zero, so 01:05.0 shows as 01:05.
                 bitDuration.Text = bitsList[position].Duration.ToString(@"mm':'ss'.'F");
 
-                var blockedUserWarning = frameLayout.FindViewById<ImageView>(Resource.Id.blockedUserWarningInGallery);
+                var blockedUserWarning = frameLayout.FindViewById<ImageView>(Resource.Id.GalleryItemBlockImage);
                 if (bitsList[position].User.IsBlocked)
                 {
                     blockedUserWarning.Visibility = ViewStates.Visible;
@@ -517,36 +517,36 @@ namespace Com.Brabebex.Gui.Panels
         {
             base.OnCreateView(inflater, container, savedInstanceState);
             var activity = Activity;
-            var view = inflater.Inflate(Resource.Layout.PanelStream, container, false);
+            var view = inflater.Inflate(Resource.Layout.Stream, container, false);
 
             PrepareCommonButtons(view);
             PreparePanel(Id);
-            rootView = view.FindViewById<ViewGroup>(Resource.Id.strm_root_layout);
-            streamLayout = view.FindViewById<FrameLayout>(Resource.Id.streamLayout);
-            streamProgress = view.FindViewById<ProgressBar>(Resource.Id.streamProgress);
-            userLayout = view.FindViewById<ViewGroup>(Resource.Id.UserLayout);
-            recordingLayout = view.FindViewById<ViewGroup>(Resource.Id.RecordingLayout);
-            recordingProgress = view.FindViewById<ProgressBar>(Resource.Id.RecordingProgressBar);
-            recordingTime = view.FindViewById<TextView>(Resource.Id.RecordingTimeText);
-            picUser = view.FindViewById<ImageView>(Resource.Id.StreamPicUser);
-            picGallery = view.FindViewById<BitsGallery>(Resource.Id.StreamPicGallery);
-            userNameText = view.FindViewById<TextView>(Resource.Id.StreamUserName);
+            rootView = view.FindViewById<ViewGroup>(Resource.Id.StreamRootView);
+            streamLayout = view.FindViewById<FrameLayout>(Resource.Id.StreamLayout);
+            streamProgress = view.FindViewById<ProgressBar>(Resource.Id.StreamProgressBar);
+            userLayout = view.FindViewById<ViewGroup>(Resource.Id.StreamUserLayout);
+            recordingLayout = view.FindViewById<ViewGroup>(Resource.Id.StreamRecordingLayout);
+            recordingProgress = view.FindViewById<ProgressBar>(Resource.Id.StreamRecordingView);
+            recordingTime = view.FindViewById<TextView>(Resource.Id.StreamRecordingTimeText);
+            picUser = view.FindViewById<ImageView>(Resource.Id.StreamUserImage);
+            picGallery = view.FindViewById<BitsGallery>(Resource.Id.StreamBitsGallery);
+            userNameText = view.FindViewById<TextView>(Resource.Id.StreamUserNameText);
             picGallery.Adapter = imgAdapt = new ImageAdapter(activity, picGallery);
             picGallery.OnItemClickListener = this;
             picGallery.OnDownListener = this;
             picGallery.SetSpacing((int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 3, Resources.DisplayMetrics));
-            var openSlidingMenu = view.FindViewById<View>(Resource.Id.OpenSlidingMenu);
+            var openSlidingMenu = view.FindViewById<View>(Resource.Id.StreamMenuLayout);
             openSlidingMenu.Click += (sender, args) => panelObserver.ToggleSlidingMenu();
 
             // Record bar
-            var playBitmapButton = view.FindViewById<Button>(Resource.Id.playBitmapButton);
-            var recordBottomButton = view.FindViewById<StreamBottomButton>(Resource.Id.recordBottomButton);
+            var playBitmapButton = view.FindViewById<Button>(Resource.Id.StreamRecordButton);
+            var recordBottomButton = view.FindViewById<StreamBottomButton>(Resource.Id.StreamBottomButton);
             recordingBar = new RecordingBar(this, playBitmapButton, recordBottomButton, audioOutputEnabled: true);
 
-            var stream = activity.Resources.OpenRawResource(Resource.Drawable.NoAvatar);
+            var stream = activity.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
             defaultBitmap = BitmapFactory.DecodeStream(stream);
             stream.Close();
-            profileButton = view.FindViewById<Button>(Resource.Id.StreamProfileButton);
+            profileButton = view.FindViewById<Button>(Resource.Id.StreamUserProfileButton);
             profileButton.Click += (sender, args) =>
                 {
                     if (selectedUser != null)
@@ -593,15 +593,15 @@ namespace Com.Brabebex.Gui.Panels
                         peopleInCountText.Text = total.ToString();
                     }, uiScheduler);
                 };
-            chatNameText = view.FindViewById<TextView>(Resource.Id.strm_header_text);
+            chatNameText = view.FindViewById<TextView>(Resource.Id.StreamChatNameText);
             Player.Instance.OnCompletion += PlayerHandleOnCompletion;
             Player.Instance.OnProgress += PlayerHandleOnProgress;
             Recorder.Instance.OnCompletion += RecorderHandleOnCompletion;
             Recorder.Instance.OnProgress += RecorderHandleOnProgress;
-            streamPausedText = view.FindViewById<TextView>(Resource.Id.streamPausedText);
-            streamResumedText = view.FindViewById<TextView>(Resource.Id.streamResumedText);
-            peopleInCountText = view.FindViewById<TextView>(Resource.Id.StreamPeopleInCount);
-            thanksForReg = view.FindViewById<View>(Resource.Id.strm_thanks_for_reg);
+            streamPausedText = view.FindViewById<TextView>(Resource.Id.StreamStreamPausedText);
+            streamResumedText = view.FindViewById<TextView>(Resource.Id.StreamStreamResumedText);
+            peopleInCountText = view.FindViewById<TextView>(Resource.Id.StreamPeopleInCountText);
+            thanksForReg = view.FindViewById<View>(Resource.Id.StreamThanksForRegistrationLayout);
             UpdatePanel();
             // Remove before adding so that recreating the view does not subscribe the same handler
             // twice.
