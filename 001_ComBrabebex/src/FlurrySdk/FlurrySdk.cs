@@ -8,9 +8,6 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using Android.Graphics;
-using Android.Database;
-using Android.Database.Sqlite;
-using Java.Interop;
 using Java.Lang;
  
 namespace FlurrySdk

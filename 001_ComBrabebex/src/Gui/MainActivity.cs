@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Com.Brabebex.Shared;
 using Com.Brabebex.Gui.Panels;
-using Android.Support.V4.Widget;
 using Com.Brabebex.Gui.SlidingMenu;
 using Com.Brabebex.Debug.HV;
 using TinyIoC;

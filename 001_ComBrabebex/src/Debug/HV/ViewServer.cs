@@ -1,6 +1,5 @@
 using System;
 using Android.Runtime;
-using Android.Database;
 using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;

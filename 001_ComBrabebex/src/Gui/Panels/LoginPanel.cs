@@ -13,7 +13,6 @@ using Android.Widget;
 using Android.OS;
 using Android.Util;
 using Android.Net;
-using Android.Security;
 using Android.Content.PM;
 using Android.Views.InputMethods;
 using Android.Text.Method;

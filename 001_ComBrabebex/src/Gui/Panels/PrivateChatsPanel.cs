@@ -11,7 +11,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Text;
-using Android.Text.Format;
 using Android.Views;
 using Android.Widget;
 

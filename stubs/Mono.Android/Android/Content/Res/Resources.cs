@@ -59,6 +59,8 @@ namespace Android.Content.Res
 		/// <summary>The id of "Id/Name" style references; "@+id/Name" and "@string/Name" are read too.</summary>
 		internal int IdOf(string kindAndName)
 		{
+			if (kindAndName == "@android:id/list")
+				return Android.Resource.Id.List;
 			var reference = kindAndName.TrimStart('@', '+');
 			var slash = reference.IndexOf('/');
 			var kind = reference.Substring(0, slash).ToLowerInvariant();

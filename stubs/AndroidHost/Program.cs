@@ -1,0 +1,105 @@
+// The start of the Android stand-in: a console program that does the host's part and no more. It loads
+// the app assembly into the stand-in (stubs/Mono.Android), which creates the application and starts the
+// launcher activity, then reads typed commands, one a line, and answers each on standard output.
+using System;
+using System.Globalization;
+using System.Linq;
+
+namespace Android.Host
+{
+	static class Program
+	{
+		const string Usage = "usage: AndroidHost.exe APP_ASSEMBLY DEVICE_FOLDER [MICROPHONE_WAV]";
+
+		const string Help = @"commands:
+  screen               the current activity's views, open dialogs, toasts and notifications
+  tap ID               tap the view with that id name
+  type ID TEXT         type TEXT into the view with that id name
+  row ID N             pick row N of the list or gallery with that id name
+  dialog N             press choice N of the top dialog
+  back | menu          press the Back or Menu key
+  location LAT LON     the device's position
+  notification N       open notification N
+  wait MS              wait that many milliseconds
+  quit";
+
+		static int Main(string[] args)
+		{
+			if (args.Length < 2)
+			{
+				Console.Error.WriteLine(Usage);
+				return 2;
+			}
+			var device = Device.Start(args[0], args[1], args.Length > 2 ? args[2] : null);
+			Console.WriteLine(device.Screen());
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				var words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0)
+					continue;
+				if (words[0] == "quit")
+					break;
+				try
+				{
+					Console.WriteLine(Execute(device, words));
+					Console.WriteLine("ok");
+				}
+				catch (Exception e)
+				{
+					while (e.InnerException != null)
+						e = e.InnerException;
+					Console.WriteLine("error: " + e.Message);
+				}
+				if (device.Crashed != null)
+				{
+					Console.WriteLine("the app crashed: " + device.Crashed);
+					break;
+				}
+			}
+			device.Stop();
+			return 0;
+		}
+
+		static string Execute(Device device, string[] words)
+		{
+			var rest = words.Length > 1 ? words[1] : null;
+			switch (words[0])
+			{
+				case "screen":
+					return device.Screen();
+				case "tap":
+					device.Tap(rest);
+					break;
+				case "type":
+					device.Type(rest, words.Length > 2 ? words[2] : "");
+					break;
+				case "row":
+					device.Row(rest, int.Parse(words[2]));
+					break;
+				case "dialog":
+					device.PressDialog(int.Parse(rest));
+					break;
+				case "back":
+					device.Back();
+					break;
+				case "menu":
+					device.Menu();
+					break;
+				case "location":
+					Device.SetLocation(double.Parse(rest, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
+					device.Idle();
+					break;
+				case "notification":
+					device.OpenNotification(int.Parse(rest));
+					break;
+				case "wait":
+					device.Wait(int.Parse(rest));
+					break;
+				default:
+					return Help;
+			}
+			return device.Screen();
+		}
+	}
+}
