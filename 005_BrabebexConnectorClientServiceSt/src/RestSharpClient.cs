@@ -271,7 +271,11 @@ namespace Brabebex.Connector.Client.ServiceStack
 				// A server that answered (wrong credentials and the like) is final; the cached
 				// id stands in only when the server can't be reached.
 				if (e.InnerException is InvalidOperationException && !(e.InnerException is WebException))
+				{
+					// the refused credentials are not sent again
+					SetCredentials(null);
 					throw;
+				}
 
 				user.ID = Encoding.Unicode.GetString(
 					_cacheOfQueries.Request(

@@ -12,13 +12,15 @@ namespace Brabebex.Tests
 	/// <summary>
 	/// The connector's jobs through BrabebexServiceClient and RestSharpClientFactory, against the backend stand-in.
 	/// </summary>
-	public class ConnectorTests : IClassFixture<ServerFixture>
+	[Collection("Server")]
+	public class ConnectorTests
 	{
 		readonly ServerFixture _f;
 
 		public ConnectorTests(ServerFixture fixture)
 		{
 			_f = fixture;
+			TinyIoC.TinyIoCContainer.Current.Register<ILocationProvider>(fixture.Location);
 		}
 
 		static string Id(User user)

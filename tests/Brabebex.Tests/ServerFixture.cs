@@ -7,10 +7,15 @@ using Brabebex.Connector;
 using Brabebex.Connector.Client;
 using Brabebex.Connector.Client.ServiceStack;
 using Brabebex.Server;
-using TinyIoC;
+using Xunit;
 
 namespace Brabebex.Tests
 {
+	[CollectionDefinition("Server")]
+	public sealed class ServerCollection : ICollectionFixture<ServerFixture>
+	{
+	}
+
 	/// <summary>
 	/// Starts the backend stand-in on free loopback ports and joins the connector to it as the app does.
 	/// </summary>
@@ -18,20 +23,39 @@ namespace Brabebex.Tests
 	{
 		public readonly BrabebexServer Server;
 		public readonly TestLocationProvider Location = new TestLocationProvider();
-		readonly int _tcpPort = FreePort();
+		readonly int _tcpPort;
 
 		public ServerFixture()
 		{
 			// each cache holds a pool thread while it waits to save its index
 			ThreadPool.SetMinThreads(64, 64);
-			TinyIoCContainer.Current.Register<ILocationProvider>(Location);
-			Server = new BrabebexServer(FreePort(), _tcpPort, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "channels.json"));
+			// the app finds the notice channel at the port after the API's
+			var httpPort = FreePort();
+			while (!IsFree(httpPort + 1))
+				httpPort = FreePort();
+			_tcpPort = httpPort + 1;
+			Server = new BrabebexServer(httpPort, _tcpPort, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "channels.json"));
 			Server.Start();
 		}
 
 		public void Dispose()
 		{
 			Server.Stop();
+		}
+
+		static bool IsFree(int port)
+		{
+			try
+			{
+				var listener = new TcpListener(IPAddress.Loopback, port);
+				listener.Start();
+				listener.Stop();
+				return true;
+			}
+			catch (SocketException)
+			{
+				return false;
+			}
 		}
 
 		static int FreePort()

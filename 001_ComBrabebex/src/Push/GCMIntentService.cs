@@ -68,7 +68,7 @@ namespace Com.Brabebex.Push
 			var p = TinyIoCContainer.Current.Resolve<PushNotificationsSettings>();
 			var a = TinyIoCContainer.Current.Resolve<ApplicationSettings>();
 			
-			if (t == NotificationType.NewBitNotification && a.Notifications.Contains(NotificationsEnum.NewMessages))
+			if (t == NotificationType.NewBitNotification && a.Notifications.Contains(NotificationsEnum.NewPrivateMessage))
 			{
 				if (!String.IsNullOrEmpty(bitId) && !String.IsNullOrEmpty(chatId))
 				{
@@ -86,7 +86,7 @@ namespace Com.Brabebex.Push
 					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
 				}
 			}
-			else if (t == NotificationType.NewGeoChannelNotification && a.Notifications.Contains(NotificationsEnum.NewChannels))
+			else if (t == NotificationType.NewGeoChannelNotification && a.Notifications.Contains(NotificationsEnum.NewChannelUnlocked))
 			{
 				// Channels are deduplicated by id, so repeated pushes for one channel notify only
 				// once.
@@ -101,7 +101,7 @@ namespace Com.Brabebex.Push
 					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
 				}
 			}
-			else if (t == NotificationType.ContactRegisteredNotification && a.Notifications.Contains(NotificationsEnum.FriendsJoined) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !p.FriendsJoined.Contains(userId))
+			else if (t == NotificationType.ContactRegisteredNotification && a.Notifications.Contains(NotificationsEnum.FriendJoinedBrabebex) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !p.FriendsJoined.Contains(userId))
 			{
 				p.SetFriendsJoined(userId);
 					

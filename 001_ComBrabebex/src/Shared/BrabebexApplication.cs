@@ -98,7 +98,7 @@ namespace Com.Brabebex.Shared {
                 }
 
                 string baseApiAddress = Resources.GetString(Resource.String.ServerBaseApiAddress);
-                TinyIoCContainer container = global::Brabebex.Services.Droid.BrabebexApplicationService.GetTinyIoCContainer(this, null, pushToken);
+                TinyIoCContainer container = global::Brabebex.Services.Droid.BrabebexApplicationService.GetTinyIoCContainer(this, baseApiAddress, pushToken);
 
                 BrabebexService = container.Resolve<global::Brabebex.Connector.BrabebexService>();
                 BrabebexSession = container.Resolve<global::Brabebex.Connector.Session>();

@@ -356,7 +356,7 @@ namespace Com.Brabebex.Gui.Panels
 				viewModel.Password = me.ID.ToString ();
 				viewModel.Name = me.Name;
 				
-				var gender = Gender.Unknown;
+				Gender? gender = null;
 				if (me.Gender != null) {
 					if (me.Gender.Equals("female")) {
 						gender = Gender.Female;

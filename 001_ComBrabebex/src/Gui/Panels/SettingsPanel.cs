@@ -120,7 +120,7 @@ namespace Com.Brabebex.Gui.Panels
             TextView workInBackgroundStatusText = view.FindViewById<TextView>(Resource.Id.CurrentBackgroundStatus);
             // When the status is Unset, the text keeps whatever the layout defines, and the array
             // is not indexed.
-            if (applicationSettings.WorkInBackground != WorkInBackgroundStatus.Unset)
+            if (applicationSettings.WorkInBackground != WorkInBackgroundStatus.NotSelected)
             {
                 workInBackgroundStatusText.Text = workInbackground[workInBackgroundPos];
             }

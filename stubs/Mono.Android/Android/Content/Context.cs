@@ -101,6 +101,15 @@ namespace Android.Content
 		{
 			return Device.Current.GetSharedPreferences(name);
 		}
+
+		public ContentResolver ContentResolver
+		{
+			get { return new ContentResolver(); }
+		}
+	}
+
+	public class ContentResolver : Java.Lang.Object
+	{
 	}
 
 	public sealed class ComponentName : Java.Lang.Object

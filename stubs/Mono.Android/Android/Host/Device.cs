@@ -48,7 +48,22 @@ namespace Android.Host
 
 		public string PackageName
 		{
-			get { return App.GetName().Name.ToLowerInvariant(); }
+			get { return App == null ? "device" : App.GetName().Name.ToLowerInvariant(); }
+		}
+
+		/// <summary>The device's ANDROID_ID: made at its first use, kept in the device folder.</summary>
+		internal string AndroidId
+		{
+			get
+			{
+				var file = Path.Combine(Folder, "android_id");
+				lock (_preferences)
+				{
+					if (!File.Exists(file))
+						File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
+					return File.ReadAllText(file);
+				}
+			}
 		}
 
 		public Application Application { get; private set; }
@@ -88,13 +103,14 @@ namespace Android.Host
 
 		/// <summary>
 		/// Loads the app into the stand-in: starts the UI thread, creates the application and starts the
-		/// MainLauncher activity.
+		/// MainLauncher activity. Without an app assembly the device runs only its UI thread, for the
+		/// libraries' tests.
 		/// </summary>
 		public static Device Start(string appAssemblyPath, string folder, string microphoneWav)
 		{
 			if (Current != null)
 				Current.Stop();
-			var device = new Device(Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav);
+			var device = new Device(appAssemblyPath == null ? null : Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav);
 			Current = device;
 			var ready = new ManualResetEventSlim();
 			device._uiThread = new Thread(() =>
@@ -105,7 +121,8 @@ namespace Android.Host
 			}) { IsBackground = true, Name = "main" };
 			device._uiThread.Start();
 			ready.Wait();
-			device.Run(device.Launch);
+			if (device.App != null)
+				device.Run(device.Launch);
 			device.Idle();
 			return device;
 		}

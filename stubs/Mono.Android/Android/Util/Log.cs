@@ -157,5 +157,15 @@ namespace Android.Provider
 	public static class Settings
 	{
 		public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
+
+		public static class Secure
+		{
+			public const string AndroidId = "android_id";
+
+			public static string GetString(Content.ContentResolver resolver, string name)
+			{
+				return name == AndroidId ? Host.Device.Current.AndroidId : null;
+			}
+		}
 	}
 }
