@@ -87,8 +87,8 @@ namespace Android.Content.Res
 		XElement Value(string kind, int id)
 		{
 			XElement element;
-			var name = EntryName(id);
-			if (name == null || !_values.TryGetValue(kind + "/" + name, out element))
+			KeyValuePair<string, string> name;
+			if (!_names.TryGetValue(id, out name) || Kind(name.Key) != kind || !_values.TryGetValue(kind + "/" + name.Value, out element))
 				throw new NotFoundException("Resource ID #0x" + id.ToString("x") + " (" + kind + ")");
 			return element;
 		}
