@@ -2327,6 +2327,18 @@ namespace Com.Brabebex {
 			// aapt resource value: 0x7f0a008c
 			public const int TutorialStep4Text = 2131361932;
 			
+			// aapt resource value: 0x7f0a00b9
+			public const int CrashDialogTitle = 2131361977;
+			
+			// aapt resource value: 0x7f0a00ba
+			public const int CrashDialogMessage = 2131361978;
+			
+			// aapt resource value: 0x7f0a00bb
+			public const int CrashDialogPositiveButton = 2131361979;
+			
+			// aapt resource value: 0x7f0a00bc
+			public const int CrashDialogNegativeButton = 2131361980;
+			
 			private String() {
 			}
 		}

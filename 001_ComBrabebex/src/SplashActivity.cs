@@ -17,7 +17,6 @@ using Brabebex.Connector.Client.Model;
 using TinyIoC;
 
 using Brabebex.Services;
-using Brabebex.Connector.Cache;
 using Com.Brabebex.Shared.CrashManager;
 
 namespace Com.Brabebex
@@ -67,7 +66,7 @@ namespace Com.Brabebex
 				
 				Session session = app.BrabebexSession;
 				CrashManager.AddDeviceId(session.DeviceID);
-				session.QueryAvailableChatsAsync(Chat.Type.Unknown).ContinueWith(channelsTask => {
+				session.QueryAvailableChatsAsync(Chat.Type.Public).ContinueWith(channelsTask => {
 					 if (channelsTask.Exception != null)
 					 {
 						if (channelsTask.Exception.InnerException is RestApiException)

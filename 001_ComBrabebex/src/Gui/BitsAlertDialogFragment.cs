@@ -15,7 +15,7 @@ namespace Com.Brabebex.Gui
 	/// Custom-layout alert with up to three positive buttons, an optional negative button, title,
 	/// message and icon.
 	/// </summary>
-	public class BitsAlertDialogFragment : DialogFragment
+	public class BitsAlertDialogFragment : Android.Support.V4.App.DialogFragment
 	{
 		internal class CancelListener : Java.Lang.Object, IDialogInterfaceOnCancelListener
 		{

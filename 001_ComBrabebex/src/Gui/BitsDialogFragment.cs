@@ -11,7 +11,7 @@ namespace Com.Brabebex.Gui
 	/// Single-choice list, checkbox list or multi-choice dialog whose inputs travel in the fragment
 	/// arguments bundle.
 	/// </summary>
-	public class BitsDialogFragment : DialogFragment
+	public class BitsDialogFragment : Android.Support.V4.App.DialogFragment
 	{
 		internal class PositiveListener : Java.Lang.Object, IDialogInterfaceOnClickListener
 		{

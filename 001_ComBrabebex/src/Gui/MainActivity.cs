@@ -10,7 +10,6 @@ using Com.Brabebex.Gui.SlidingMenu;
 using Com.Brabebex.Debug.HV;
 using TinyIoC;
 using Brabebex.Connector.Client.Model;
-using Com.Brabebex.Gui.Widgets;
 using Android.Support.V4.View;
 using Android.Content;
 using Android.Support.V4.App;
@@ -44,7 +43,7 @@ namespace Com.Brabebex.Gui {
                 // A launch that carries extras but did not come through the splash screen is sent
                 // back there with the same extras, so deep links and notifications still pass
                 // through start-up.
-                bool fromSplash = extras.GetBoolean(Gui.SplashActivity.FromSplash);
+                bool fromSplash = extras.GetBoolean(SplashActivity.FromSplash);
                 if (!fromSplash) {
                     Intent profileIntent = new Intent();
                     profileIntent.SetClass(this, typeof(SplashActivity));
@@ -142,19 +141,17 @@ namespace Com.Brabebex.Gui {
         }
 
         public override bool OnKeyDown([GeneratedEnum] Android.Views.Keycode keyCode, Android.Views.KeyEvent ev) {
-            // Back and Menu are only handled when the base class did not already consume the key.
-            bool propagate = base.OnKeyDown(keyCode, ev);
-            if (!propagate) {
-                // Back is consumed only when the controller says it handled it; otherwise the
-                // activity falls back to the default behaviour.
-                if (keyCode == Android.Views.Keycode.Back && panelsController.OnBackPressed()) {
-                    return true;
-                }
-                if (keyCode == Android.Views.Keycode.Menu) {
-                    Toggle();
-                }
+            // Back and Menu go to the panels and the menu before the base class, which would take them.
+            // Back is consumed only when the controller says it handled it; otherwise the
+            // activity falls back to the default behaviour.
+            if (keyCode == Android.Views.Keycode.Back && panelsController.OnBackPressed()) {
+                return true;
             }
-            return propagate;
+            if (keyCode == Android.Views.Keycode.Menu) {
+                Toggle();
+                return true;
+            }
+            return base.OnKeyDown(keyCode, ev);
         }
 
 

@@ -82,7 +82,7 @@ namespace Com.Brabebex.Gui
 					} else {
 						this.Visibility = ViewStates.Visible;
 					}
-					if (playState == PlayState.PlayStateProcessing) {
+					if (playState == PlayState.Paused) {
 						SetText (Resource.String.StreamPlayText);
 						Android.Graphics.Drawables.Drawable topDrawable = this.Resources.GetDrawable (Resource.Drawable.StreamPlayButton);
 						this.SetCompoundDrawablesWithIntrinsicBounds (null, topDrawable, null, null);

@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using Com.Brabebex.Exceptions;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Com.Brabebex.Push;

@@ -136,7 +136,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
         ShowProgressBar();
         // Captured here, on the UI thread, before any continuation runs elsewhere.
         var uiContext = TaskScheduler.FromCurrentSynchronizationContext();
-        queryAvailableChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.PublicChat);
+        queryAvailableChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.Public);
         // This continuation has no scheduler argument, so it runs off the UI thread. The failure
         // path therefore goes through RunOnUiThread, while the nested geo continuation is posted
         // to uiContext.
@@ -149,7 +149,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
                 if (publicChats == queryAvailableChatsTask && !publicChats.IsFaulted)
                 {
                     List<Chat> availableChannelsList = publicChats.Result.ToList();
-                    queryAvailableChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.GeoChat);
+                    queryAvailableChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.GeoEnabled);
                     queryAvailableChatsTask.ContinueWith(
                         geoChats =>
                         {
@@ -196,7 +196,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
     {
         ShowProgressBar();
         var uiContext = TaskScheduler.FromCurrentSynchronizationContext();
-        queryLockedChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.PrivateChat);
+        queryLockedChatsTask = panelObserver.Session.QueryAvailableChatsAsync(Chat.Type.GeoDisabled);
         queryLockedChatsTask.ContinueWith(
             geoChats =>
             {
@@ -482,7 +482,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
             userCountTextView.Text = channel.UsersCount.ToString();
 
             // dodanie ikonki dla nowego czatu
-            if (filter == ChannelsFilter.AvailableChannels && channel.ChatType != Chat.Type.PublicChat && !channel.Visited)
+            if (filter == ChannelsFilter.AvailableChannels && channel.ChatType != Chat.Type.Public && !channel.Visited)
             {
                 newChatIcon.Visibility = ViewStates.Visible;
             }
@@ -508,7 +508,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
 
             // Public channels show the geo icon and no distance; all others show the distance, or
             // "-" when it is unknown.
-            if (channel.ChatType == Chat.Type.PublicChat)
+            if (channel.ChatType == Chat.Type.Public)
             {
                 distanceIcon.Visibility = ViewStates.Gone;
                 distTextView.Visibility = ViewStates.Gone;

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Com.Brabebex;
-using Com.Brabebex.Gui.Utils;
 
 namespace Com.Brabebex.Gui.Panels
 {

@@ -13,6 +13,8 @@ using System.Threading.Tasks;
 
 using Brabebex.Connector;
 using Brabebex.Connector.Client.Model;
+using Bit = Brabebex.Connector.Bit;
+using User = Brabebex.Connector.User;
 using Brabebex.Services;
 using Com.Brabebex.Push;
 using Android.Graphics.Drawables;
@@ -373,7 +375,7 @@ namespace Com.Brabebex.Gui.Panels
 
 			// Audio plays only while the recording bar is hidden, so playback never overlaps
 			// recording.
-			if (recordingBar.RecordingBarState == RecordingBar.State.Hidden) {
+			if (recordingBar.RecordingBarState == RecordingBarState.Playing) {
 				// cancel other plays, we cannot play them together
 				Player.Instance.CancelAsync();
 				// Start the new play

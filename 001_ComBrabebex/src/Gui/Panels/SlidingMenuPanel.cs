@@ -10,8 +10,6 @@ using System.Collections.Generic;
 using Com.Brabebex.Shared;
 using Android.Graphics;
 using Android.Support.V4.View;
-using Com.Brabebex.Gui.Widgets;
-using Com.Brabebex.Gui.Animator;
 using Brabebex.Connector.Client.Model;
 
 namespace Com.Brabebex.Gui.Panels {

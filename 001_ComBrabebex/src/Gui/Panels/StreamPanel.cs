@@ -21,6 +21,8 @@ using Com.Brabebex.Shared;
 using Com.Brabebex.Shared.Sound;
 using Brabebex.Connector;
 using Brabebex.Connector.Client.Model;
+using Bit = Brabebex.Connector.Bit;
+using User = Brabebex.Connector.User;
 
 namespace Com.Brabebex.Gui.Panels
 {
@@ -541,7 +543,7 @@ namespace Com.Brabebex.Gui.Panels
             // Record bar
             var playBitmapButton = view.FindViewById<Button>(Resource.Id.StreamRecordButton);
             var recordBottomButton = view.FindViewById<StreamBottomButton>(Resource.Id.StreamBottomButton);
-            recordingBar = new RecordingBar(this, playBitmapButton, recordBottomButton, audioOutputEnabled: true);
+            recordingBar = new RecordingBar(this, playBitmapButton, recordBottomButton, showPlayPause: true);
 
             var stream = activity.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
             defaultBitmap = BitmapFactory.DecodeStream(stream);
@@ -894,7 +896,7 @@ namespace Com.Brabebex.Gui.Panels
         {
             // Plays only while the record bar is in its play state, so playback is not restarted
             // while recording or paused there.
-            if (recordingBar.RecordingBarState == RecordingBar.PlayBarState.Play)
+            if (recordingBar.RecordingBarState == RecordingBarState.Playing)
             {
                 Player.Instance.CancelAsync();
                 currentAudio = imgAdapt.GetBit(imgAdapt.SelectedItem).QueryAudioAsync();

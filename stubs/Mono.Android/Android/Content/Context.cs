@@ -102,14 +102,39 @@ namespace Android.Content
 			return Device.Current.GetSharedPreferences(name);
 		}
 
+		/// <summary>The app's private files: "files" in the device folder.</summary>
+		public Java.IO.File FilesDir
+		{
+			get
+			{
+				var path = Path.Combine(Device.Current.Folder, "files");
+				Directory.CreateDirectory(path);
+				return new Java.IO.File(path);
+			}
+		}
+
 		public ContentResolver ContentResolver
 		{
 			get { return new ContentResolver(); }
 		}
 	}
 
+	/// <summary>
+	/// The content providers: only the address book, read from contacts.txt in the device folder, one
+	/// entry a line as "name|phone|e-mail" (either may be empty).
+	/// </summary>
 	public class ContentResolver : Java.Lang.Object
 	{
+		public Database.ICursor Query(Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+		{
+			var file = Path.Combine(Device.Current.Folder, "contacts.txt");
+			var column = uri == Provider.ContactsContract.CommonDataKinds.Phone.ContentUri ? 1 : 2;
+			var rows = (File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+				.Select(x => x.Split('|'))
+				.Where(x => x.Length > column && x[column].Trim().Length > 0)
+				.Select(x => new[] { x[0].Trim(), x[column].Trim() });
+			return new Database.Rows(new[] { Provider.ContactsContract.Contacts.InterfaceConsts.DisplayName, "data1" }, rows.ToList());
+		}
 	}
 
 	public sealed class ComponentName : Java.Lang.Object
@@ -122,6 +147,10 @@ namespace Android.Content
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
 		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+		public const string ActionSend = "android.intent.action.SEND";
+		public const string ExtraEmail = "android.intent.extra.EMAIL";
+		public const string ExtraSubject = "android.intent.extra.SUBJECT";
+		public const string ExtraText = "android.intent.extra.TEXT";
 
 		Bundle _extras;
 

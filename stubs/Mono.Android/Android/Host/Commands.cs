@@ -71,7 +71,7 @@ namespace Android.Host
 				if (list != null)
 					list.PerformItemClick(list.RowAt(position), position, list.IdAt(position));
 				else
-					view.PerformItemClick(view.GetChildAt(position), position, position);
+					view.PerformItemClick(null, position, view.RawAdapter.GetItemId(position));
 			});
 			Idle();
 		}

@@ -153,11 +153,15 @@ namespace Android.Host
 		}
 
 		/// <summary>
-		/// An exception that reached the UI thread's loop ends the app, as on a phone.
+		/// An exception that reached the UI thread's loop ends the app, as on a phone, unless the app's
+		/// handler takes it.
 		/// </summary>
 		internal void Crash(Exception e)
 		{
-			WriteLog("E/AndroidRuntime: FATAL EXCEPTION: main" + System.Environment.NewLine + e);
+			var handled = Runtime.AndroidEnvironment.RaiseUnhandled(e);
+			WriteLog("E/AndroidRuntime: " + (handled ? "handled" : "FATAL") + " EXCEPTION: main" + System.Environment.NewLine + e);
+			if (handled)
+				return;
 			Crashed = e;
 			Looper.MainLooper.Quit();
 		}

@@ -82,6 +82,33 @@ namespace Android.Runtime
 		}
 	}
 
+	public sealed class RaiseThrowableEventArgs : EventArgs
+	{
+		internal RaiseThrowableEventArgs(Exception e)
+		{
+			Exception = e;
+		}
+
+		public Exception Exception { get; private set; }
+
+		public bool Handled { get; set; }
+	}
+
+	/// <summary>Tells the app of an exception that reached the UI thread's loop.</summary>
+	public static class AndroidEnvironment
+	{
+		public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
+
+		internal static bool RaiseUnhandled(Exception e)
+		{
+			var args = new RaiseThrowableEventArgs(e);
+			var raiser = UnhandledExceptionRaiser;
+			if (raiser != null)
+				raiser(null, args);
+			return args.Handled;
+		}
+	}
+
 	public static class JNINativeWrapper
 	{
 		public static Delegate CreateDelegate(Delegate dlg)

@@ -28,7 +28,7 @@ namespace Android.Widget
 
 	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
 	{
-		readonly List<Action> _observers = new List<Action>();
+		readonly List<Database.DataSetObserver> _observers = new List<Database.DataSetObserver>();
 
 		protected BaseAdapter()
 		{
@@ -47,15 +47,15 @@ namespace Android.Widget
 		public virtual void NotifyDataSetChanged()
 		{
 			foreach (var observer in _observers.ToList())
-				observer();
+				observer.OnChanged();
 		}
 
-		internal void RegisterObserver(Action observer)
+		public void RegisterDataSetObserver(Database.DataSetObserver observer)
 		{
 			_observers.Add(observer);
 		}
 
-		internal void UnregisterObserver(Action observer)
+		public void UnregisterDataSetObserver(Database.DataSetObserver observer)
 		{
 			_observers.Remove(observer);
 		}
@@ -155,12 +155,28 @@ namespace Android.Widget
 	{
 		internal const int VisibleRows = 20;
 
+		sealed class Observer : Database.DataSetObserver
+		{
+			readonly AbsListView _list;
+
+			public Observer(AbsListView list)
+			{
+				_list = list;
+			}
+
+			public override void OnChanged()
+			{
+				_list.RequestRows();
+			}
+		}
+
+		readonly Observer _observer;
 		IListAdapter _adapter;
 		int _first;
 		bool _layoutPending;
 
-		protected AbsListView(Context context) : base(context) { }
-		protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+		protected AbsListView(Context context) : base(context) { _observer = new Observer(this); }
+		protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { _observer = new Observer(this); }
 
 		public override IListAdapter Adapter
 		{
@@ -169,11 +185,11 @@ namespace Android.Widget
 			{
 				var old = _adapter as BaseAdapter;
 				if (old != null)
-					old.UnregisterObserver(RequestRows);
+					old.UnregisterDataSetObserver(_observer);
 				_adapter = value;
 				var adapter = _adapter as BaseAdapter;
 				if (adapter != null)
-					adapter.RegisterObserver(RequestRows);
+					adapter.RegisterDataSetObserver(_observer);
 				_first = 0;
 				LayoutRows();
 			}
