@@ -1,7 +1,7 @@
 // Stand-in for the app's backend server, which can't be had: an in-memory server on 127.0.0.1 that does
-// the real work of what RestSharpClient and NotificationListener call. The API and the uploads share one
-// HTTP address; media are served back from it under media/. JSON uses the [DataMember] names of the
-// connector's Model classes.
+// the real work of what RestSharpClient and NotificationListener call, and takes the crash reports.
+// The API and the uploads share one HTTP address; media are served back from it under media/. JSON
+// uses the [DataMember] names of the connector's Model classes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -79,6 +79,7 @@ namespace Brabebex.Server
 		readonly List<BitRecord> _bits = new List<BitRecord>();
 		readonly List<AvatarRecord> _avatars = new List<AvatarRecord>();
 		readonly List<string[]> _reports = new List<string[]>();
+		readonly List<Dictionary<string, string>> _crashes = new List<Dictionary<string, string>>();
 		int _lastId;
 		HttpListener _http;
 
@@ -133,6 +134,12 @@ namespace Brabebex.Server
 		public IList<string[]> Reports
 		{
 			get { lock (_lock) return _reports.ToList(); }
+		}
+
+		/// <summary>The crash reports apps sent: their form fields (raw, app_id, device_id, ...).</summary>
+		public IList<Dictionary<string, string>> Crashes
+		{
+			get { lock (_lock) return _crashes.ToList(); }
 		}
 
 		public void Start()
@@ -404,6 +411,11 @@ namespace Brabebex.Server
 						response.AddHeader("Location", avatar.Model.Url);
 						return "";
 					}
+				case "POST crashes":
+					_crashes.Add(Encoding.UTF8.GetString(body).Split('&').Select(x => x.Split(new[] { '=' }, 2))
+						.ToDictionary(x => Uri.UnescapeDataString(x[0].Replace('+', ' ')), x => x.Length > 1 ? Uri.UnescapeDataString(x[1].Replace('+', ' ')) : ""));
+					response.StatusCode = 201;
+					return "";
 				case "GET media/bits/*":
 					return _bits.First(x => x.Model.Url.EndsWith("/" + path[2])).Audio;
 				case "GET media/avatars/*":
