@@ -18,15 +18,17 @@ namespace Com.Brabebex.Shared.CrashManager {
 		static string filesPath;
 		static string deviceId;
 		static bool offering;
+		static bool handling;
 
 		public static void Register (Context context, string urlString, string appId) {
 			Register (context, urlString, appId, null);
 		}
 
 		public static void Register (Context context, string urlString, string appId, CrashManagerListener listener) {
-			if (filesPath == null) {
-				filesPath = Path.Combine (context.FilesDir.AbsolutePath, "crashes");
-				Directory.CreateDirectory (filesPath);
+			filesPath = Path.Combine (context.FilesDir.AbsolutePath, "crashes");
+			Directory.CreateDirectory (filesPath);
+			if (!handling) {
+				handling = true;
 				AndroidEnvironment.UnhandledExceptionRaiser += (sender, e) => SaveException (e.Exception);
 				AppDomain.CurrentDomain.UnhandledException += (sender, e) => SaveException ((Exception)e.ExceptionObject);
 			}
