@@ -20,6 +20,7 @@ namespace Android.Host
   back | menu          press the Back or Menu key
   location LAT LON     the device's position
   notification N       open notification N
+  photo FILE           the image file the phone's picker hands back
   wait MS              wait that many milliseconds
   quit";
 
@@ -92,6 +93,9 @@ namespace Android.Host
 					break;
 				case "notification":
 					device.OpenNotification(int.Parse(rest));
+					break;
+				case "photo":
+					device.PickedFile = rest;
 					break;
 				case "wait":
 					device.Wait(int.Parse(rest));

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -88,6 +89,30 @@ namespace Com.Brabebex.Gui.Panels
 		protected void ShowMessage (string message)
 		{
 			Toast.MakeText (Activity, message, ToastLength.Short).Show ();
+		}
+
+		/// <summary>
+		/// Runs a call to the server behind a progress dialog holding progressText. After it, on the UI
+		/// thread, a toast says doneText and done runs, or a dialog says failedText (0: nothing is said);
+		/// nothing at all once the panel has left its activity.
+		/// </summary>
+		protected void RunWithProgress (Func<Task> call, int progressText, int doneText, int failedText, Action done = null)
+		{
+			var progressDialog = ProgressDialog.Show (Activity, "", Resources.GetString (progressText), true, false);
+			call ().ContinueWith (task => {
+				progressDialog.Dismiss ();
+				if (Activity == null)
+					return;
+				if (task.Exception != null || task.IsCanceled) {
+					if (failedText != 0)
+						Shared.Utils.ShowDialog (Activity, failedText);
+					return;
+				}
+				if (doneText != 0)
+					ShowMessage (doneText);
+				if (done != null)
+					done ();
+			}, TaskScheduler.FromCurrentSynchronizationContext ());
 		}
 	}
 }

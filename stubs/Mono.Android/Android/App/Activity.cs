@@ -330,7 +330,8 @@ namespace Android.Host
 
 		/// <summary>
 		/// Starts the activity that the intent names or whose [IntentFilter] takes it, after the current
-		/// message, as Android does. Intents that no activity takes are recorded in StartedIntents.
+		/// message, as Android does. Intents that no activity takes are recorded in StartedIntents; an image
+		/// picker's (GET_CONTENT or PICK of image/*) then comes back with PickedFile.
 		/// </summary>
 		internal void StartActivity(Context from, Intent intent, int requestCode)
 		{
@@ -341,9 +342,23 @@ namespace Android.Host
 				WriteLog("I/ActivityManager: START " + intent + " (no activity of the app)");
 				lock (StartedIntents)
 					StartedIntents.Add(intent);
+				if (requestCode >= 0 && from is Activity && intent.Type == "image/*"
+					&& (intent.Action == Intent.ActionGetContent || intent.Action == Intent.ActionPick))
+					Looper.MainLooper.Post(() => PickImage((Activity)from, requestCode), 0, null);
 				return;
 			}
 			Looper.MainLooper.Post(() => Launch(from as Activity, type, intent, requestCode), 0, null);
+		}
+
+		/// <summary>The image file the phone's picker hands back (the host names it); null cancels the picker.</summary>
+		public string PickedFile { get; set; }
+
+		void PickImage(Activity to, int requestCode)
+		{
+			var file = PickedFile;
+			var data = file == null ? null : new Intent { Data = Net.Uri.FromFile(new Java.IO.File(file)) };
+			WriteLog("I/ActivityManager: the picker hands back " + (file ?? "nothing"));
+			to.PerformActivityResult(requestCode, file == null ? Result.Canceled : Result.Ok, data);
 		}
 
 		void Launch(Activity from, Type type, Intent intent, int requestCode)

@@ -151,6 +151,9 @@ namespace Android.Content
 		public const string ExtraEmail = "android.intent.extra.EMAIL";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string ExtraText = "android.intent.extra.TEXT";
+		public const string ActionSendto = "android.intent.action.SENDTO";
+		public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+		public const string ActionPick = "android.intent.action.PICK";
 
 		Bundle _extras;
 

@@ -121,6 +121,17 @@ namespace Android.Net
 			return new Uri(uriString);
 		}
 
+		/// <summary>A file's address: file:///path.</summary>
+		public static Uri FromFile(Java.IO.File file)
+		{
+			return new Uri("file://" + System.Uri.EscapeUriString(file.AbsolutePath));
+		}
+
+		public string Path
+		{
+			get { return _uri == null ? null : System.Uri.UnescapeDataString(_uri.AbsolutePath); }
+		}
+
 		public string Scheme
 		{
 			get { return _uri == null ? null : _uri.Scheme; }
