@@ -66,7 +66,7 @@ namespace Com.Brabebex.Shared.Sound
 
         public PlaybackState PlaybackState
         {
-            get { return audioPlayer.PlayState; }
+            get { return (PlaybackState)audioPlayer.PlayState; }
         }
 
         public void Release()

@@ -70,7 +70,7 @@ namespace Com.Brabebex.Shared.Sound
 
         public RecordingState RecordingState 
         {
-            get { return audioRecorder.RecordingState; }
+            get { return (RecordingState)audioRecorder.RecordingState; }
         }
         #endregion
 

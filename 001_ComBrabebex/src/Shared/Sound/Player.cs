@@ -270,11 +270,12 @@ namespace Com.Brabebex.Shared.Sound
                 nativePlayer.Play();
 
                 int count = 0;
+                int s = 0;
                 while (count < nativePlayer.MinBufferSize)
                 {
-                    int s = DecodeNextPacket();
-                    // A negative count means end of stream, where DecodeNextPacket has already
-                    // stopped playback.
+                    s = DecodeNextPacket();
+                    // A negative count means end of stream; while pre-filling, DecodeNextPacket
+                    // leaves stopping to this method.
                     if (s < 0)
                         break;
                     count += s;
@@ -289,7 +290,14 @@ namespace Com.Brabebex.Shared.Sound
                 }
                 else
                 {
-                    state = State.Playing;
+                    // A clip shorter than the pre-fill is at its end already: it plays out and
+                    // completes.
+                    lock (this)
+                    {
+                        state = State.Playing;
+                        if (s < 0)
+                            Stop();
+                    }
                     Console.WriteLine("Playing.");
                 }
             }
@@ -307,18 +315,21 @@ namespace Com.Brabebex.Shared.Sound
             try
             {
                 Console.WriteLine("Stop(), PlaybackState: {0}", nativePlayer.PlaybackState);
-                // Only a Playing player is stopped normally; any other state reports an
+                // Only a Playing or Paused player is stopped normally; any other state reports an
                 // InvalidOperationException through OnCompletion.
-                if (nativePlayer != null && state == State.Playing &&
+                if (nativePlayer != null && (state == State.Playing || state == State.Paused) &&
                     (nativePlayer.PlaybackState == PlaybackState.Playing ||
                      nativePlayer.PlaybackState == PlaybackState.Paused ||
                      nativePlayer.PlaybackState == PlaybackState.Stopped))
                 {
                     state = State.Stopped;
                     nativePlayer.Stop();
-                    nativePlayer.Flush();
+                    // A cancel drops what is queued; at end of stream the track plays it out.
                     if (fromCancel)
+                    {
+                        nativePlayer.Flush();
                         FireOnCompletion(new PlayerResult(new OperationCanceledException()));
+                    }
                     else
                         FireOnCompletion(new PlayerResult());
                 }
@@ -418,8 +429,10 @@ namespace Com.Brabebex.Shared.Sound
                 if (finish)
                 {
                     Console.WriteLine("PLAYBACK FINISH");
-                    // End of stream stops playback and raises the normal completion event.
-                    Stop();
+                    // End of stream stops playback and raises the normal completion event; while
+                    // pre-filling or paused, Start or Resume stops it instead.
+                    if (state == State.Playing)
+                        Stop();
                     return -1;
                 }
 

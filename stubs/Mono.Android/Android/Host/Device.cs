@@ -94,7 +94,25 @@ namespace Android.Host
 		{
 			if (Current != null)
 				Current.Stop();
-			var device = new Device(Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav);
+			var device = StartUiThread(new Device(Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav));
+			device.Run(device.Launch);
+			device.Idle();
+			return device;
+		}
+
+		/// <summary>
+		/// A device with no app, for tests of app parts that need only the phone (the microphone and
+		/// speaker): the UI thread with the main Looper runs and Current is set; no application, no activity.
+		/// </summary>
+		public static Device StartHeadless(string folder, string microphoneWav)
+		{
+			if (Current != null)
+				Current.Stop();
+			return StartUiThread(new Device(null, folder, microphoneWav));
+		}
+
+		static Device StartUiThread(Device device)
+		{
 			Current = device;
 			var ready = new ManualResetEventSlim();
 			device._uiThread = new Thread(() =>
@@ -105,8 +123,6 @@ namespace Android.Host
 			}) { IsBackground = true, Name = "main" };
 			device._uiThread.Start();
 			ready.Wait();
-			device.Run(device.Launch);
-			device.Idle();
 			return device;
 		}
 

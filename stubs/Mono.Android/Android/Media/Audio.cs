@@ -100,13 +100,14 @@ namespace Android.Media
 				SetNotice(() => listener.OnPeriodicNotification(_track));
 			}
 
+			/// <summary>Blocks while the buffer is full, unless the track is stopped: a paused track keeps its data.</summary>
 			public int Write(short[] data, int offset, int size)
 			{
 				lock (Lock)
 				{
 					for (var i = 0; i < size; i++)
 					{
-						while (_buffer.Count >= _capacity && _track.PlayState == PlayState.Playing)
+						while (_buffer.Count >= _capacity && _track.PlayState != PlayState.Stopped)
 							Monitor.Wait(Lock);
 						if (_buffer.Count >= _capacity)
 							return i;
@@ -202,10 +203,10 @@ namespace Android.Media
 			_output.Start();
 		}
 
+		/// <summary>What was written and not yet played stays, for Play to go on with; Flush drops it.</summary>
 		public void Pause()
 		{
 			PlayState = PlayState.Paused;
-			_output.Flush();
 		}
 
 		/// <summary>What was written is still played out, then the track stops.</summary>

@@ -21,9 +21,9 @@ namespace Com.Brabebex.Shared.Sound.Speex
         public void Decode(byte[] inData, int inCount, short[] outData, ref int outCount)
         {
 
-            // On entry outCount holds nothing the native call reads; it is overwritten with the
+            // On entry outCount is the capacity of outData in samples; it is overwritten with the
             // number of samples produced.
-            int ret = SpeexNative.SpeexDecoder_decode(slot, inData, inCount, outData, out outCount);
+            int ret = SpeexNative.SpeexDecoder_decode(slot, inData, inCount, outData, ref outCount);
 
             Errors.CheckSpeexError(ret);
         }

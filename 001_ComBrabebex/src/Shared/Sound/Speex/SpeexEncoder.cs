@@ -24,7 +24,7 @@ namespace Com.Brabebex.Shared.Sound.Speex
 
             // Frame size is read back from the native encoder rather than assumed, so callers
             // should size input buffers from FrameSize.
-            Errors.CheckSpeexError(SpeexNative.SpeexEncoder_getFrameSize(slot, out frameSize));
+            Errors.CheckSpeexError(SpeexNative.SpeexEncoder_getFrameSize(slot, ref frameSize));
         }
 
 
@@ -40,6 +40,17 @@ namespace Com.Brabebex.Shared.Sound.Speex
             int ret = SpeexNative.SpeexEncoder_encode(slot, inData, inCount, outData, ref outCount);
 
             Errors.CheckSpeexError(ret);
+        }
+
+        /// <summary>
+        /// The Speex header packet (80 bytes) of a stream whose packets hold framesPerPacket frames.
+        /// </summary>
+        public byte[] Header(int framesPerPacket)
+        {
+            var header = new byte[80];
+            int length = header.Length;
+            Errors.CheckSpeexError(SpeexNative.SpeexEncoder_getHeader(slot, framesPerPacket, header, ref length));
+            return header;
         }
 
         public void Dispose()

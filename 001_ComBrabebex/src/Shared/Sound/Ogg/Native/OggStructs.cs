@@ -4,20 +4,20 @@ namespace Com.Brabebex.Shared.Sound.Ogg.Native
 {
 	/// <summary>
 	/// Mirrors native libogg structs field by field; the field order and types must match the
-	/// native layout exactly.
+	/// native layout exactly. For the 64-bit ABI of these machines: C long is long, size_t is UIntPtr.
 	/// </summary>
 	public struct ogg_iovec_t
 	{
 		public IntPtr iov_base;
-		public uint iov_len;
+		public UIntPtr iov_len;
 	}
 
 	public struct ogg_packet
 	{
 		public IntPtr packet;
-		public int bytes;
-		public int b_o_s;
-		public int e_o_s;
+		public long bytes;
+		public long b_o_s;
+		public long e_o_s;
 		public long granulepos;
 		public long packetno;
 	}
@@ -25,23 +25,23 @@ namespace Com.Brabebex.Shared.Sound.Ogg.Native
 	public struct ogg_page
 	{
 		public IntPtr header;
-		public int header_len;
+		public long header_len;
 		public IntPtr body;
-		public int body_len;
+		public long body_len;
 	}
 
 	public unsafe struct ogg_stream_state
 	{
 		public IntPtr body_data;
-		public int body_storage;
-		public int body_fill;
-		public int body_returned;
+		public long body_storage;
+		public long body_fill;
+		public long body_returned;
 		public IntPtr lacing_vals;
 		public IntPtr granule_vals;
-		public int lacing_storage;
-		public int lacing_fill;
-		public int lacing_packet;
-		public int lacing_returned;
+		public long lacing_storage;
+		public long lacing_fill;
+		public long lacing_packet;
+		public long lacing_returned;
 		/// <summary>
 		/// A fixed 282-byte buffer inline in the struct, so the layout matches the native one.
 		/// </summary>
@@ -49,8 +49,8 @@ namespace Com.Brabebex.Shared.Sound.Ogg.Native
 		public int header_fill;
 		public int e_o_s;
 		public int b_o_s;
-		public int serialno;
-		public int pageno;
+		public long serialno;
+		public long pageno;
 		public long packetno;
 		public long granulepos;
 	}
@@ -68,10 +68,10 @@ namespace Com.Brabebex.Shared.Sound.Ogg.Native
 
 	public struct oggpack_buffer
 	{
-		public int endbyte;
+		public long endbyte;
 		public int endbit;
 		public IntPtr buffer;
 		public IntPtr ptr;
-		public int storage;
+		public long storage;
 	}
 }

@@ -35,6 +35,13 @@ namespace Com.Brabebex.Shared.Sound.Speex.LowLevel
 		[DllImport (LibName, EntryPoint = "SpeexEncoder_encode", CallingConvention = CallingConvention.Cdecl)]
 		public static extern int SpeexEncoder_encode (int slot, short[] input_frame, int input_frame_length, byte[] output_frame, ref int output_frame_length);
 
+		/// <summary>
+		/// Writes the Speex header packet of this encoder's stream; output_length is capacity in and
+		/// bytes written out.
+		/// </summary>
+		[DllImport (LibName, EntryPoint = "SpeexEncoder_getHeader", CallingConvention = CallingConvention.Cdecl)]
+		public static extern int SpeexEncoder_getHeader (int slot, int frames_per_packet, byte[] output, ref int output_length);
+
 		[DllImport (LibName, EntryPoint = "SpeexDecoder_allocate", CallingConvention = CallingConvention.Cdecl)]
 		public static extern int SpeexDecoder_allocate ();
 

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Com.Brabebex.Shared.Sound;
+using Xunit;
+
+namespace Brabebex.Tests
+{
+	[CollectionDefinition("Sound", DisableParallelization = true)]
+	public class SoundCollection
+	{
+	}
+
+	/// <summary>
+	/// Voice clips through Recorder.Instance and Player.Instance as the panels use them, on the
+	/// stand-in's microphone (a spoken WAV) and speaker (speaker.wav), in real time.
+	/// </summary>
+	[Collection("Sound")]
+	public class SoundTests
+	{
+		[Fact]
+		public void RecordsTwoSecondsEncodesDecodesAndPlaysThem()
+		{
+			var recording = Phone.Record(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(2), r => r.StopAsync());
+			var result = recording.Result;
+			Assert.False(result.HasError, result.Error?.ToString());
+			Assert.InRange(result.Duration.TotalSeconds, 1.7, 2.4);
+			Assert.True(recording.EventsOnUiThread);
+			Assert.InRange(recording.Progress.Count, 10, 25);
+			Assert.Equal(TimeSpan.FromSeconds(60), recording.Progress.Last().Limit);
+
+			// an Ogg Speex clip: header page, comment page, audio pages up to the end-of-stream page
+			var pages = Pages(result.Audio);
+			Assert.Equal("Speex   ", Encoding.ASCII.GetString(result.Audio, pages[0].Body, 8));
+			Assert.Equal(80, pages[0].Length);
+			Assert.True(pages.Count >= 3);
+			Assert.True(pages.Last().EndOfStream);
+			Assert.Equal(result.Duration.TotalSeconds, pages.Last().Granule / 8000.0, 3);
+
+			var played = Phone.Play(result.Audio);
+			Assert.False(played.HasError, played.Error?.ToString());
+			int rate;
+			var speaker = Phone.ReadWav(Phone.Speaker, out rate);
+			Assert.InRange(speaker.Length / (double)rate, result.Duration.TotalSeconds - 0.1, result.Duration.TotalSeconds + 0.1);
+
+			// not silence, and loud where the speech was loud
+			int micRate;
+			var microphone = Phone.ReadWav(Phone.Device.MicrophoneWav, out micRate);
+			var heard = Phone.Envelope(speaker, rate, 1.8);
+			var said = Phone.Envelope(microphone, micRate, 1.8);
+			Assert.InRange(heard.Max() / said.Max(), 0.5, 2);
+			Assert.True(Phone.Correlation(said, heard) > 0.8, "correlation " + Phone.Correlation(said, heard));
+		}
+
+		[Fact]
+		public void StopsRecordingAtTheLimit()
+		{
+			var started = DateTime.UtcNow;
+			var result = Phone.Record(TimeSpan.FromSeconds(1)).Result;
+			Assert.False(result.HasError, result.Error?.ToString());
+			Assert.InRange(result.Duration.TotalSeconds, 1, 1.05);
+			Assert.InRange((DateTime.UtcNow - started).TotalSeconds, 1, 6);
+			Assert.Equal(TimeSpan.FromSeconds(1), result.Limit);
+			Assert.True(Pages(result.Audio).Last().EndOfStream);
+		}
+
+		[Fact]
+		public void CancelledRecordingGivesNoClip()
+		{
+			var result = Phone.Record(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(0.5), r => r.CancelAsync()).Result;
+			Assert.IsType<OperationCanceledException>(result.Error);
+			Assert.Null(result.Audio);
+		}
+
+		[Fact]
+		public void PausesAndResumesWhilePlaying()
+		{
+			var clip = Phone.Record(TimeSpan.FromSeconds(2)).Result;
+			long paused = 0, later = 0;
+			var played = Phone.Play(clip.Audio, () =>
+			{
+				Thread.Sleep(700);
+				Phone.Device.Run(() => Player.Instance.PauseAsync());
+				Thread.Sleep(300);
+				Assert.Equal(Player.State.Paused, Phone.Device.Run(() => Player.Instance.PlayerState));
+				paused = Phone.SpeakerLength();
+				Thread.Sleep(1000);
+				later = Phone.SpeakerLength();
+				Phone.Device.Run(() => Player.Instance.ResumeAsync());
+			});
+			Assert.False(played.HasError, played.Error?.ToString());
+			Assert.True(paused > 44, "nothing played before the pause");
+			Assert.Equal(paused, later);
+			// after the resume the rest plays, nothing lost
+			int rate;
+			var speaker = Phone.ReadWav(Phone.Speaker, out rate);
+			Assert.InRange(speaker.Length / (double)rate, 1.9, 2.1);
+		}
+
+		sealed class Page
+		{
+			public int Body;
+			public int Length;
+			public long Granule;
+			public bool EndOfStream;
+		}
+
+		static List<Page> Pages(byte[] ogg)
+		{
+			var pages = new List<Page>();
+			for (var at = 0; at < ogg.Length; )
+			{
+				Assert.Equal("OggS", Encoding.ASCII.GetString(ogg, at, 4));
+				int segments = ogg[at + 26];
+				var page = new Page { Body = at + 27 + segments, EndOfStream = (ogg[at + 5] & 4) != 0, Granule = BitConverter.ToInt64(ogg, at + 6) };
+				for (var i = 0; i < segments; i++)
+					page.Length += ogg[at + 27 + i];
+				pages.Add(page);
+				at = page.Body + page.Length;
+			}
+			return pages;
+		}
+	}
+}
