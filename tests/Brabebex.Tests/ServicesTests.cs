@@ -25,7 +25,7 @@ namespace Brabebex.Tests
 		public ServicesTests(ServerFixture fixture)
 		{
 			_f = fixture;
-			Device.Start(null, _folder, null);
+			Device.StartHeadless(_folder, null);
 		}
 
 		public void Dispose()
@@ -46,7 +46,7 @@ namespace Brabebex.Tests
 		/// <summary>A new start of the app on the same device: preferences are read anew.</summary>
 		TinyIoCContainer RestartApp()
 		{
-			Device.Start(null, _folder, null);
+			Device.StartHeadless(_folder, null);
 			return StartApp();
 		}
 

@@ -103,14 +103,31 @@ namespace Android.Host
 
 		/// <summary>
 		/// Loads the app into the stand-in: starts the UI thread, creates the application and starts the
-		/// MainLauncher activity. Without an app assembly the device runs only its UI thread, for the
-		/// libraries' tests.
+		/// MainLauncher activity.
 		/// </summary>
 		public static Device Start(string appAssemblyPath, string folder, string microphoneWav)
 		{
 			if (Current != null)
 				Current.Stop();
-			var device = new Device(appAssemblyPath == null ? null : Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav);
+			var device = StartUiThread(new Device(Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav));
+			device.Run(device.Launch);
+			device.Idle();
+			return device;
+		}
+
+		/// <summary>
+		/// A device with no app, for tests of app parts that need only the phone (the microphone and
+		/// speaker): the UI thread with the main Looper runs and Current is set; no application, no activity.
+		/// </summary>
+		public static Device StartHeadless(string folder, string microphoneWav)
+		{
+			if (Current != null)
+				Current.Stop();
+			return StartUiThread(new Device(null, folder, microphoneWav));
+		}
+
+		static Device StartUiThread(Device device)
+		{
 			Current = device;
 			var ready = new ManualResetEventSlim();
 			device._uiThread = new Thread(() =>
@@ -121,9 +138,6 @@ namespace Android.Host
 			}) { IsBackground = true, Name = "main" };
 			device._uiThread.Start();
 			ready.Wait();
-			if (device.App != null)
-				device.Run(device.Launch);
-			device.Idle();
 			return device;
 		}
 
