@@ -27,7 +27,7 @@ namespace Android.Media
 	abstract class AudioClock
 	{
 		protected readonly object Lock = new object();
-		readonly Looper _looper = Looper.MyLooper() ?? Looper.MainLooper;
+		readonly Looper _looper = Looper.MyLooper() == Looper.MainLooper ? null : Looper.MyLooper();
 		protected readonly int SampleRate;
 		int _period;
 		long _nextNotice;
@@ -62,7 +62,7 @@ namespace Android.Media
 			{
 				_nextNotice += _period;
 				var notice = _notice;
-				_looper.Post(notice, 0, null);
+				(_looper ?? Looper.MainLooper).Post(notice, 0, null);
 			}
 		}
 	}

@@ -48,7 +48,7 @@ namespace Android.OS
 		{
 			Prepare();
 			_main = _current;
-			SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(_main));
+			SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext());
 		}
 
 		public static Looper MyLooper()
@@ -151,30 +151,27 @@ namespace Android.OS
 		}
 	}
 
+	/// <summary>
+	/// The UI thread's context: it posts to the main looper of the device now running, so what an app
+	/// captured stays on the UI thread after the host starts the device anew.
+	/// </summary>
 	sealed class LooperSynchronizationContext : SynchronizationContext
 	{
-		readonly Looper _looper;
-
-		public LooperSynchronizationContext(Looper looper)
-		{
-			_looper = looper;
-		}
-
 		public override void Post(SendOrPostCallback d, object state)
 		{
-			_looper.Post(() => d(state), 0, null);
+			Looper.MainLooper.Post(() => d(state), 0, null);
 		}
 
 		public override void Send(SendOrPostCallback d, object state)
 		{
-			if (System.Threading.Thread.CurrentThread == _looper.Thread)
+			if (System.Threading.Thread.CurrentThread == Looper.MainLooper.Thread)
 			{
 				d(state);
 				return;
 			}
 			using (var done = new ManualResetEventSlim())
 			{
-				_looper.Post(() => { try { d(state); } finally { done.Set(); } }, 0, null);
+				Looper.MainLooper.Post(() => { try { d(state); } finally { done.Set(); } }, 0, null);
 				done.Wait();
 			}
 		}
