@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Brabebex.Connector;
 using Brabebex.Connector.Client;
@@ -29,42 +27,15 @@ namespace Brabebex.Tests
 		{
 			// each cache holds a pool thread while it waits to save its index
 			ThreadPool.SetMinThreads(64, 64);
-			// the app finds the notice channel at the port after the API's
-			var httpPort = FreePort();
-			while (!IsFree(httpPort + 1))
-				httpPort = FreePort();
-			_tcpPort = httpPort + 1;
-			Server = new BrabebexServer(httpPort, _tcpPort, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "channels.json"));
+			// the app's setting ServerBaseApiAddress names port 8080; it finds the notices at the next port
+			_tcpPort = 8081;
+			Server = new BrabebexServer(8080, _tcpPort, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "channels.json"));
 			Server.Start();
 		}
 
 		public void Dispose()
 		{
 			Server.Stop();
-		}
-
-		static bool IsFree(int port)
-		{
-			try
-			{
-				var listener = new TcpListener(IPAddress.Loopback, port);
-				listener.Start();
-				listener.Stop();
-				return true;
-			}
-			catch (SocketException)
-			{
-				return false;
-			}
-		}
-
-		static int FreePort()
-		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
 		}
 
 		public BrabebexService NewService(string deviceId = null)
