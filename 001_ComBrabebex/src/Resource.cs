@@ -2186,6 +2186,9 @@ namespace Com.Brabebex {
 			// aapt resource value: 0x7f0a0027
 			public const int ProfileYearsText = 2131361831;
 			
+			// aapt resource value: 0x7f0a00b9
+			public const int PushServiceAddress = 2131361977;
+			
 			// aapt resource value: 0x7f0a0058
 			public const int SendInvitesButtonText = 2131361880;
 			

@@ -1,7 +1,9 @@
 // Stand-in for the app's backend server, which can't be had: an in-memory server on 127.0.0.1 that does
 // the real work of what RestSharpClient and NotificationListener call. The API and the uploads share one
 // HTTP address; media are served back from it under media/. JSON uses the [DataMember] names of the
-// connector's Model classes.
+// connector's Model classes. It also hosts the push service that stands in for GCM: a device registers
+// (POST push/registrations?sender=...) and gets a registration id, then fetches what SendPush sends to it
+// by a long poll (GET push/<id>?from=N answers {"next", "messages"} once there is a message, or after 20 s).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -70,6 +72,12 @@ namespace Brabebex.Server
 			public byte[] Body;
 		}
 
+		/// <summary>A registration with the push service: the messages sent to it, in order.</summary>
+		sealed class PushRecord
+		{
+			public readonly List<IDictionary<string, string>> Messages = new List<IDictionary<string, string>>();
+		}
+
 		readonly object _lock = new object();
 		readonly int _httpPort;
 		readonly NotificationHub _hub;
@@ -79,6 +87,7 @@ namespace Brabebex.Server
 		readonly List<BitRecord> _bits = new List<BitRecord>();
 		readonly List<AvatarRecord> _avatars = new List<AvatarRecord>();
 		readonly List<string[]> _reports = new List<string[]>();
+		readonly Dictionary<string, PushRecord> _pushes = new Dictionary<string, PushRecord>();
 		int _lastId;
 		HttpListener _http;
 
@@ -133,6 +142,23 @@ namespace Brabebex.Server
 		public IList<string[]> Reports
 		{
 			get { lock (_lock) return _reports.ToList(); }
+		}
+
+		/// <summary>
+		/// The push service: sends a message with these extras to the device registered with this id,
+		/// which fetches it at once if it is waiting; false if no device has the id.
+		/// </summary>
+		public bool SendPush(string registrationId, IDictionary<string, string> extras)
+		{
+			lock (_lock)
+			{
+				PushRecord push;
+				if (registrationId == null || !_pushes.TryGetValue(registrationId, out push))
+					return false;
+				push.Messages.Add(new Dictionary<string, string>(extras));
+				Monitor.PulseAll(_lock);
+				return true;
+			}
 		}
 
 		public void Start()
@@ -404,6 +430,24 @@ namespace Brabebex.Server
 						response.AddHeader("Location", avatar.Model.Url);
 						return "";
 					}
+				case "POST push/registrations":
+					{
+						if (string.IsNullOrEmpty(request.QueryString["sender"]))
+							throw new HttpError(400, "INVALID_SENDER");
+						var id = NewId("r");
+						_pushes[id] = new PushRecord();
+						return id;
+					}
+				case "GET push/*":
+					{
+						PushRecord push;
+						if (!_pushes.TryGetValue(path[1], out push))
+							throw new HttpError(404, "NotRegistered");
+						var from = int.Parse(request.QueryString["from"] ?? "0");
+						if (push.Messages.Count <= from)
+							Monitor.Wait(_lock, 20000);
+						return new { next = push.Messages.Count, messages = push.Messages.Skip(from).ToList() };
+					}
 				case "GET media/bits/*":
 					return _bits.First(x => x.Model.Url.EndsWith("/" + path[2])).Audio;
 				case "GET media/avatars/*":
@@ -444,7 +488,7 @@ namespace Brabebex.Server
 
 		static bool IsId(string segment)
 		{
-			return segment.Length > 1 && "ucba".IndexOf(segment[0]) >= 0 && segment.Skip(1).All(char.IsDigit);
+			return segment.Length > 1 && "ucbar".IndexOf(segment[0]) >= 0 && segment.Skip(1).All(char.IsDigit);
 		}
 
 		string NewId(string kind)

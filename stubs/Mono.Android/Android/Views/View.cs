@@ -378,7 +378,7 @@ namespace Android.Views
 		}
 
 		/// <summary>What the host shows of this view, besides its type and id.</summary>
-		internal virtual string Describe()
+		protected internal virtual string Describe()
 		{
 			return null;
 		}
@@ -646,7 +646,7 @@ namespace Android.Views
 				: FrameworkNamespaces.Select(x => x + name).ToArray();
 			foreach (var candidate in candidates)
 			{
-				foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (var assembly in ViewAssemblies())
 				{
 					var type = assembly.GetType(candidate, false);
 					if (type != null && typeof(View).IsAssignableFrom(type))
@@ -654,6 +654,25 @@ namespace Android.Views
 				}
 			}
 			throw new InflateException("Binary XML file: Error inflating class " + name);
+		}
+
+		/// <summary>
+		/// The loaded assemblies, then the libraries beside the app that it references (a view of a
+		/// library no code has touched yet is not loaded).
+		/// </summary>
+		static IEnumerable<System.Reflection.Assembly> ViewAssemblies()
+		{
+			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+				yield return assembly;
+			var app = Host.Device.Current == null ? null : Host.Device.Current.App;
+			if (app == null)
+				yield break;
+			foreach (var reference in app.GetReferencedAssemblies())
+			{
+				var file = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(app.Location), reference.Name + ".dll");
+				if (System.IO.File.Exists(file))
+					yield return System.Reflection.Assembly.LoadFrom(file);
+			}
 		}
 
 		sealed class XmlAttributeSet : Java.Lang.Object, IAttributeSet

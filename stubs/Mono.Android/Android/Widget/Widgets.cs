@@ -75,7 +75,7 @@ namespace Android.Widget
 			_compoundDrawables = new[] { left, top, right, bottom }.Select(x => x == 0 ? null : Resources.GetDrawable(x)).ToArray();
 		}
 
-		internal override string Describe()
+		protected internal override string Describe()
 		{
 			return "\"" + Text.Replace("\n", "\\n") + "\"" + (string.IsNullOrEmpty(Text) && Hint != null ? " hint \"" + Hint + "\"" : "");
 		}
@@ -134,7 +134,7 @@ namespace Android.Widget
 			return base.OnTouchEvent(e) || true;
 		}
 
-		internal override string Describe()
+		protected internal override string Describe()
 		{
 			return base.Describe() + (Checked ? " [x]" : " [ ]");
 		}
@@ -168,7 +168,7 @@ namespace Android.Widget
 			Drawable = Resources.GetDrawable(resId);
 		}
 
-		internal override string Describe()
+		protected internal override string Describe()
 		{
 			return Drawable == null ? null : "image " + Drawable;
 		}
@@ -184,7 +184,7 @@ namespace Android.Widget
 		public int Max { get; set; }
 		public bool Indeterminate { get; set; }
 
-		internal override string Describe()
+		protected internal override string Describe()
 		{
 			return Indeterminate ? "busy" : Progress + "/" + Max;
 		}

@@ -74,6 +74,19 @@ namespace Android.Content.Res
 			throw new NotFoundException("No resource " + kindAndName);
 		}
 
+		/// <summary>The id of a resource named by its name and kind ("string", "id", ...); 0 if the app has none.</summary>
+		public int GetIdentifier(string name, string defType, string defPackage)
+		{
+			try
+			{
+				return IdOf("@" + defType + "/" + name);
+			}
+			catch (NotFoundException)
+			{
+				return 0;
+			}
+		}
+
 		static string Kind(string className)
 		{
 			switch (className)
