@@ -187,11 +187,11 @@ namespace Com.Brabebex.Gui.Panels {
 
         /// <summary>
         /// Each item is refreshed with the previous item's already-updated stroke type, so the pass
-        /// has to run front to back; the first item gets None.
+        /// has to run front to back; the first item gets Null.
         /// </summary>
         private void RefreshStrokes() {
             for (int i = 0; i < chatItems.Count; ++i) {
-                chatItems[i].RefreshStroke((i > 0) ? chatItems[i - 1].StrokeType : StrokeType.None);
+                chatItems[i].RefreshStroke((i > 0) ? chatItems[i - 1].StrokeType : StrokeType.Null);
             }
         }
 

@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 
 using Brabebex.Connector;
 using Brabebex.Connector.Client.Model;
+using Avatar = Brabebex.Connector.Avatar;
 using Bit = Brabebex.Connector.Bit;
 using User = Brabebex.Connector.User;
 using Brabebex.Services;

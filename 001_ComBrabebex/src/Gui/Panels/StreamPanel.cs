@@ -801,7 +801,7 @@ namespace Com.Brabebex.Gui.Panels
 
         public override void RegistrationFinished(RegFromType type)
         {
-            if (type == RegFromType.RegFromSettings)
+            if (type == RegFromType.RegFromRecord)
             {
                 thanksForReg.Visibility = ViewStates.Visible;
             }

@@ -73,6 +73,24 @@ namespace Android.OS
 		public string[] GetStringArray(string key) { return Read<string[]>(key, null); }
 	}
 
+	public enum BuildVersionCodes
+	{
+		Gingerbread = 9,
+		JellyBean = 16
+	}
+
+	/// <summary>The device runs Android 4.1.</summary>
+	public static class Build
+	{
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt
+			{
+				get { return BuildVersionCodes.JellyBean; }
+			}
+		}
+	}
+
 	public static class Environment
 	{
 		/// <summary>
