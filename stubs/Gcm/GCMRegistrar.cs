@@ -135,6 +135,8 @@ namespace Com.Brabebex.Push.Gcm
 			request.Method = method;
 			request.Proxy = null;
 			request.Timeout = 60000;
+			// the push service's connections are the phone's own, apart from the app's
+			request.ConnectionGroupName = Tag;
 			if (method == "POST")
 				request.ContentLength = 0;
 			using (var response = request.GetResponse())

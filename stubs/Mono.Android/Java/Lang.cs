@@ -16,7 +16,7 @@ namespace Java.Lang
 
 		public Object(IntPtr handle, JniHandleOwnership transfer)
 		{
-			Handle = handle == IntPtr.Zero ? JNIEnv.NewHandle(this) : handle;
+			Handle = handle == IntPtr.Zero ? JNIEnv.NewHandle(this) : JNIEnv.Peer(handle, this);
 		}
 
 		public IntPtr Handle { get; private set; }
@@ -36,9 +36,23 @@ namespace Java.Lang
 			Handle = value;
 		}
 
+		/// <summary>
+		/// The managed object for a handle: its peer, or a new wrapper of T (or of T's Invoker for an
+		/// interface or abstract class) made with the (IntPtr, JniHandleOwnership) constructor.
+		/// </summary>
 		public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class
 		{
-			return JNIEnv.Peer(handle) as T;
+			if (handle == IntPtr.Zero)
+				return null;
+			var peer = JNIEnv.Peer(handle) as T;
+			if (peer != null)
+				return peer;
+			var type = typeof(T);
+			if (type.IsInterface || type.IsAbstract)
+				type = type.Assembly.GetType(type.FullName + "Invoker", false) ?? type;
+			var constructor = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+				null, new[] { typeof(IntPtr), typeof(JniHandleOwnership) }, null);
+			return constructor == null ? null : (T)constructor.Invoke(new object[] { handle, transfer });
 		}
 
 		public void Dispose()

@@ -192,6 +192,8 @@ namespace Android.Host
 		{
 			if (Thread.CurrentThread == _uiThread)
 				return function();
+			if (Crashed != null)
+				throw new InvalidOperationException("The app has crashed", Crashed);
 			var result = default(T);
 			Exception error = null;
 			var done = new ManualResetEventSlim();

@@ -130,7 +130,11 @@ namespace Android.Runtime
 
 		internal static IntPtr NewHandle(IJavaObject peer)
 		{
-			var handle = NewHandle();
+			return Peer(NewHandle(), peer);
+		}
+
+		internal static IntPtr Peer(IntPtr handle, IJavaObject peer)
+		{
 			lock (_peers)
 				_peers[handle] = new WeakReference(peer);
 			return handle;
@@ -158,11 +162,14 @@ namespace Android.Runtime
 				return _peers.TryGetValue(handle, out peer) ? peer.Target : null;
 		}
 
+		/// <summary>
+		/// Writes the call to the device log; a call that returns an object hands out a new handle for it.
+		/// </summary>
 		static IntPtr Call(string kind, IntPtr target, IntPtr method, JValue[] args)
 		{
 			var text = string.Join(", ", (args ?? new JValue[0]).Select(x => x.Value is IntPtr ? NameOf((IntPtr)x.Value) : Convert.ToString(x.Value)));
 			Util.Log.Info("JNIEnv", kind + " " + NameOf(method) + " on " + NameOf(target) + " (" + text + ")");
-			return IntPtr.Zero;
+			return kind.Contains("Object") ? Named("result of " + NameOf(method)) : IntPtr.Zero;
 		}
 
 		public static IntPtr FindClass(string classname)
