@@ -293,6 +293,8 @@ namespace Brabebex.Server
 						model.ID = NewId("u");
 						model.Password = null;
 						_users.Add(user);
+						foreach (var friend in _users.Where(x => x.Contacts.Any(c => (c.EMails ?? new string[0]).Contains(model.EMail ?? model.Login) || (c.Phones ?? new string[0]).Contains(model.Phone ?? ""))))
+							Push(friend, "3", "username", model.Name, "userId", model.ID);
 						response.StatusCode = 201;
 						return model.ID;
 					}
@@ -354,7 +356,10 @@ namespace Brabebex.Server
 					if (device.UserId != null)
 					{
 						foreach (var channel in _channels.Where(x => x.Model.Type == "GEO" && Distance(x.Model.GeoData, device.Location) <= x.Radius))
-							User(device.UserId).UnlockedGeo.Add(channel.Model.ID);
+						{
+							if (User(device.UserId).UnlockedGeo.Add(channel.Model.ID))
+								Push(User(device.UserId), "2", "channelId", channel.Model.ID, "channelName", channel.Model.Name);
+						}
 					}
 					return null;
 				case "GET channels/public":
@@ -492,11 +497,25 @@ namespace Brabebex.Server
 			var notice = JsonConvert.SerializeObject(new { type = 1, body = new { channelId = channel.Model.ID, bitId = bit.Model.ID } });
 			foreach (var other in _devices.Values.Where(x => x.ChannelId == channel.Model.ID && x != device))
 				_hub.Send(other.Model.DeviceID, notice);
+			foreach (var member in channel.Members.Where(x => x != user.Model.ID))
+				Push(User(member), "1", "chatId", channel.Model.ID, "bitId", bit.Model.ID, "username", user.Model.Name, "userId", user.Model.ID);
 
 			response.StatusCode = 201;
 			response.AddHeader("X-Bit-Id", bit.Model.ID);
 			response.AddHeader("Location", bit.Model.Url);
 			return "";
+		}
+
+		/// <summary>
+		/// A push to each device of the user that gave a push token: its type and extras by name.
+		/// </summary>
+		void Push(UserRecord user, string type, params string[] extras)
+		{
+			var message = new Dictionary<string, string> { { "type", type } };
+			for (var i = 0; i < extras.Length; i += 2)
+				message[extras[i]] = extras[i + 1];
+			foreach (var device in _devices.Values.Where(x => x.UserId == user.Model.ID && x.Model.PushToken != null))
+				SendPush(device.Model.PushToken, message);
 		}
 
 		static bool IsId(string segment)

@@ -19,9 +19,17 @@ namespace Brabebex.Tests
 		public readonly string Folder;
 		public Device Device { get; private set; }
 
-		public AppDevice(string microphoneWav = null)
+		/// <param name="user">A user whose e-mail and password the device keeps, past the tutorial, as after
+		/// a sign-up; null for a fresh device.</param>
+		public AppDevice(string microphoneWav = null, Credentials user = null)
 		{
 			Folder = Path.Combine(Path.GetTempPath(), "brabebex-app-" + Guid.NewGuid().ToString("N"));
+			if (user != null)
+			{
+				Directory.CreateDirectory(Path.Combine(Folder, "shared_prefs"));
+				File.WriteAllText(Path.Combine(Folder, "shared_prefs", "brabebex_settings.xml"), "<map><string name=\"Login\">" + user.userEMail
+					+ "</string><string name=\"Password\">" + user.userPassword + "</string><string name=\"TutorialCompleted\">True</string></map>");
+			}
 			Start(microphoneWav);
 		}
 
