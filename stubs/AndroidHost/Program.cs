@@ -14,6 +14,8 @@ namespace Android.Host
 		const string Help = @"commands:
   screen               the current activity's views, open dialogs, toasts and notifications
   tap ID               tap the view with that id name
+  press ID             put a finger on the view and keep it there
+  release ID           lift the finger from the view
   type ID TEXT         type TEXT into the view with that id name
   row ID N             pick row N of the list or gallery with that id name
   dialog N             press choice N of the top dialog
@@ -71,6 +73,12 @@ namespace Android.Host
 					return device.Screen();
 				case "tap":
 					device.Tap(rest);
+					break;
+				case "press":
+					device.Press(rest);
+					break;
+				case "release":
+					device.Release(rest);
 					break;
 				case "type":
 					device.Type(rest, words.Length > 2 ? words[2] : "");

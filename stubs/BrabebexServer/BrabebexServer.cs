@@ -490,8 +490,9 @@ namespace Brabebex.Server
 			_bits.Add(bit);
 
 			var notice = JsonConvert.SerializeObject(new { type = 1, body = new { channelId = channel.Model.ID, bitId = bit.Model.ID } });
-			foreach (var other in _devices.Values.Where(x => x.ChannelId == channel.Model.ID && x != device))
-				_hub.Send(other.Model.DeviceID, notice);
+			// the sender's device too: the app shows its own bit when the notice comes
+			foreach (var listener in _devices.Values.Where(x => x.ChannelId == channel.Model.ID))
+				_hub.Send(listener.Model.DeviceID, notice);
 
 			response.StatusCode = 201;
 			response.AddHeader("X-Bit-Id", bit.Model.ID);

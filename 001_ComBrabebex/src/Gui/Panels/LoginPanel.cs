@@ -280,8 +280,7 @@ namespace Com.Brabebex.Gui.Panels
 			if (currentTab == tab) {
 				return;
 			}
-			var inputManager = (Android.Views.InputMethods.InputMethodManager)Activity.GetSystemService (Context.InputMethodService);
-			inputManager.HideSoftInputFromWindow (Activity.CurrentFocus.WindowToken, Android.Views.InputMethods.HideSoftInputFlags.NotAlways);
+			Utils.HideKeyboard (Activity);
 			if (tab == signUpTabButton) {
 				signUpTabButton.Selected = true;
 				loginTabButton.Selected = false;

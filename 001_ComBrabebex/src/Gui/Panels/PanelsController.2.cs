@@ -567,7 +567,7 @@ namespace Com.Brabebex.Gui.Panels
 		public void StartRegistration(RegFromType type)
 		{
 			regFromType = type;
-			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterNegativeButton, Resource.Color.dialog_background, Resource.String.AlertDialogCommonPositiveButton, Resource.String.AlertDialogRegisterPositiveButton);
+			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterMessage, Resource.Drawable.AlertDialogRegister, Resource.String.AlertDialogRegisterPositiveButton, Resource.String.AlertDialogRegisterNegativeButton);
 			alert.OnPositiveClick += () => 
 			{
 				// Remember back stack position before moving to registration.

@@ -198,8 +198,8 @@ namespace Com.Brabebex.Gui.Panels
                 }
                 var bitDuration = frameLayout.FindViewById<TextView>(Resource.Id.GalleryTimeText);
                 // Format gives minutes, seconds and at most one tenth-digit, for example 01:05.3;
-                // F drops a trailing zero, so 01:05.0 shows as 01:05.
-                bitDuration.Text = bitsList[position].Duration.ToString(@"mm':'ss'.'F");
+                // F drops a zero tenth and the trim the point before it, so 01:05.0 shows as 01:05.
+                bitDuration.Text = bitsList[position].Duration.ToString(@"mm':'ss'.'F").TrimEnd('.');
 
                 var blockedUserWarning = frameLayout.FindViewById<ImageView>(Resource.Id.GalleryItemBlockImage);
                 if (bitsList[position].User.IsBlocked)
@@ -666,13 +666,9 @@ namespace Com.Brabebex.Gui.Panels
 
         private void RecorderHandleOnCompletion(AudioEvent<RecorderResult> result)
         {
-            // A failed recording leaves the previous audioResult in place, so it may still be
-            // sent.
-            if (!result.Result.HasError)
-            {
-                audioResult = result.Result.Audio;
-                audioDuration = result.Result.Duration;
-            }
+            // A failed recording has no audio, so the previous one is not sent again.
+            audioResult = result.Result.Audio;
+            audioDuration = result.Result.Duration;
             recordingBar.RecordingFinished();
         }
 

@@ -172,8 +172,6 @@ namespace Com.Brabebex.Shared.Sound
                 if (outputBuf == null)
                     outputBuf = new short[frameSize * 2];
 
-                // Flushing first drops any samples left from a previous clip.
-                nativePlayer.Flush();
                 nativePlayer.SetPositionUpdateListener(this);
                 nativePlayer.SetPositionNotificationPeriod(frameSize);
 

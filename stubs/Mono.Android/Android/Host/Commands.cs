@@ -46,6 +46,24 @@ namespace Android.Host
 			Idle();
 		}
 
+		/// <summary>Puts a finger on the view and keeps it there, until Release.</summary>
+		public void Press(string idName)
+		{
+			Touch(idName, MotionEventActions.Down);
+		}
+
+		public void Release(string idName)
+		{
+			Touch(idName, MotionEventActions.Up);
+		}
+
+		void Touch(string idName, MotionEventActions action)
+		{
+			var view = Find(idName);
+			Run(() => view.DispatchTouchEvent(new MotionEvent(action)));
+			Idle();
+		}
+
 		public void Type(string idName, string text)
 		{
 			var view = Find(idName) as TextView;
