@@ -490,7 +490,7 @@ namespace Brabebex.Server
 			_bits.Add(bit);
 
 			var notice = JsonConvert.SerializeObject(new { type = 1, body = new { channelId = channel.Model.ID, bitId = bit.Model.ID } });
-			foreach (var other in _devices.Values.Where(x => x.ChannelId == channel.Model.ID && x != device))
+			foreach (var other in _devices.Values.Where(x => x.ChannelId == channel.Model.ID))
 				_hub.Send(other.Model.DeviceID, notice);
 
 			response.StatusCode = 201;

@@ -92,12 +92,16 @@ namespace Com.Brabebex.Gui.Panels
 				var uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
 				updateProfileTask = panelObserver.Session.User.UpdateProfileAsync (profile);
 
-				// Runs on the UI scheduler. Every branch dismisses the progress dialog first, so
-				// it never stays on screen.
+				// Runs on the UI scheduler. Every branch for the current task dismisses the progress
+				// dialog first, so it never stays on screen.
 				updateProfileTask.ContinueWith((task) => {
 					// The task is compared with the field, so a continuation from an earlier tap
-					// that the field no longer holds falls to the error branch.
-					if(task == updateProfileTask && !task.IsFaulted)
+					// that the field no longer holds does nothing.
+					if(task != updateProfileTask)
+					{
+						return;
+					}
+					if(!task.IsFaulted)
 					{
 						progressDialog.Dismiss ();
 						((BrabebexApplication)Activity.Application).SendContacts();
@@ -107,7 +111,7 @@ namespace Com.Brabebex.Gui.Panels
 					{
 						progressDialog.Dismiss ();
 						// A connection failure from the REST layer gets the no-connection dialog.
-						// Any other fault, or a stale task, gets the generic error.
+						// Any other fault gets the generic error.
 						if(task.Exception.InnerException is RestApiException)
 						{
 							Shared.Utils.ShowNoConnectionDialog( Activity, null);

@@ -186,12 +186,12 @@ namespace Com.Brabebex.Gui.Panels {
         }
 
         /// <summary>
-        /// Each item is refreshed with the previous item's already-updated stroke type, so the pass
-        /// has to run front to back; the first item gets Null.
+        /// Each item is refreshed with the previous item's already-updated stroke type and its time,
+        /// so the pass has to run front to back; the first item gets Null.
         /// </summary>
         private void RefreshStrokes() {
             for (int i = 0; i < chatItems.Count; ++i) {
-                chatItems[i].RefreshStroke((i > 0) ? chatItems[i - 1].StrokeType : StrokeType.Null);
+                chatItems[i].RefreshStroke((i > 0) ? chatItems[i - 1].StrokeType : StrokeType.Null, (i > 0) ? chatItems[i - 1].BitTime : DateTime.MinValue);
             }
         }
 

@@ -104,8 +104,8 @@ namespace Com.Brabebex.Gui.Panels
 			return StrokeType.Date;
 		}
 		
-		// Update stroke type and stroke is visible
-		public void RefreshStroke(StrokeType type)
+		// Update stroke type and stroke is visible; a Date stroke shows again on another date
+		public void RefreshStroke(StrokeType type, DateTime previousTime)
 		{
 			strokeType = GetStrokeType(bit);
 			
@@ -114,7 +114,7 @@ namespace Com.Brabebex.Gui.Panels
 				strokeIsVisible = true;
 			} else 
 			{
-				strokeIsVisible = !(type == strokeType);
+				strokeIsVisible = !(type == strokeType) || strokeType == StrokeType.Date && previousTime.Date != BitTime.Date;
 			}
 		}
 	}

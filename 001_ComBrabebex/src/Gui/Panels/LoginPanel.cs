@@ -138,7 +138,7 @@ namespace Com.Brabebex.Gui.Panels
 							progressDialog.Dismiss ();
 							}
 							var ex = task.Exception.InnerException;
-							if (ex != null && ex.StackTrace != null && ex.StackTrace.IndexOf ("unable to resolve", StringComparison.OrdinalIgnoreCase) >= 0) {
+							if (ex != null && ex.Message.IndexOf ("unable to resolve", StringComparison.OrdinalIgnoreCase) >= 0) {
 								Utils.ShowNoConnectionDialog (Activity, null);
 							} else {
 								ShowError (Resource.String.LoginLoginCommonErrorText);
@@ -176,8 +176,7 @@ namespace Com.Brabebex.Gui.Panels
 				} else if (loginSignUpPasswordEdit.Text.Length < MinPasswordLength) {
 					ShowError (Resource.String.LoginPasswordAtLeastSixCharactersText);
 				} else {
-					var inputManager = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
-					inputManager.HideSoftInputFromWindow (((Activity)activity).CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+					Utils.HideKeyboard (activity);
 					isLogin = false;
 					var message = activity.Resources.GetText (Resource.String.LoginRegisterProgressText);
 					progressDialog = ProgressDialog.Show (activity, "", message, true, false);
@@ -206,8 +205,7 @@ namespace Com.Brabebex.Gui.Panels
 					ShowError (Resource.String.LoginPasswordAtLeastSixCharactersText);
 				} else {
 					FlurryAgent.LogEvent ("Enter email login screen");
-					var inputManager = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
-					inputManager.HideSoftInputFromWindow (((Activity)activity).CurrentFocus.WindowToken, HideSoftInputFlags.NotAlways);
+					Utils.HideKeyboard (activity);
 					isLogin = true;
 					var message = activity.Resources.GetText (Resource.String.LoginLoginProgressText);
 					progressDialog = ProgressDialog.Show (activity, "", message, true, false);
@@ -229,24 +227,40 @@ namespace Com.Brabebex.Gui.Panels
 			var legalView = rootView.FindViewById<TextView> (Resource.Id.LoginRegisterLinksText);
 			legalView.MovementMethod = LinkMovementMethod.Instance;
 
-			RegistrationViewModel.OnRegistrationSuccess += (Credentials newSession) => {
+			RegistrationViewModel.OnRegistrationSuccess += RegistrationSuccess;
+			RegistrationViewModel.OnRegistrationError += RegistrationError;
+			LoginViewModel.OnLoginSuccess += LoginSuccess;
+			LoginViewModel.OnLoginError += LoginError;
+
+			return rootView;
+		}
+
+		private void RegistrationSuccess (Credentials newSession) {
 				FlurryAgent.LogEvent ("Registration success");
 				EnterChatAndDismiss ();
-			};
-			RegistrationViewModel.OnRegistrationError += (exception) => {
+		}
+
+		private void RegistrationError (Exception exception) {
 				progressDialog.Dismiss ();
 				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
-					Utils.ShowNoConnectionDialog (Activity, null);
+					// A taken e-mail is named in the server's answer; other request failures count as no connection.
+					Exception ex = exception.InnerException.InnerException;
+					if (ex != null && ex.Message.Contains ("User already exists")) {
+						ShowError (Resource.String.LoginEmailAlreadyExistsText);
+					} else {
+						Utils.ShowNoConnectionDialog (Activity, null);
+					}
 				} else {
 					ShowError (Resource.String.LoginRegisterCommonErrorText);
 				}
-			};
+		}
 
-			LoginViewModel.OnLoginSuccess += (Credentials newSession) => {
+		private void LoginSuccess (Credentials newSession) {
 				FlurryAgent.LogEvent ("Login success");
-				EnterChatAndDismiss ();
-			};
-			LoginViewModel.OnLoginError += (exception) => {
+				EnterChatAndDismiss (false);
+		}
+
+		private void LoginError (Exception exception) {
 				progressDialog.Dismiss ();
 				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
 					Exception ex = exception.InnerException.InnerException;
@@ -258,9 +272,6 @@ namespace Com.Brabebex.Gui.Panels
 				} else {
 					ShowError (Resource.String.LoginLoginCommonErrorText);
 				}
-			};
-
-			return rootView;
 		}
 		
 		public bool OnTouch (View v, MotionEvent e)
@@ -280,8 +291,7 @@ namespace Com.Brabebex.Gui.Panels
 			if (currentTab == tab) {
 				return;
 			}
-			var inputManager = (Android.Views.InputMethods.InputMethodManager)Activity.GetSystemService (Context.InputMethodService);
-			inputManager.HideSoftInputFromWindow (Activity.CurrentFocus.WindowToken, Android.Views.InputMethods.HideSoftInputFlags.NotAlways);
+			Utils.HideKeyboard (Activity);
 			if (tab == signUpTabButton) {
 				signUpTabButton.Selected = true;
 				loginTabButton.Selected = false;
@@ -305,7 +315,7 @@ namespace Com.Brabebex.Gui.Panels
 			currentTab = tab;
 		}
 		
-		private void EnterChatAndDismiss () {
+		private void EnterChatAndDismiss (bool askPhone = true) {
 			if (panelObserver.CurrentChannel != null) {
 				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (y => {
 					((Activity) Activity).RunOnUiThread(() => {
@@ -315,7 +325,7 @@ namespace Com.Brabebex.Gui.Panels
 					} else {
 						ShowMessage (Resource.String.LoginRegisterSuccessfulText);
 					}
-					panelObserver.RegistrationFinished ();
+					panelObserver.RegistrationFinished (askPhone);
 					}
 					);
 				});
@@ -326,7 +336,7 @@ namespace Com.Brabebex.Gui.Panels
 				} else {
 					ShowMessage (Resource.String.LoginRegisterSuccessfulText);
 				}
-				panelObserver.RegistrationFinished ();
+				panelObserver.RegistrationFinished (askPhone);
 			}
 			((BrabebexApplication)((Activity) Activity).Application).UploadProfilePhotoAsync (fbImagePath);
 		}
@@ -362,6 +372,7 @@ namespace Com.Brabebex.Gui.Panels
 						gender = Gender.Female;
 						FlurryAgent.SetGender ((int) FlurryGender.Female);
 					} else {
+						gender = Gender.Male;
 						FlurryAgent.SetGender ((int) FlurryGender.Male);
 					}
 				}
@@ -423,7 +434,7 @@ namespace Com.Brabebex.Gui.Panels
 				);
 			} else if (requestType == FacebookRequestType.Image) {
 				var images = FacebookParsers.ParseImagesJson (result);
-				var itemIndex = images.IndexOf (images.OrderBy(d => Math.Abs(Math.Max(d.Height, d.Height) - 640)).ElementAt(0));
+				var itemIndex = images.IndexOf (images.OrderBy(d => Math.Abs(Math.Max(d.Width, d.Height) - 640)).ElementAt(0));
 				string url = images[itemIndex].Source;	
 				Task<string>.Factory.StartNew(() => {
 					return fbImagePath = Utils.DownloadWebPhoto (url);
@@ -494,6 +505,10 @@ namespace Com.Brabebex.Gui.Panels
 				SessionEvents.RemoveAuthListener (facebookAuthListener);
 			}
 			facebookAuthListener = null;
+			RegistrationViewModel.OnRegistrationSuccess -= RegistrationSuccess;
+			RegistrationViewModel.OnRegistrationError -= RegistrationError;
+			LoginViewModel.OnLoginSuccess -= LoginSuccess;
+			LoginViewModel.OnLoginError -= LoginError;
 		}
 
 		private bool IsEmailValid(string email) {
@@ -505,7 +520,7 @@ namespace Com.Brabebex.Gui.Panels
 			var activity = Activity;
 			var imm = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
 			var view = ((Activity) activity).CurrentFocus;
-			var needToShowKeyboard = true;
+			var needToShowKeyboard = view != null;
 			if (needToShowKeyboard) {
 				imm.HideSoftInputFromWindow (view.WindowToken, HideSoftInputFlags.NotAlways);
 			}

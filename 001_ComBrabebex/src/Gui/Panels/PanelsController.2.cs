@@ -567,7 +567,7 @@ namespace Com.Brabebex.Gui.Panels
 		public void StartRegistration(RegFromType type)
 		{
 			regFromType = type;
-			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterNegativeButton, Resource.Color.dialog_background, Resource.String.AlertDialogCommonPositiveButton, Resource.String.AlertDialogRegisterPositiveButton);
+			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterMessage, Resource.Color.dialog_background, Resource.String.AlertDialogRegisterPositiveButton, Resource.String.AlertDialogRegisterNegativeButton);
 			alert.OnPositiveClick += () => 
 			{
 				// Remember back stack position before moving to registration.
@@ -577,9 +577,9 @@ namespace Com.Brabebex.Gui.Panels
 			alert.Show(activity.SupportFragmentManager, BitsAlertDialogFragment.BitsAlertDialog);
 		}
 		
-		public void RegistrationFinished()
+		public void RegistrationFinished(bool askPhone = true)
 		{
-			if(currentPanelId == PanelId.AskPhonePanel)
+			if(currentPanelId == PanelId.AskPhonePanel || !askPhone)
 			{
 				(activity as MainActivity).GetSlidingMenu().SetTouchModeAbove(0);
 				

@@ -29,7 +29,7 @@ namespace Com.Brabebex.Gui.Panels
 		Connector.Session Session {get;}
 		bool IsRegistered {get;}
 		void StartRegistration(RegFromType type);
-		void RegistrationFinished();
+		void RegistrationFinished(bool askPhone = true);
 		Connector.Chat CurrentChannel {get;}
 		PanelId CurrentPanelId {get;}
 		void UpdateBlocked ();

@@ -232,7 +232,7 @@ namespace Com.Brabebex.Gui.Panels
                 else // Start conversation
                 {
                     var chatName = panelObserver.Session.User.Profile.Name + "+" + controllerAdapter.User.Profile.Name;
-                    currentChat = panelObserver.Session.CreateChat(chatName, Chat.Type.Public, panelObserver.Session.User, controllerAdapter.User);
+                    currentChat = panelObserver.Session.CreateChat(chatName, Chat.Type.Private, panelObserver.Session.User, controllerAdapter.User);
                 }
                 currentChat.EnterChat(); // Join chat we are starting
 
@@ -320,9 +320,12 @@ namespace Com.Brabebex.Gui.Panels
 				else 
 				{
 					FlurrySdk.FlurryAgent.LogEvent ("Send private bit");
+					// The clip goes once: a later recording that fails must not send it again.
+					var audio = audioResult;
+					audioResult = null;
 					Task.Factory.StartNew<Bit> (() => 
 					{
-						return currentChat.SendBit (audioResult, audioDuration);
+						return currentChat.SendBit (audio, audioDuration);
 					},
 					CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default).ContinueWith
 					 (task => 

@@ -310,11 +310,9 @@ namespace Com.Brabebex.Gui.Panels {
                                         ((Activity)this.context).RunOnUiThread(() =>
                                         {
                                             // GetChildAt uses the index among visible children,
-                                            // not the adapter position, so the bitmap is set here
-                                            // only when the two happen to match; the
-                                            // NotifyDataSetChanged afterwards rebinds every row
-                                            // from the avatars map.
-                                            View childView = this.privateChatsList.GetChildAt(position1);
+                                            // so the row on screen gets the bitmap here; a row
+                                            // off screen takes it from the avatars map when shown.
+                                            View childView = this.privateChatsList.GetChildAt(position1 - this.privateChatsList.FirstVisiblePosition);
                                             if (childView != null) {
                                                 ViewHolder holder2 = (ViewHolder)childView.Tag;
                                                 if (holder2 != null) {
