@@ -577,9 +577,9 @@ namespace Com.Brabebex.Gui.Panels
 			alert.Show(activity.SupportFragmentManager, BitsAlertDialogFragment.BitsAlertDialog);
 		}
 		
-		public void RegistrationFinished()
+		public void RegistrationFinished(bool askPhone = true)
 		{
-			if(currentPanelId == PanelId.AskPhonePanel)
+			if(currentPanelId == PanelId.AskPhonePanel || !askPhone)
 			{
 				(activity as MainActivity).GetSlidingMenu().SetTouchModeAbove(0);
 				
