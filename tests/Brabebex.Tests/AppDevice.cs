@@ -19,9 +19,16 @@ namespace Brabebex.Tests
 		public readonly string Folder;
 		public Device Device { get; private set; }
 
-		public AppDevice(string microphoneWav = null)
+		/// <summary>A fresh device; with a user, it holds their saved credentials and has done the tutorial.</summary>
+		public AppDevice(string microphoneWav = null, Credentials user = null)
 		{
 			Folder = Path.Combine(Path.GetTempPath(), "brabebex-app-" + Guid.NewGuid().ToString("N"));
+			if (user != null)
+			{
+				Directory.CreateDirectory(Path.Combine(Folder, "shared_prefs"));
+				File.WriteAllText(Path.Combine(Folder, "shared_prefs", "brabebex_settings.xml"), "<map><string name=\"Login\">" + user.userEMail
+					+ "</string><string name=\"Password\">" + user.userPassword + "</string><string name=\"TutorialCompleted\">True</string></map>");
+			}
 			Start(microphoneWav);
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -94,7 +95,8 @@ namespace Com.Brabebex.Gui.Panels
 		/// <summary>
 		/// Runs a call to the server behind a progress dialog holding progressText. After it, on the UI
 		/// thread, a toast says doneText and done runs, or a dialog says failedText (0: nothing is said);
-		/// nothing at all once the panel has left its activity.
+		/// nothing at all once the panel has left its activity. Tasks that done starts run on the pool, not
+		/// on the UI thread.
 		/// </summary>
 		protected void RunWithProgress (Func<Task> call, int progressText, int doneText, int failedText, Action done = null)
 		{
@@ -112,7 +114,7 @@ namespace Com.Brabebex.Gui.Panels
 					ShowMessage (doneText);
 				if (done != null)
 					done ();
-			}, TaskScheduler.FromCurrentSynchronizationContext ());
+			}, CancellationToken.None, TaskContinuationOptions.HideScheduler, TaskScheduler.FromCurrentSynchronizationContext ());
 		}
 	}
 }

@@ -186,7 +186,8 @@ namespace Com.Brabebex.Gui.Panels
 			// no switch.
 			ToggleSlidingMenu();
 
-			if(currentPanelId == panelId)
+			// Another user's profile is no reason to stay: the row shows your own.
+			if(currentPanelId == panelId && (panelId != PanelId.ProfilePanel || GetPanel(panelId).ControllerAdapter.User == Session.User))
 			{
 				return;
 			}
@@ -196,6 +197,14 @@ namespace Com.Brabebex.Gui.Panels
 				if(!IsRegistered)
 				{
 					StartRegistration(RegFromType.RegFromMyProfile);
+					return;
+				}
+
+				if(currentPanelId == panelId)
+				{
+					Panel profilePanel = GetPanel(panelId);
+					profilePanel.ControllerAdapter = new ControllerAdapter((global::Brabebex.Connector.User)Session.User);
+					profilePanel.UpdatePanel();
 					return;
 				}
 
@@ -567,7 +576,7 @@ namespace Com.Brabebex.Gui.Panels
 		public void StartRegistration(RegFromType type)
 		{
 			regFromType = type;
-			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterNegativeButton, Resource.Color.dialog_background, Resource.String.AlertDialogCommonPositiveButton, Resource.String.AlertDialogRegisterPositiveButton);
+			BitsAlertDialogFragment alert = BitsAlertDialogFragment.NewInstance(activity, Resource.String.AlertDialogRegisterTitle, Resource.String.AlertDialogRegisterMessage, Resource.Drawable.AlertDialogRegister, Resource.String.AlertDialogRegisterPositiveButton, Resource.String.AlertDialogRegisterNegativeButton);
 			alert.OnPositiveClick += () => 
 			{
 				// Remember back stack position before moving to registration.

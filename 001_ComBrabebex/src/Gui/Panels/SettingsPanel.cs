@@ -226,7 +226,7 @@ namespace Com.Brabebex.Gui.Panels
 
                         Shared.Utils.ShowDialog(this.Activity, Resource.String.SettingsLogOutSuccessfulText);
                     }
-                    else if (result.Exception.InnerException is RestApiException)
+                    else if (result.Exception != null && result.Exception.InnerException is RestApiException)
                     {
                         Shared.Utils.ShowNoConnectionDialog(this.Activity);
                     }

@@ -179,6 +179,14 @@ namespace Android.Views
 			get { return Parent == null ? this : Parent.RootView; }
 		}
 
+		/// <summary>In the view tree of an activity's or dialog's window.</summary>
+		public bool IsAttachedToWindow
+		{
+			get { return RootView.OwnerWindow != null; }
+		}
+
+		internal Window OwnerWindow { get; set; }
+
 		public void SetOnClickListener(IOnClickListener l)
 		{
 			_clickListener = l;
@@ -539,7 +547,11 @@ namespace Android.Views
 
 		internal void SetContent(View view)
 		{
+			if (Content != null)
+				Content.OwnerWindow = null;
 			Content = view;
+			if (view != null)
+				view.OwnerWindow = this;
 		}
 
 		public bool RequestFeature(WindowFeatures featureId)

@@ -245,7 +245,14 @@ namespace Android.Widget
 			if (_layoutPending)
 				return;
 			_layoutPending = true;
-			Post(LayoutRows);
+			// As on Android, a list out of its window (a removed fragment's) lays out nothing, nor does a
+			// list laid out since.
+			Post(() =>
+			{
+				if (_layoutPending && IsAttachedToWindow)
+					LayoutRows();
+				_layoutPending = false;
+			});
 		}
 
 		/// <summary>

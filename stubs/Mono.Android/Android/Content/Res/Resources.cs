@@ -34,6 +34,9 @@ namespace Android.Content.Res
 					_ids[kind.Name + "/" + field.Name] = id;
 				}
 			}
+			// Android's own list id, which a ListFragment's layout uses, goes by its name "list" too.
+			_names[Android.Resource.Id.List] = new KeyValuePair<string, string>("Id", "list");
+			_ids["Id/list"] = Android.Resource.Id.List;
 			var values = Path.Combine(folder, "values");
 			if (Directory.Exists(values))
 				foreach (var file in Directory.GetFiles(values, "*.xml"))
