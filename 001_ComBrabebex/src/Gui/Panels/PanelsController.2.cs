@@ -186,7 +186,8 @@ namespace Com.Brabebex.Gui.Panels
 			// no switch.
 			ToggleSlidingMenu();
 
-			if(currentPanelId == panelId)
+			// Another user's profile is no reason to stay: the row shows your own.
+			if(currentPanelId == panelId && (panelId != PanelId.ProfilePanel || GetPanel(panelId).ControllerAdapter.User == Session.User))
 			{
 				return;
 			}
@@ -196,6 +197,14 @@ namespace Com.Brabebex.Gui.Panels
 				if(!IsRegistered)
 				{
 					StartRegistration(RegFromType.RegFromMyProfile);
+					return;
+				}
+
+				if(currentPanelId == panelId)
+				{
+					Panel profilePanel = GetPanel(panelId);
+					profilePanel.ControllerAdapter = new ControllerAdapter((global::Brabebex.Connector.User)Session.User);
+					profilePanel.UpdatePanel();
 					return;
 				}
 

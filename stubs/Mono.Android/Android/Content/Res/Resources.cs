@@ -34,6 +34,9 @@ namespace Android.Content.Res
 					_ids[kind.Name + "/" + field.Name] = id;
 				}
 			}
+			// Android's own list id, which a ListFragment's layout uses, goes by its name "list" too.
+			_names[Android.Resource.Id.List] = new KeyValuePair<string, string>("Id", "list");
+			_ids["Id/list"] = Android.Resource.Id.List;
 			var values = Path.Combine(folder, "values");
 			if (Directory.Exists(values))
 				foreach (var file in Directory.GetFiles(values, "*.xml"))
@@ -53,15 +56,13 @@ namespace Android.Content.Res
 		internal string EntryName(int id)
 		{
 			KeyValuePair<string, string> name;
-			if (id == Android.Resource.Id.List)
-				return "list";
 			return _names.TryGetValue(id, out name) ? name.Value : null;
 		}
 
 		/// <summary>The id of "Id/Name" style references; "@+id/Name" and "@string/Name" are read too.</summary>
 		internal int IdOf(string kindAndName)
 		{
-			if (kindAndName == "@android:id/list" || kindAndName == "@id/list")
+			if (kindAndName == "@android:id/list")
 				return Android.Resource.Id.List;
 			var reference = kindAndName.TrimStart('@', '+');
 			var slash = reference.IndexOf('/');
