@@ -18,10 +18,8 @@ namespace Com.Brabebex {
             base.OnCreate(bundle);
 
             SetContentView(Resource.Layout.LocationLog);
-            // TryResolve may leave the provider null, and the next line dereferences it without a
-            // check.
-            TinyIoC.TinyIoCContainer.Current.TryResolve<ILocationProvider>(out locationProvider);
-            locationProvider.OnSignificantLocationChange += PrintDeviceLocation;
+            if (TinyIoC.TinyIoCContainer.Current.TryResolve<ILocationProvider>(out locationProvider))
+                locationProvider.OnSignificantLocationChange += PrintDeviceLocation;
 
 			// Same file that FileLogger appends to, so this screen shows the existing log followed
 			// by live updates.
@@ -50,10 +48,16 @@ namespace Com.Brabebex {
         private void PrintDeviceLocation(Location location) {
             // Location events may arrive off the UI thread; the TextView must be updated on it.
             RunOnUiThread(() => {
-                DateTime now = System.DateTime.Now;
-                String text = String.Format("Lat: {0:f5}, Lon: {1:f5}, Time: {2:d}:{3:d}:{4:d}\n", location.LatitudeDegrees, location.LongitudeDegrees, now.Hour, now.Minute, now.Second);
-                logWindow.Text += text;
+                logWindow.Text += LogLine(location) + "\n";
             });
+        }
+
+        /// <summary>
+        /// A position as the log shows it, the time of day it came.
+        /// </summary>
+        internal static String LogLine(Location location) {
+            DateTime now = System.DateTime.Now;
+            return String.Format("Lat: {0:f5}, Lon: {1:f5}, Time: {2:d}:{3:d}:{4:d}", location.LatitudeDegrees, location.LongitudeDegrees, now.Hour, now.Minute, now.Second);
         }
 	}
 }

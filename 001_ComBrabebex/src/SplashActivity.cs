@@ -3,6 +3,7 @@ using System.Linq;
 
 using Android.App;
 using Android.Content;
+using Android.Locations;
 using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.App;
@@ -134,6 +135,13 @@ namespace Com.Brabebex
 					}
 					
 					StartActivity(intent);
+					// Asked once, above the next screen, while no provider gives positions.
+					var locationManager = (LocationManager)GetSystemService(LocationService);
+					if (TinyIoCContainer.Current.Resolve<ApplicationSettings>().ShowGpsDialog
+						&& !locationManager.IsProviderEnabled(LocationManager.GpsProvider) && !locationManager.IsProviderEnabled(LocationManager.NetworkProvider))
+					{
+						StartActivity(new Intent().SetClass(this, typeof(EnableLocationsActivity)));
+					}
 					Finish ();
 							
 				});

@@ -31,6 +31,8 @@ namespace Android.Host
 				Console.Error.WriteLine(Usage);
 				return 2;
 			}
+			// as the tests do: each of the app's caches holds a pool thread while it waits to save its index
+			System.Threading.ThreadPool.SetMinThreads(64, 64);
 			var device = Device.Start(args[0], args[1], args.Length > 2 ? args[2] : null);
 			Console.WriteLine(device.Screen());
 			string line;
@@ -59,6 +61,8 @@ namespace Android.Host
 				}
 			}
 			device.Stop();
+			// the process ends as a killed app's does, with the threads the app started (location, notices)
+			Environment.Exit(0);
 			return 0;
 		}
 

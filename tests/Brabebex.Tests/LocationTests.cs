@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Brabebex.Tests
 {
+	// one position for the whole process: not while the app tests place their devices
+	[Collection("Server")]
 	public class LocationTests
 	{
 		[Fact]

@@ -101,6 +101,8 @@ namespace Com.Brabebex.Shared {
 
                 BrabebexService = container.Resolve<global::Brabebex.Connector.BrabebexService>();
                 BrabebexSession = container.Resolve<global::Brabebex.Connector.Session>();
+                // Each position the device takes goes to the location log.
+                container.Resolve<global::Brabebex.Connector.ILocationProvider>().OnSignificantLocationChange += location => FileLogger.AddLine(LocationLogActivity.LogLine(location));
 
                 if (!string.IsNullOrEmpty(gcmRegId)) {
                     BrabebexSession.PublishPushTokenAsync(gcmRegId);

@@ -153,7 +153,12 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
                     queryAvailableChatsTask.ContinueWith(
                         geoChats =>
                         {
-                            if (geoChats == queryAvailableChatsTask && !geoChats.IsFaulted)
+                            // A superseded answer, or one after OnDestroy, is dropped whole.
+                            if (geoChats != queryAvailableChatsTask)
+                            {
+                                return;
+                            }
+                            if (!geoChats.IsFaulted)
                             {
                                 availableChannelsList.AddRange(geoChats.Result);
                             }
@@ -200,9 +205,13 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
         queryLockedChatsTask.ContinueWith(
             geoChats =>
             {
-                // A failed or superseded query keeps the previous locked list, but the progress
-                // bar is hidden either way.
-                if (geoChats == queryLockedChatsTask && !geoChats.IsFaulted)
+                // A superseded query, or one after OnDestroy, touches nothing; a failed one keeps
+                // the previous locked list, but the progress bar is hidden.
+                if (geoChats != queryLockedChatsTask)
+                {
+                    return;
+                }
+                if (!geoChats.IsFaulted)
                 {
                     List<Chat> lockedChannelsList = geoChats.Result.ToList();
                     channelsAdapter.LockedChannelsList = lockedChannelsList;

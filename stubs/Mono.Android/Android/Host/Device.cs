@@ -110,6 +110,10 @@ namespace Android.Host
 			if (Current != null)
 				Current.Stop();
 			var device = StartUiThread(new Device(Assembly.LoadFrom(appAssemblyPath), folder, microphoneWav));
+			// the phone's location setting, when the device folder has one: the enabled providers' names
+			var providers = Path.Combine(device.Folder, "location_providers");
+			if (File.Exists(providers))
+				SetLocationProviders(File.ReadAllText(providers).Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
 			device.Run(device.Launch);
 			device.Idle();
 			return device;

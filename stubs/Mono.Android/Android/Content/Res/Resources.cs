@@ -53,13 +53,15 @@ namespace Android.Content.Res
 		internal string EntryName(int id)
 		{
 			KeyValuePair<string, string> name;
+			if (id == Android.Resource.Id.List)
+				return "list";
 			return _names.TryGetValue(id, out name) ? name.Value : null;
 		}
 
 		/// <summary>The id of "Id/Name" style references; "@+id/Name" and "@string/Name" are read too.</summary>
 		internal int IdOf(string kindAndName)
 		{
-			if (kindAndName == "@android:id/list")
+			if (kindAndName == "@android:id/list" || kindAndName == "@id/list")
 				return Android.Resource.Id.List;
 			var reference = kindAndName.TrimStart('@', '+');
 			var slash = reference.IndexOf('/');
