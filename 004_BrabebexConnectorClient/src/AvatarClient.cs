@@ -88,6 +88,7 @@ namespace Brabebex.Connector.Client
 		public override void SetDefault()
 		{
 			_api.SetUserCurrentAvatar(_user, _avatar);
+			_user.Avatar = _avatar;
 		}
 
 		public override void Delete()

@@ -21,7 +21,10 @@ namespace Brabebex.Connector.Client
 
         public override Avatar CreateNewAvatar(byte[] avatar, bool setAsCurrent = false)
         {
-            var avatarClient = _avatarsFactory.CreateAvatar(_api.PostAvatar(_model, avatar, setAsCurrent), _model).AsDefault(setAsCurrent);
+            var avatarModel = _api.PostAvatar(_model, avatar, setAsCurrent);
+            if (setAsCurrent)
+                _model.Avatar = avatarModel;
+            var avatarClient = _avatarsFactory.CreateAvatar(avatarModel, _model).AsDefault(setAsCurrent);
             // The result is discarded, and since the returned sequence is lazy, enumerating it is
             // what triggers the avatar list request.
             QueryAvatars();

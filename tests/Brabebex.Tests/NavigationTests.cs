@@ -64,6 +64,7 @@ namespace Brabebex.Tests
 				var d = app.Device;
 				app.WaitFor("#StreamChatNameText \"Lobby\"");
 				MenuRow(app, 4);
+				Assert.Matches("#LogoutLayout\\s+TextView \"Log out\"", app.WaitFor("#LogoutLayout"));
 				d.Tap("WiFiLayout");
 				d.Tap("WorkInBackgroundLayout");
 				d.PressDialog(1);

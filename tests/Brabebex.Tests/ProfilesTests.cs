@@ -73,6 +73,13 @@ namespace Brabebex.Tests
 				d.PressDialog(1);
 				d.Tap("MyProfileSaveChangesButton");
 				app.WaitFor("\"Your profile is saved.\"");
+
+				d.PickedFile = Path.Combine(app.Folder, "me.png");
+				File.WriteAllBytes(d.PickedFile, new byte[] { 0x89, 0x50, 0x4e, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 200, 0, 0, 0, 100, 8 });
+				d.Tap("MyProfileAddPhotoButton");
+				app.WaitFor("#ProfileGalleryItemImage image bitmap");
+				d.Back();
+				app.WaitFor("#ProfileUserImage image bitmap");
 			}
 			using (var session = _f.NewService().Connect(me))
 			{

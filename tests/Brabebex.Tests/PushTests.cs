@@ -44,7 +44,7 @@ namespace Brabebex.Tests
 			{
 				abe.CreateChat("Abe and Bea", Chat.Type.Private, abe.User, abe.FindUserById(beaId)).SendBit(new byte[] { 1, 2 }, TimeSpan.FromSeconds(1));
 
-				app.WaitFor("notification 1 Brabebex: 1 new bits in your private chats");
+				app.WaitFor("notification 1 Brabebex: 1 new bits in your private chats", "#CommonMissedBitsCountText \"1\"");
 				app.Device.Menu();
 				Assert.Matches(new Regex("#SlidingMenuRowTitle \"Private chats\"\\s+TextView #SlidingMenuRowMissedBits \"1\""), app.WaitFor("#SlidingMenuRowMissedBits \"1\""));
 
