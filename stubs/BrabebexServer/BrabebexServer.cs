@@ -38,6 +38,7 @@ namespace Brabebex.Server
 			public string CurrentAvatarId;
 			public readonly HashSet<string> Blocked = new HashSet<string>();
 			public readonly HashSet<string> UnlockedGeo = new HashSet<string>();
+			public readonly HashSet<string> ToldFriends = new HashSet<string>();
 			public List<Contact> Contacts = new List<Contact>();
 		}
 
@@ -293,8 +294,7 @@ namespace Brabebex.Server
 						model.ID = NewId("u");
 						model.Password = null;
 						_users.Add(user);
-						foreach (var friend in _users.Where(x => x.Contacts.Any(c => (c.EMails ?? new string[0]).Contains(model.EMail ?? model.Login) || (c.Phones ?? new string[0]).Contains(model.Phone ?? ""))))
-							Push(friend, "3", "username", model.Name, "userId", model.ID);
+						TellFriends(user);
 						response.StatusCode = 201;
 						return model.ID;
 					}
@@ -326,6 +326,7 @@ namespace Brabebex.Server
 						user.Gender = model.Gender;
 						user.RelationshipStatus = model.RelationshipStatus;
 						user.BirthDate = model.BirthDate;
+						TellFriends(Self(me, path[1]));
 						return null;
 					}
 				case "GET users/*/avatars":
@@ -510,6 +511,15 @@ namespace Brabebex.Server
 		/// <summary>
 		/// A push to each device of the user that gave a push token: its type and extras by name.
 		/// </summary>
+		/// <summary>Tells the users whose uploaded contacts hold this user's e-mail or phone that the user joined, once each.</summary>
+		void TellFriends(UserRecord user)
+		{
+			var model = user.Model;
+			foreach (var friend in _users.Where(x => x.Contacts.Any(c => (c.EMails ?? new string[0]).Contains(model.EMail ?? model.Login) || (c.Phones ?? new string[0]).Contains(model.Phone ?? ""))))
+				if (user.ToldFriends.Add(friend.Model.ID))
+					Push(friend, "3", "username", model.Name, "userId", model.ID);
+		}
+
 		void Push(UserRecord user, string type, params string[] extras)
 		{
 			var message = new Dictionary<string, string> { { "type", type } };

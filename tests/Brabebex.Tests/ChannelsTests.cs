@@ -56,10 +56,13 @@ namespace Brabebex.Tests
 			{
 				Open(app, 1);
 				Assert.DoesNotContain("Harbour", app.WaitFor("\"Lobby\"", "\"Music\""));
+				app.Device.Tap("ChannelsLockedButton");
+				app.WaitFor("\"Harbour\"");
+				app.Device.Tap("ChannelsAvailableButton");
 				Place(app, 53.5551, 9.9661);
-				Open(app, 0);
-				Open(app, 1);
 				app.WaitFor("\"Harbour\"", "#ChannelItemDistText \"1 km\"");
+				app.Device.Tap("ChannelsLockedButton");
+				Assert.DoesNotContain("Harbour", app.WaitFor("\"Old Town\""));
 				Open(app, 4);
 				app.Device.Tap("InvisibleButton");
 				app.WaitFor("activity Com.Brabebex.LocationLogActivity", "Lat: 53.55510, Lon: 9.96610");

@@ -59,8 +59,9 @@ namespace Brabebex.Tests
 			var service = _f.NewService();
 			var ada = _f.SignUp(service, "Ada");
 			var cal = "cal" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.org";
+			var evesPhone = "+44" + Guid.NewGuid().GetHashCode().ToString("x");
 			using (var session = service.Connect(ada))
-				session.PublishContacts(new[] { new Contact { Name = "Cal", EMails = { cal } } });
+				session.PublishContacts(new[] { new Contact { Name = "Cal", EMails = { cal } }, new Contact { Name = "Eve", Phones = { evesPhone } } });
 
 			using (var app = OnTheStream(ada))
 			{
@@ -69,6 +70,15 @@ namespace Brabebex.Tests
 				app.WaitFor("notification 3 Brabebex: Cal joined Brabebex");
 				app.Device.OpenNotification(3);
 				app.WaitFor("#PrivateChatUserNameText \"Cal\"");
+
+				// the sign-up's ask-phone step sets the phone after the account exists
+				using (var eve = _f.SignIn("Eve"))
+				{
+					var profile = eve.User.Profile;
+					profile.Phone = evesPhone;
+					eve.User.UpdateProfile(profile);
+				}
+				app.WaitFor("notification 3 Brabebex: Eve joined Brabebex");
 			}
 		}
 	}

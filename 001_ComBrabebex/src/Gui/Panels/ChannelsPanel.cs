@@ -96,12 +96,21 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
             {
                 UpdateAvailableChannels();
             }
+            // A forced refresh drops the other tab's list too, so that picking that tab fetches it anew.
+            if (force)
+            {
+                channelsAdapter.LockedChannelsList = null;
+            }
         }
         if (channelsAdapter.Filter == ChannelsFilter.LockedChannels)
         {
             if (force || channelsAdapter.LockedChannelsList == null)
             {
                 UpdateLockedChannels();
+            }
+            if (force)
+            {
+                channelsAdapter.AvailableChannelsList = null;
             }
         }
 
