@@ -59,6 +59,9 @@ namespace Brabebex.Tests
 				app.Device.Tap("ChannelsLockedButton");
 				app.WaitFor("\"Harbour\"");
 				app.Device.Tap("ChannelsAvailableButton");
+				// the unlock reaches the app as a push
+				var deviceId = File.ReadAllText(Path.Combine(app.Folder, "android_id"));
+				Assert.True(ServerFixture.WaitFor(() => _f.Server.PushTokenOf(deviceId) != null));
 				Place(app, 53.5551, 9.9661);
 				app.WaitFor("\"Harbour\"", "#ChannelItemDistText \"1 km\"");
 				app.Device.Tap("ChannelsLockedButton");
