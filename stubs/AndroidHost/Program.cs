@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.InteropServices;
 
 namespace Android.Host
 {
@@ -17,7 +18,7 @@ namespace Android.Host
   press ID             put a finger on the view and keep it there
   release ID           lift the finger from the view
   type ID TEXT         type TEXT into the view with that id name
-  row ID N             pick row N of the list or gallery with that id name
+  row ID N             pick row N of the list or gallery with that id name, or page N of a ViewPager
   dialog N             press choice N of the top dialog
   back | menu          press the Back or Menu key
   location LAT LON     the device's position
@@ -62,11 +63,14 @@ namespace Android.Host
 					break;
 				}
 			}
-			device.Stop();
-			// the process ends as a killed app's does, with the threads the app started (location, notices)
-			Environment.Exit(0);
+			// the process ends at once, as a killed app's does, with the threads the app started (location,
+			// notices, sound); Environment.Exit could wait on them
+			_exit(0);
 			return 0;
 		}
+
+		[DllImport("libc")]
+		static extern void _exit(int status);
 
 		static string Execute(Device device, string[] words)
 		{

@@ -28,6 +28,8 @@ namespace Brabebex.Tests
 			{
 				app.WaitFor("activity Com.Brabebex.Gui.TutorialActivity", "#TutorialSkipButton");
 				Assert.Contains("START Intent { act=android.intent.action.MAIN cmp=Com.Brabebex.SplashActivity }", app.Log);
+				app.Device.Row("TutorialPager", 3);
+				app.WaitFor("#TutorialIndicator page 4/4", "#TutorialStep4Text", "#TutorialSkipButton \"Close\"");
 				app.Device.Tap("TutorialSkipButton");
 				app.WaitFor("activity Com.Brabebex.Gui.MainActivity", "#StreamChatNameText \"Lobby\"", "\"00:02.5\"");
 

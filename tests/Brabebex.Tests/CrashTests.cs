@@ -32,7 +32,9 @@ namespace Brabebex.Tests
 
 				app.Stop();
 				app.Start();
-				app.WaitFor("\"Crash report\"", "[0] <Send>");
+				app.WaitFor("#TutorialSkipButton");
+				app.Device.Tap("TutorialSkipButton");
+				app.WaitFor("activity Com.Brabebex.Gui.MainActivity", "\"Crash report\"", "[0] <Send>");
 				app.Device.PressDialog(0);
 				Assert.True(ServerFixture.WaitFor(() => _f.Server.Crashes.Any(x => x["raw"].Contains("Crash for the test")
 					&& x["device_id"] == File.ReadAllText(Path.Combine(app.Folder, "android_id")))));

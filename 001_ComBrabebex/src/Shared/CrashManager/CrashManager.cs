@@ -17,7 +17,8 @@ namespace Com.Brabebex.Shared.CrashManager {
 	public static class CrashManager {
 		static string filesPath;
 		static string deviceId;
-		static bool offering;
+		// the activity that shows the offer: the offer closes when it finishes
+		static Activity offeredOn;
 		static bool handling;
 
 		public static void Register (Context context, string urlString, string appId) {
@@ -33,7 +34,8 @@ namespace Com.Brabebex.Shared.CrashManager {
 				AppDomain.CurrentDomain.UnhandledException += (sender, e) => SaveException ((Exception)e.ExceptionObject);
 			}
 			var traces = Directory.GetFiles (filesPath, "*.stacktrace");
-			if (traces.Length == 0 || offering)
+			// no offer before the device id is known, so that a sent report carries it
+			if (traces.Length == 0 || deviceId == null || offeredOn != null && !offeredOn.IsFinishing)
 				return;
 			listener = listener ?? new CrashManagerListener ();
 			var url = urlString ?? context.Resources.GetString (Resource.String.ServerBaseApiAddress) + "crashes";
@@ -41,16 +43,16 @@ namespace Com.Brabebex.Shared.CrashManager {
 				SendTraces (url, appId, traces, listener);
 				return;
 			}
-			offering = true;
+			offeredOn = context as Activity;
 			new AlertDialog.Builder (context)
 				.SetTitle (Resource.String.CrashDialogTitle)
 				.SetMessage (Resource.String.CrashDialogMessage)
 				.SetPositiveButton (Resource.String.CrashDialogPositiveButton, new ClickListener (() => {
-					offering = false;
+					offeredOn = null;
 					SendTraces (url, appId, traces, listener);
 				}))
 				.SetNegativeButton (Resource.String.CrashDialogNegativeButton, new ClickListener (() => {
-					offering = false;
+					offeredOn = null;
 					DeleteTraces (traces);
 					listener.onUserDeniedCrashes ();
 				}))

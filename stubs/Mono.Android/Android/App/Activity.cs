@@ -228,7 +228,15 @@ namespace Android.App
 		internal void PerformResume() { LifecycleState = State.Resumed; OnResume(); }
 		internal void PerformPause() { LifecycleState = State.Started; OnPause(); }
 		internal void PerformStop() { LifecycleState = State.Created; OnStop(); }
-		internal void PerformDestroy() { LifecycleState = State.Destroyed; OnDestroy(); }
+		internal void PerformDestroy()
+		{
+			LifecycleState = State.Destroyed;
+			OnDestroy();
+			// as on Android, the activity's dialogs close with its window
+			lock (Device.Current.Dialogs)
+				Device.Current.Dialogs.RemoveAll(x => x.Context == this);
+		}
+
 		internal void PerformNewIntent(Intent intent) { OnNewIntent(intent); }
 		internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
 	}

@@ -77,9 +77,16 @@ namespace Android.Host
 			Idle();
 		}
 
-		/// <summary>Picks row N of a list or gallery (positions as the view counts them).</summary>
+		/// <summary>Picks row N of a list or gallery (positions as the view counts them), or page N of a ViewPager as a swipe does.</summary>
 		public void Row(string idName, int position)
 		{
+			var pager = Find(idName) as Support.V4.View.ViewPager;
+			if (pager != null)
+			{
+				Run(() => pager.CurrentItem = position);
+				Idle();
+				return;
+			}
 			var view = Find(idName) as AdapterView;
 			if (view == null)
 				throw new InvalidOperationException(idName + " has no rows");
