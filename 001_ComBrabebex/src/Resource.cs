@@ -2342,9 +2342,6 @@ namespace Com.Brabebex {
 			// aapt resource value: 0x7f0a00bc
 			public const int CrashDialogNegativeButton = 2131361980;
 			
-			// aapt resource value: 0x7f0a00bd
-			public const int ProfileBitsCountTitleText = 2131361981;
-			
 			// aapt resource value: 0x7f0a00be
 			public const int MyProfileDateOfBirthNotValidText = 2131361982;
 			

@@ -250,7 +250,7 @@ namespace Brabebex.Connector.Client
 			}
 		}
 
-		// The server offers no invitation call, so, like the other calls it lacks, this one throws.
+		// The server offers no invitation call, so inviting throws.
 		public override void InviteNewParticipant(User newParticipant) { throw new UnauthorizedAccessException(); }
 
 		internal event Action<ChatClient> OnChatEnter;

@@ -74,6 +74,15 @@ namespace Brabebex.Tests
 			throw new Xunit.Sdk.XunitException("The screen never showed " + string.Join(", ", texts) + ":\n" + screen);
 		}
 
+		/// <summary>Picks row N of the sliding menu, once the menu has closed after the last pick.</summary>
+		public void MenuRow(int row)
+		{
+			Device.Wait(100);
+			Device.Menu();
+			WaitFor("#list");
+			Device.Row("list", row);
+		}
+
 		public string Log
 		{
 			get { return File.Exists(Path.Combine(Folder, "log.txt")) ? File.ReadAllText(Path.Combine(Folder, "log.txt")) : ""; }

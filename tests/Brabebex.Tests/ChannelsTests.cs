@@ -34,7 +34,7 @@ namespace Brabebex.Tests
 			using (var app = SignedIn("Kim"))
 			{
 				Place(app, 50.0920, 14.4213);
-				Open(app, 1);
+				app.MenuRow(1);
 				var screen = app.WaitFor("\"Lobby\"", "\"Music\"", "\"Old Town\"", "#ChannelItemDistText \"500 m\"");
 				Assert.DoesNotContain("Harbour", screen);
 				app.Device.Tap("ChannelsLockedButton");
@@ -54,7 +54,7 @@ namespace Brabebex.Tests
 		{
 			using (var app = SignedIn("Quinn"))
 			{
-				Open(app, 1);
+				app.MenuRow(1);
 				Assert.DoesNotContain("Harbour", app.WaitFor("\"Lobby\"", "\"Music\""));
 				app.Device.Tap("ChannelsLockedButton");
 				app.WaitFor("\"Harbour\"");
@@ -66,7 +66,7 @@ namespace Brabebex.Tests
 				app.WaitFor("\"Harbour\"", "#ChannelItemDistText \"1 km\"");
 				app.Device.Tap("ChannelsLockedButton");
 				Assert.DoesNotContain("Harbour", app.WaitFor("\"Old Town\""));
-				Open(app, 4);
+				app.MenuRow(4);
 				app.Device.Tap("InvisibleButton");
 				app.WaitFor("activity Com.Brabebex.LocationLogActivity", "Lat: 53.55510, Lon: 9.96610");
 				Device.SetLocation(53.5461, 9.9661);
@@ -103,14 +103,7 @@ namespace Brabebex.Tests
 		/// <summary>A device of a new user signed in by e-mail, past the tutorial, on the stream.</summary>
 		AppDevice SignedIn(string name)
 		{
-			var credentials = _f.SignUp(_f.NewService(), name);
-			var app = new AppDevice();
-			app.WaitFor("activity Com.Brabebex.Gui.TutorialActivity");
-			app.Stop();
-			Directory.CreateDirectory(Path.Combine(app.Folder, "shared_prefs"));
-			File.WriteAllText(Path.Combine(app.Folder, "shared_prefs", "brabebex_settings.xml"), "<map><string name=\"TutorialCompleted\">True</string>"
-				+ "<string name=\"Login\">" + credentials.userEMail + "</string><string name=\"Password\">" + credentials.userPassword + "</string></map>");
-			app.Start();
+			var app = new AppDevice(user: _f.SignUp(_f.NewService(), name));
 			app.WaitFor("#StreamChatNameText \"Lobby\"");
 			return app;
 		}
@@ -121,14 +114,6 @@ namespace Brabebex.Tests
 			Device.SetLocation(latitude, longitude);
 			var log = Path.Combine(app.Folder, "sdcard", "location.log");
 			Assert.True(ServerFixture.WaitFor(() => File.Exists(log) && File.ReadAllText(log).Contains(string.Format("Lat: {0:f5}, Lon: {1:f5}", latitude, longitude))));
-		}
-
-		/// <summary>Picks row N of the sliding menu, once the menu has closed after the last pick.</summary>
-		static void Open(AppDevice app, int row)
-		{
-			app.Device.Wait(100);
-			app.Device.Menu();
-			app.Device.Row("list", row);
 		}
 	}
 }

@@ -17,13 +17,6 @@ namespace Brabebex.Tests
 			_f = fixture;
 		}
 
-		void MenuRow(AppDevice app, int row)
-		{
-			app.Device.Menu();
-			app.WaitFor("#list");
-			app.Device.Row("list", row);
-		}
-
 		[Fact]
 		public void TheMenuOpensEachPanelBackWalksBackAndTwiceOnTheStreamLeaves()
 		{
@@ -33,7 +26,7 @@ namespace Brabebex.Tests
 				app.WaitFor(panels[0]);
 				for (var row = 1; row < panels.Length; row++)
 				{
-					MenuRow(app, row);
+					app.MenuRow(row);
 					app.WaitFor(panels[row]);
 					app.Device.Wait(100);
 					Assert.DoesNotContain("#list", app.Screen);
@@ -63,7 +56,7 @@ namespace Brabebex.Tests
 			{
 				var d = app.Device;
 				app.WaitFor("#StreamChatNameText \"Lobby\"");
-				MenuRow(app, 4);
+				app.MenuRow(4);
 				Assert.Matches("#LogoutLayout\\s+TextView \"Log out\"", app.WaitFor("#LogoutLayout"));
 				d.Tap("WiFiLayout");
 				d.Tap("WorkInBackgroundLayout");
@@ -76,13 +69,13 @@ namespace Brabebex.Tests
 				app.Start();
 				d = app.Device;
 				app.WaitFor("#StreamChatNameText \"Lobby\"");
-				MenuRow(app, 4);
+				app.MenuRow(4);
 				app.WaitFor("\"Use Wi-Fi only\" [x]", "#CurrentBackgroundStatus \"Off\"", "#CurrentNotificationsStatus \"New private message, A friend joined\"");
 
 				d.Tap("LogoutLayout");
 				app.WaitFor("\"You are logged out.\"");
 				d.Tap("AlertDialogPositive1Button");
-				MenuRow(app, 0);
+				app.MenuRow(0);
 				d.Tap("StreamRecordButton");
 				app.WaitFor("\"Registration needed\"", "\"You need an account to do this. Sign up now?\"", "#AlertDialogPositive1Button \"Register\"");
 			}

@@ -95,10 +95,9 @@ namespace Brabebex.Tests
 		}
 
 		/// <summary>
-		/// Plays a clip from a silent speaker, runs whilePlaying meanwhile, and returns once it
-		/// completed and the speaker has played it out.
+		/// Plays a clip from a silent speaker and returns once it completed and the speaker has played it out.
 		/// </summary>
-		public static PlayerResult Play(byte[] audio, Action whilePlaying = null)
+		public static PlayerResult Play(byte[] audio)
 		{
 			File.Delete(Speaker);
 			PlayerResult result = null;
@@ -115,8 +114,6 @@ namespace Brabebex.Tests
 			});
 			try
 			{
-				if (whilePlaying != null)
-					whilePlaying();
 				Assert.True(done.Wait(TimeSpan.FromSeconds(20)), "the playback did not complete");
 			}
 			finally
@@ -129,7 +126,7 @@ namespace Brabebex.Tests
 			return result;
 		}
 
-		public static long SpeakerLength()
+		static long SpeakerLength()
 		{
 			return File.Exists(Speaker) ? new FileInfo(Speaker).Length : 0;
 		}

@@ -64,19 +64,13 @@ namespace Brabebex.Tests
 		}
 	}
 
+	/// <summary>A device with no position yet, in place of the app's location service.</summary>
 	public sealed class TestLocationProvider : ILocationProvider
 	{
-		public event Action<Location> OnSignificantLocationChange;
+		public event Action<Location> OnSignificantLocationChange { add { } remove { } }
 
-		public Location CurrentLocation { get { return LastKnownLocation; } }
+		public Location CurrentLocation { get { return null; } }
 
-		public Location LastKnownLocation { get; private set; }
-
-		public void Move(double latitude, double longitude)
-		{
-			LastKnownLocation = new Location { LatitudeDegrees = latitude, LongitudeDegrees = longitude };
-			if (OnSignificantLocationChange != null)
-				OnSignificantLocationChange(LastKnownLocation);
-		}
+		public Location LastKnownLocation { get { return null; } }
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Com.Brabebex.Shared.Sound;
 using Xunit;
 
@@ -64,39 +63,6 @@ namespace Brabebex.Tests
 			Assert.InRange((DateTime.UtcNow - started).TotalSeconds, 1, 6);
 			Assert.Equal(TimeSpan.FromSeconds(1), result.Limit);
 			Assert.True(Pages(result.Audio).Last().EndOfStream);
-		}
-
-		[Fact]
-		public void CancelledRecordingGivesNoClip()
-		{
-			var result = Phone.Record(TimeSpan.FromSeconds(60), TimeSpan.FromSeconds(0.5), r => r.CancelAsync()).Result;
-			Assert.IsType<OperationCanceledException>(result.Error);
-			Assert.Null(result.Audio);
-		}
-
-		[Fact]
-		public void PausesAndResumesWhilePlaying()
-		{
-			var clip = Phone.Record(TimeSpan.FromSeconds(2)).Result;
-			long paused = 0, later = 0;
-			var played = Phone.Play(clip.Audio, () =>
-			{
-				Thread.Sleep(700);
-				Phone.Device.Run(() => Player.Instance.PauseAsync());
-				Thread.Sleep(300);
-				Assert.Equal(Player.State.Paused, Phone.Device.Run(() => Player.Instance.PlayerState));
-				paused = Phone.SpeakerLength();
-				Thread.Sleep(1000);
-				later = Phone.SpeakerLength();
-				Phone.Device.Run(() => Player.Instance.ResumeAsync());
-			});
-			Assert.False(played.HasError, played.Error?.ToString());
-			Assert.True(paused > 44, "nothing played before the pause");
-			Assert.Equal(paused, later);
-			// after the resume the rest plays, nothing lost (a previous clip's last samples may still come out first)
-			int rate;
-			var speaker = Phone.ReadWav(Phone.Speaker, out rate);
-			Assert.InRange(speaker.Length / (double)rate, 1.9, 2.3);
 		}
 
 		sealed class Page

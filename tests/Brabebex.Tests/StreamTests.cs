@@ -95,7 +95,7 @@ namespace Brabebex.Tests
 				var recording = Stopwatch.StartNew();
 				app.Device.Tap("StreamRecordButton");
 				app.WaitFor("#StreamRecordingTimeText \"00:01\"", "#StreamBottomButton \"Discard\"");
-				Thread.Sleep(2000 - (int)recording.ElapsedMilliseconds);
+				Thread.Sleep(Math.Max(0, 2000 - (int)recording.ElapsedMilliseconds));
 				app.Device.Tap("StreamRecordButton");
 				Assert.True(ServerFixture.WaitFor(() => received != null));
 				Assert.Equal("Eve", received.User.Profile.Name);

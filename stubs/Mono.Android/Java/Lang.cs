@@ -124,11 +124,6 @@ namespace Java.Lang
 			return _value;
 		}
 
-		public static int ParseInt(string value)
-		{
-			return int.Parse(value);
-		}
-
 		public override string ToString()
 		{
 			return _value.ToString();
@@ -206,10 +201,6 @@ namespace Java.Lang
 			Android.Util.Log.Error("System.err", ToString());
 		}
 
-		public static Throwable FromException(System.Exception e)
-		{
-			return e as Throwable ?? new Throwable(e.Message, e);
-		}
 	}
 
 	public class Exception : Throwable
@@ -252,13 +243,6 @@ namespace Java.Lang
 		}
 	}
 
-	public class SecurityException : RuntimeException
-	{
-		public SecurityException(string message) : base(message)
-		{
-		}
-	}
-
 	public static class JavaSystem
 	{
 		/// <summary>
@@ -282,18 +266,6 @@ namespace Java.Lang
 			void UncaughtException(Thread thread, Throwable ex);
 		}
 
-		static IUncaughtExceptionHandler _defaultHandler;
-
-		public static IUncaughtExceptionHandler DefaultUncaughtExceptionHandler
-		{
-			get { return _defaultHandler; }
-			set { _defaultHandler = value; }
-		}
-
-		public static Thread CurrentThread()
-		{
-			return new Thread();
-		}
 	}
 }
 

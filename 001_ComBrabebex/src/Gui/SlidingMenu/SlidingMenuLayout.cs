@@ -10,11 +10,6 @@ namespace Com.Brabebex.Gui.SlidingMenu
 	/// </summary>
 	public class SlidingMenuLayout : ViewGroup
 	{
-		/// <summary>Where a swipe over the content may open the menu: its margin, anywhere, or nowhere.</summary>
-		public const int TouchModeMargin = 0;
-		public const int TouchModeFullscreen = 1;
-		public const int TouchModeNone = 2;
-
 		View above;
 		View behind;
 
@@ -25,12 +20,6 @@ namespace Com.Brabebex.Gui.SlidingMenu
 		public SlidingMenuLayout (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
 		}
-
-		public int TouchModeAbove { get; private set; }
-
-		public int BehindOffset { get; private set; }
-
-		public float BehindScrollScale { get; private set; }
 
 		public bool IsBehindShowing {
 			get { return behind != null && behind.Visibility == ViewStates.Visible; }
@@ -53,19 +42,17 @@ namespace Com.Brabebex.Gui.SlidingMenu
 			AddView (view, 0);
 		}
 
+		// Where a swipe may open the menu, and how far and fast it slides: the menu opens by Toggle alone.
 		public void SetTouchModeAbove (int mode)
 		{
-			TouchModeAbove = mode;
 		}
 
 		public void SetBehindOffsetRes (int resId)
 		{
-			BehindOffset = (int)Context.Resources.GetDimension (resId);
 		}
 
 		public void SetBehindScrollScale (float scale)
 		{
-			BehindScrollScale = scale;
 		}
 
 		public void Toggle ()

@@ -229,12 +229,6 @@ namespace Android.Content
 			return this;
 		}
 
-		public Intent AddFlags(ActivityFlags flags)
-		{
-			Flags |= flags;
-			return this;
-		}
-
 		public Intent SetType(string type)
 		{
 			Type = type;
@@ -256,16 +250,6 @@ namespace Android.Content
 		public string GetStringExtra(string name)
 		{
 			return _extras == null ? null : _extras.GetString(name);
-		}
-
-		public int GetIntExtra(string name, int defaultValue)
-		{
-			return _extras == null ? defaultValue : _extras.GetInt(name, defaultValue);
-		}
-
-		public bool GetBooleanExtra(string name, bool defaultValue)
-		{
-			return _extras == null || !_extras.ContainsKey(name) ? defaultValue : _extras.GetBoolean(name);
 		}
 
 		public override string ToString()

@@ -29,13 +29,7 @@ namespace Android.Graphics
 		}
 
 		public static Color Black { get { return new Color(unchecked((int)0xff000000)); } }
-		public static Color White { get { return new Color(-1); } }
 		public static Color Transparent { get { return new Color(0); } }
-
-		public int ToArgb()
-		{
-			return _argb;
-		}
 
 		public override string ToString()
 		{
@@ -58,7 +52,6 @@ namespace Android.Graphics
 
 		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public bool IsRecycled { get; private set; }
 
 		public static Bitmap CreateBitmap(int width, int height, Config config)
 		{
@@ -67,7 +60,6 @@ namespace Android.Graphics
 
 		public void Recycle()
 		{
-			IsRecycled = true;
 		}
 
 		public override string ToString()

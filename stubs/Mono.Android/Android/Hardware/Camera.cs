@@ -1,6 +1,5 @@
 // Stand-in for Android.Hardware.Camera and the surface views it previews on. The device has no camera:
-// a preview shows nothing; parameters keep what is set.
-using System;
+// nothing opens one, and a preview shows nothing.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
@@ -10,41 +9,24 @@ namespace Android.Hardware
 {
 	public class Camera : Java.Lang.Object
 	{
-		readonly Parameters _parameters = new Parameters();
-
 		public class Size : Java.Lang.Object
 		{
-			public Size(int width, int height)
-			{
-				Width = width;
-				Height = height;
-			}
-
 			public int Width { get; set; }
 			public int Height { get; set; }
 		}
 
 		public class Parameters : Java.Lang.Object
 		{
-			readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+			public IList<Size> SupportedPictureSizes { get; set; }
+			public IList<Size> SupportedPreviewSizes { get; set; }
 
-			public IList<Size> SupportedPictureSizes
-			{
-				get { return new List<Size> { new Size(640, 480), new Size(1280, 960) }; }
-			}
-
-			public IList<Size> SupportedPreviewSizes
-			{
-				get { return new List<Size> { new Size(640, 480) }; }
-			}
-
-			public void Set(string key, int value) { _values[key] = value.ToString(); }
-			public void SetRotation(int rotation) { Set("rotation", rotation); }
-			public void SetPictureSize(int width, int height) { _values["picture-size"] = width + "x" + height; }
-			public void SetPreviewSize(int width, int height) { _values["preview-size"] = width + "x" + height; }
+			public void Set(string key, int value) { }
+			public void SetRotation(int rotation) { }
+			public void SetPictureSize(int width, int height) { }
+			public void SetPreviewSize(int width, int height) { }
 		}
 
-		public Parameters GetParameters() { return _parameters; }
+		public Parameters GetParameters() { return new Parameters(); }
 		public void SetParameters(Parameters parameters) { }
 		public void SetDisplayOrientation(int degrees) { }
 		public void SetPreviewDisplay(ISurfaceHolder holder) { }

@@ -37,8 +37,6 @@ namespace Android.Util
 	public class DisplayMetrics : Java.Lang.Object
 	{
 		public float Density = 1.5f;
-		public int WidthPixels = 480;
-		public int HeightPixels = 800;
 	}
 
 	public static class TypedValue

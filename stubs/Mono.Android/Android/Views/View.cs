@@ -62,8 +62,6 @@ namespace Android.Views
 		}
 
 		public MotionEventActions Action { get; private set; }
-		public float GetX() { return 0; }
-		public float GetY() { return 0; }
 	}
 
 	public class View : Java.Lang.Object
@@ -274,11 +272,6 @@ namespace Android.Views
 			return (T)FindViewById(id);
 		}
 
-		public View FindViewWithTag(Java.Lang.Object tag)
-		{
-			return Descendants().FirstOrDefault(x => Equals(x.Tag, tag));
-		}
-
 		public bool Post(Action action)
 		{
 			OS.Looper.MainLooper.Post(action, 0, null);
@@ -323,11 +316,6 @@ namespace Android.Views
 			Background = new ColorDrawable(color);
 		}
 
-		public void SetBackgroundResource(int resid)
-		{
-			Background = Resources.GetDrawable(resid);
-		}
-
 		public void SetBackgroundDrawable(Drawable d)
 		{
 			Background = d;
@@ -348,11 +336,6 @@ namespace Android.Views
 			Width = r - l;
 			Height = b - t;
 			OnLayout(true, l, t, r, b);
-		}
-
-		public void Measure(int widthMeasureSpec, int heightMeasureSpec)
-		{
-			OnMeasure(widthMeasureSpec, heightMeasureSpec);
 		}
 
 		protected virtual void OnDraw(Graphics.Canvas canvas)
@@ -395,7 +378,6 @@ namespace Android.Views
 		{
 			public static int GetSize(int measureSpec) { return measureSpec & 0x3fffffff; }
 			public static MeasureSpecMode GetMode(int measureSpec) { return (MeasureSpecMode)(measureSpec & unchecked((int)0xc0000000)); }
-			public static int MakeMeasureSpec(int size, MeasureSpecMode mode) { return (size & 0x3fffffff) | (int)mode; }
 		}
 	}
 
@@ -438,11 +420,6 @@ namespace Android.Views
 		public View GetChildAt(int index)
 		{
 			return index >= 0 && index < _children.Count ? _children[index] : null;
-		}
-
-		public int IndexOfChild(View child)
-		{
-			return _children.IndexOf(child);
 		}
 
 		public virtual void AddView(View child)

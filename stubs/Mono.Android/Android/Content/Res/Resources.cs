@@ -144,16 +144,6 @@ namespace Android.Content.Res
 			return text.EndsWith("px") ? number : number * DisplayMetrics.Density;
 		}
 
-		public int GetDimensionPixelSize(int id)
-		{
-			return (int)Math.Round(GetDimension(id));
-		}
-
-		public Graphics.Color GetColor(int id)
-		{
-			return Graphics.Color.ParseColor(Value("color", id).Value.Trim());
-		}
-
 		public Drawable GetDrawable(int id)
 		{
 			return new Drawable { Name = EntryName(id) };
