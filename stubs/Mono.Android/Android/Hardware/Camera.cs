@@ -11,14 +11,14 @@ namespace Android.Hardware
 	{
 		public class Size : Java.Lang.Object
 		{
-			public int Width { get; set; }
-			public int Height { get; set; }
+			public int Width { get; private set; }
+			public int Height { get; private set; }
 		}
 
 		public class Parameters : Java.Lang.Object
 		{
-			public IList<Size> SupportedPictureSizes { get; set; }
-			public IList<Size> SupportedPreviewSizes { get; set; }
+			public IList<Size> SupportedPictureSizes { get { return new List<Size>(); } }
+			public IList<Size> SupportedPreviewSizes { get { return new List<Size>(); } }
 
 			public void Set(string key, int value) { }
 			public void SetRotation(int rotation) { }
