@@ -173,10 +173,12 @@ namespace Brabebex.Connector.Client
                         {
                             // Abort only while the reader may still be blocked in ReadLine. The
                             // Join keeps the reader from outliving the TcpClient that the using
-                            // block disposes.
+                            // block disposes. On Mono an abort can miss a reader blocked in the
+                            // socket; shutting the socket down ends that read too.
                             if (!isReadFinished)
                             {
                                 readThread.Abort();        
+                                try { client.Client.Shutdown(SocketShutdown.Both); } catch (SocketException) { }
                             }
                             readThread.Join();
                             Console.WriteLine("LEAVE WRITE WORKER " + Thread.CurrentThread.ManagedThreadId);

@@ -28,7 +28,14 @@ namespace Brabebex.Tests
 			var espeak = Process.Start(new ProcessStartInfo("espeak-ng", "-w \"" + wav + "\" \"Hello, this is a short voice message for the sound test. One, two, three, four, five.\"") { UseShellExecute = false });
 			espeak.WaitForExit();
 			Assert.True(File.Exists(wav), "espeak-ng made no WAV");
-			return Device.StartHeadless(Path.Combine(folder, "device"), wav);
+			var device = Device.StartHeadless(Path.Combine(folder, "device"), wav);
+			// the Player singleton may still play an earlier app's clip, now onto this device's speaker
+			device.Run(() =>
+			{
+				if (Player.Instance.PlayerState == Player.State.Playing || Player.Instance.PlayerState == Player.State.Paused)
+					Player.Instance.CancelAsync();
+			});
+			return device;
 		});
 
 		public static Device Device
