@@ -50,6 +50,7 @@ namespace Com.Brabebex.Gui.Panels
                 this.gallery = gallery;
                 var defStream =  context.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
                 var def = BitmapFactory.DecodeStream(defStream);
+                defStream.Close();
                 // The decoded resource is recycled after the rounded copy is made; defaultBitmap
                 // is shared by every cell and must never be recycled.
                 defaultBitmap = PrepareBitmap(def); def.Recycle();
@@ -162,7 +163,7 @@ namespace Com.Brabebex.Gui.Panels
                 else
                 {
                     var bitmapTask = bitsList[position].Avatar.QueryAvatarBodyAsync();
-                    if (bitmapTask.IsCompleted)
+                    if (bitmapTask.Status == TaskStatus.RanToCompletion)
                     {
                         if (bitsList != null)
                             picUser.SetImageBitmap(PrepareBitmap(bitmapTask.Result));
@@ -432,7 +433,7 @@ namespace Com.Brabebex.Gui.Panels
             else
             {
                 var bitmapTask = bit.Avatar.QueryAvatarBodyAsync();
-                if (bitmapTask.IsCompleted)
+                if (bitmapTask.Status == TaskStatus.RanToCompletion)
                 {
                     // The large avatar is decoded down toward 450x450, not rounded. A null result
                     // from an undecodable body clears the image here.
@@ -443,6 +444,9 @@ namespace Com.Brabebex.Gui.Panels
                     picUser.SetImageBitmap(defaultBitmap);
                     bitmapTask.ContinueWith(t =>
                     {
+                        // A slower load for a bit selected before does not replace the picture
+                        // of the sender selected since.
+                        if (selectedUser != bit.User) return;
                         if (t.IsFaulted || t.IsCanceled)
                         {
                             picUser.SetImageBitmap(defaultBitmap);
@@ -634,6 +638,8 @@ namespace Com.Brabebex.Gui.Panels
                     }
                     imgAdapt.AddNewBit(newBit.Bit);
                     var position = imgAdapt.Count - 1;
+                    // A bit that comes before the history has loaded was dropped: nothing to select.
+                    if (position < 0) return;
 
                     // The new bit is always selected and, being neither Init nor forced, starts to
                     // play unless its sender is blocked.
