@@ -152,6 +152,7 @@ namespace Com.Brabebex.Gui.Panels {
 
                 Stream myStream = context.Resources.OpenRawResource(Resource.Drawable.ProfileDefaultAvatar);
                 Bitmap rawDefaultBitmap = BitmapFactory.DecodeStream(myStream);
+                myStream.Close();
                 defaultBitmap = Com.Brabebex.Shared.Utils.PrepareBitmap(rawDefaultBitmap, imageWidth, imageHeight);
                 // Only the scaled copy is kept, so the raw decode is recycled at once.
                 rawDefaultBitmap.Recycle();
@@ -280,6 +281,8 @@ namespace Com.Brabebex.Gui.Panels {
                                     if (positionsRequested.TryDequeue(out position1)) {
                                         Avatar avatar = null;
                                         BitmapContainer existingBody = null;
+                                        // A list set meanwhile gives the position to another chat.
+                                        List<PrivateChatsItem> positionList = chatsList;
                                         try {
                                             PrivateChatsItem chatsItem1 = (PrivateChatsItem)GetItem(position1);
                                             avatar = chatsItem1.User.Avatar;
@@ -305,7 +308,9 @@ namespace Com.Brabebex.Gui.Panels {
                                         if (avatar != null) {
                                             uniqueAvatars[avatar.ID] = weakRef2;
                                         }
-                                        avatars[position1] = weakRef2;
+                                        if (positionList == chatsList) {
+                                            avatars[position1] = weakRef2;
+                                        }
 
                                         ((Activity)this.context).RunOnUiThread(() =>
                                         {
@@ -432,6 +437,17 @@ namespace Com.Brabebex.Gui.Panels {
 						if (this.privateChatsAdapter != null) {
 							this.privateChatsAdapter.SetList(chatsList);
 							HideProgressBar();
+						}
+					}, null);
+				} else if (chats == chatsTask) {
+					uiContext.Post((obj) =>
+					{
+						// A failed query hides the progress bar; a lost connection also gets its dialog.
+						if (this.privateChatsAdapter != null) {
+							HideProgressBar();
+							if (chats.Exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+								Brabebex.Shared.Utils.ShowNoConnectionDialog(Activity);
+							}
 						}
 					}, null);
 				}
