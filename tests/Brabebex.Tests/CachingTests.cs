@@ -53,6 +53,10 @@ namespace Brabebex.Tests
 			byte[] stored;
 			Assert.True(cache.TryGet("a", out stored));
 			Assert.Equal("updated", System.Text.Encoding.UTF8.GetString(stored));
+
+			cache.Put("a", Bytes("put"));
+			Assert.True(cache.TryGet("a", out stored));
+			Assert.Equal("put", System.Text.Encoding.UTF8.GetString(stored));
 		}
 
 		[Fact]
@@ -66,6 +70,18 @@ namespace Brabebex.Tests
 
 			Assert.False(NewCache(0x20000).TryGet("channels/public", out stored));
 			Assert.False(NewCache(0x10000).TryGet("channels/public", out stored));
+		}
+
+		[Fact]
+		public void PersistentCacheSavesItsIndexPastALostValueFile()
+		{
+			NewCache().Put("a", Bytes("1"));
+			byte[] stored = null;
+			Assert.True(WaitFor(() => NewCache().TryGet("a", out stored)));
+			File.Delete(Path.Combine(_folder, "queries", "a", "value"));
+
+			NewCache().Put("b", Bytes("2"));
+			Assert.True(WaitFor(() => NewCache().TryGet("b", out stored)));
 		}
 
 		[Fact]
@@ -94,6 +110,25 @@ namespace Brabebex.Tests
 			Assert.Same(marker, asyncCache.RequestAsync("k", key => item, (key, value) => fetched.Set()));
 			Assert.True(fetched.WaitOne(5000));
 			Assert.Same(item, asyncCache.Request("k", key => new object()));
+
+			var failed = new ManualResetEvent(false);
+			asyncCache.RequestAsync("f", key => { throw new InvalidOperationException(); }, null, (key, value, e) => failed.Set());
+			Assert.True(failed.WaitOne(5000));
+			fetched.Reset();
+			asyncCache.RequestAsync("f", key => item, (key, value) => fetched.Set());
+			Assert.True(fetched.WaitOne(5000));
+
+			var release = new ManualResetEvent(false);
+			asyncCache.RequestAsync("p", key => { release.WaitOne(); return new object(); });
+			Assert.Same(item, asyncCache.Request("p", key => item));
+			release.Set();
+
+			var javaItem = new Java.Lang.Object();
+			var javaCache = new WeakCache<string, Java.Lang.Object>();
+			javaCache.Request("k", key => javaItem);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.Same(javaItem, javaCache.Request("k", key => { throw new InvalidOperationException(); }));
 		}
 
 		[Fact]

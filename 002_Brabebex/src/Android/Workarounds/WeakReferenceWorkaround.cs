@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using Android.Runtime;
 
 namespace Android.Workarounds {
@@ -17,6 +18,9 @@ namespace Android.Workarounds {
 	/// Drop-in WeakReference that keeps IJavaObject targets behind a WeakReferenceContainer.
 	/// </summary>
 	public class WeakReferenceWorkaround : WeakReference {
+
+		// keeps each holder alive for as long as its Java-backed object lives
+		static readonly ConditionalWeakTable<object, WeakReferenceContainer> containers = new ConditionalWeakTable<object, WeakReferenceContainer>();
 
 		public WeakReferenceWorkaround(object target) : base(DecorateTarget(target)) {
 		}
@@ -38,7 +42,7 @@ namespace Android.Workarounds {
 		/// Target getter unwraps it, so callers see the original object.
 		/// </summary>
 		static object DecorateTarget(object target) {
-			return target is IJavaObject ? new WeakReferenceContainer(target) : target;
+			return target is IJavaObject ? containers.GetValue(target, key => new WeakReferenceContainer(key)) : target;
 		}
 
 

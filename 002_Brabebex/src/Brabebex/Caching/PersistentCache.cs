@@ -47,6 +47,8 @@ namespace Brabebex.Caching {
 		}
 
 		public void Put(string key, byte[] data) {
+			// an unexpired entry is kept by Request, so it is expired first to take the new data
+			this.Invalidate(key);
 			this.Request(key, s => data, (s, bytes) => data);
 		}
 
@@ -201,7 +203,7 @@ namespace Brabebex.Caching {
 			// ordering by for-not-expired DESC takes the shortest time - no need ordering for other criteria
 			foreach (var entry in _index.OrderByDescending(p => p.Value.Value.Expires)) {
 				var cacheEntry = entry.Value;
-				if (_maxSize < 0 || totalSize < _maxSize) {
+				if (cacheEntry.Value.ValueStorage.Exists && (_maxSize < 0 || totalSize < _maxSize)) {
 					totalSize += cacheEntry.Value.ValueStorage.Length;
 				} else {
 					// wipe storage and clear from index (it will be refetched on next request)
@@ -261,10 +263,12 @@ namespace Brabebex.Caching {
 
 		void SaveIndex() {
 			var source = new MemoryStream();
+			// a snapshot, so the count matches the entries written while other threads change the index
+			var entries = _index.ToArray();
 			using (var fileIndex = new BinaryWriter(source)) {
-				fileIndex.Write(_index.Count);
+				fileIndex.Write(entries.Length);
 				fileIndex.Write(_contentVersion);
-				foreach (var entry in _index) {
+				foreach (var entry in entries) {
 					fileIndex.Write(entry.Key);
 					fileIndex.Write(entry.Value.Value.Expires.ToBinary());
 				}

@@ -83,8 +83,11 @@ namespace Brabebex.Caching {
 					if (notify != null)
 						notify(key, item);
 				} catch (Exception e) {
-					// On failure the DefaultItem mark stays in place and error receives
-					// DefaultItem.
+					// On failure the DefaultItem mark is dropped, so the next request fetches again;
+					// error receives DefaultItem.
+					lock (this.cache) {
+						this.cache.Remove(key);
+					}
 					if (error != null)
 						error(key, DefaultItem, e);
 				}
@@ -115,7 +118,8 @@ namespace Brabebex.Caching {
 				WeakReferenceWorkaround weakItem;
 				if (this.cache.TryGetValue(key, out weakItem)) {
 					var item = (TItem)weakItem.Target;
-					if (item != null) {
+					// the DefaultItem mark of a pending fetch is no item
+					if (item != null && !Equals(item, DefaultItem)) {
 						lastRecentlyUsed.Touch(item);
 						return item;
 					}
