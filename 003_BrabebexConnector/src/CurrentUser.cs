@@ -59,9 +59,7 @@ namespace Brabebex.Connector {
         /// <param name="oldPassword">Old password</param>
         /// <param name="newPassword">New Password</param>
         /// <returns>If password has been set successfully, returns *True*, otherwise *False*</returns>
-        public Task ChangePasswordAsync(string oldPassword, string newPassword) {
-            // Declared as Task, so callers cannot read the bool result without casting to
-            // Task<bool>.
+        public Task<bool> ChangePasswordAsync(string oldPassword, string newPassword) {
             return Task<bool>.Factory.StartNew(() => ChangePassword(oldPassword, newPassword));
         }
 

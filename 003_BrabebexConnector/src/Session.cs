@@ -268,9 +268,7 @@ namespace Brabebex.Connector {
         protected void FireConnectionStateChangedEvent(object sender, ConnectionStateEventArgs args) {
             // The null check avoids raising the event when no handler is attached.
             if (OnConnectionStateEvent != null) {
-                // Unlike the other Fire methods, this passes this as the sender, not the sender
-                // argument.
-                OnConnectionStateEvent(this, args);
+                OnConnectionStateEvent(sender, args);
             }
         }
 
