@@ -199,9 +199,8 @@ namespace Brabebex.Connector.Client
                 }
                 if (!needStop)
                 {
-                    // Waits 10 s before reconnecting. The stop event is not checked during this
-                    // sleep, so Stop can block for up to that long.
-                    Thread.Sleep(1000*10);
+                    // Waits 10 s before reconnecting; a stop during the wait ends the loop at once.
+                    needStop = _stopEvent.WaitOne(1000*10);
                 }
             }
             Console.WriteLine("LEAVE NOTIFICATION LISTENER " + Thread.CurrentThread.ManagedThreadId);

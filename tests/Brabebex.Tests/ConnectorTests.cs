@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Brabebex.Connector;
 using Brabebex.Connector.Client;
 using Xunit;
@@ -113,6 +115,22 @@ namespace Brabebex.Tests
 				offline.QueryAvailableChats(Chat.Type.Private).ToList();
 				var music = guest.QueryAvailableChats(Chat.Type.Public).Single(x => x.Name == "Music");
 				Assert.Contains(credentials.userEMail, music.QueryParticipants().Select(x => x.Profile.Login));
+			}
+		}
+
+		[Fact]
+		public void ASessionConnectedWhileTheServerIsDownEndsAtOnce()
+		{
+			_f.Server.Stop();
+			try
+			{
+				var session = _f.NewService().Connect(Credentials.None);
+				Thread.Sleep(1000);
+				Assert.True(Task.Run(() => session.Dispose()).Wait(5000));
+			}
+			finally
+			{
+				_f.Server.Start();
 			}
 		}
 	}
