@@ -217,10 +217,11 @@ namespace Brabebex.Connector.Client
 		}
 
 		private WeakReference _queryHistoryTask;
+		private int _queryHistoryLimit;
+		private int _queryHistoryStart;
 
 		/// <summary>
-		/// A pending request is returned even if it was started with different limit and start
-		/// values.
+		/// A pending request is returned only to a call with the same limit and start values.
 		/// </summary>
 		public override Task<IEnumerable<Bit>> QueryHistoryAsync(int limit = 20, int start = 0)
 		{
@@ -229,7 +230,7 @@ namespace Brabebex.Connector.Client
 				if (_queryHistoryTask != null)
 				{
 					var task = ((Task<IEnumerable<Bit>>)_queryHistoryTask.Target);
-					if (task != null && !task.IsCompleted)
+					if (task != null && !task.IsCompleted && limit == _queryHistoryLimit && start == _queryHistoryStart)
 					{
 						return task;
 					}
@@ -245,6 +246,8 @@ namespace Brabebex.Connector.Client
 				});
 
 				_queryHistoryTask = new WeakReference(task1);
+				_queryHistoryLimit = limit;
+				_queryHistoryStart = start;
 
 				return task1;
 			}

@@ -166,7 +166,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 
 		public void InvalidateChannelBits(string channelId)
 		{
-			_cacheOfQueries.Invalidate(String.Format("channels/{0}/bits", channelId));
+			_cacheOfQueries.InvalidateStartingWith(String.Format("channels/{0}/bits?", channelId));
 		}
 
 		public User RegisterUser(Device device, User user)
@@ -444,7 +444,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 
 		public void NotifyNewBitInChannel(string channelId)
 		{
-			_cacheOfQueries.Invalidate(String.Format("channels/{0}/bits", channelId));
+			_cacheOfQueries.InvalidateStartingWith(String.Format("channels/{0}/bits?", channelId));
 		}
 
 		public Bit GetOneBit(Channel channel, string bitId)
@@ -534,7 +534,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 					_storage.Post(request),
 				HttpStatusCode.Created);
 
-			_cacheOfQueries.Invalidate(String.Format("channels/{0}/bits", channel.ID));
+			_cacheOfQueries.InvalidateStartingWith(String.Format("channels/{0}/bits?", channel.ID));
 
 			// The id and URL come from response headers; First throws if either header is absent.
 			// RecordTime is the client's UTC clock in milliseconds since 1970.
@@ -798,12 +798,11 @@ namespace Brabebex.Connector.Client.ServiceStack
 		/// </summary>
 		public TResult RestJsonPagedCachedGet<TResult>(PersistentCache cache, string resource, int start, int limit)
 		{
-			// The cache key is the bare resource, while start and limit are added only to the
-			// request URL.
-			string content = QueryUsingCache(cache, resource,
+			// Each page is cached apart, under its request: the resource with start and limit.
+			string content = QueryUsingCache(cache, resource + "?start=" + start + "&limit=" + limit,
 				queriedResource =>
 					InvokeRestRequest(() =>
-							_client.Get(new RestRequest(WithLog(queriedResource + "?start=" + start + "&limit=" + limit))
+							_client.Get(new RestRequest(WithLog(queriedResource))
 								.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
 								.AddHeader("Accept", "application/json")),
 						HttpStatusCode.OK).Content);

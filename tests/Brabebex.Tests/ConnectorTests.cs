@@ -119,6 +119,23 @@ namespace Brabebex.Tests
 		}
 
 		[Fact]
+		public void AHistoryPageIsTheOneAskedForAlsoWhileAnotherIsOnItsWay()
+		{
+			using (var ann = _f.SignIn("Ann"))
+			{
+				var music = ann.QueryAvailableChats(Chat.Type.Public).Single(x => x.Name == "Music");
+				music.SendBit(new byte[] { 1 }, TimeSpan.FromSeconds(1));
+				music.SendBit(new byte[] { 2 }, TimeSpan.FromSeconds(2));
+				var all = music.QueryHistory().ToList();
+				Assert.Equal(all[all.Count - 2].ID, music.QueryHistory(1, 1).Single().ID);
+				music.EnterChat();
+				var latest = music.QueryHistoryAsync();
+				Assert.Equal(all[all.Count - 2].ID, music.QueryHistoryAsync(1, 1).Result.Single().ID);
+				Assert.Equal(all.Last().ID, latest.Result.Last().ID);
+			}
+		}
+
+		[Fact]
 		public void ASessionConnectedWhileTheServerIsDownEndsAtOnce()
 		{
 			_f.Server.Stop();

@@ -46,6 +46,11 @@ namespace Brabebex.Caching {
 			}
 		}
 
+		public void InvalidateStartingWith(string keyPrefix) {
+			foreach (var key in _index.Keys.Where(x => x.StartsWith(keyPrefix, StringComparison.Ordinal)))
+				this.Invalidate(key);
+		}
+
 		public void Put(string key, byte[] data) {
 			this.Request(key, s => data, (s, bytes) => data);
 		}
