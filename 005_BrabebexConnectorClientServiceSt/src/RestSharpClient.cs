@@ -865,24 +865,36 @@ namespace Brabebex.Connector.Client.ServiceStack
 
 			_isOnline = true;
 
-			// A deferred login takes priority over a deferred register, because LoginUnsafe also
-			// connects the device. Login always records the device in _needDeferredRegister, which
-			// is why that field can be passed here.
-			if (_needDeferredLogin != null) {
-				LoginUnsafe(_needDeferredRegister, _needDeferredLogin);
-				_needDeferredRegister = null;
-				_needDeferredLogin = null;
-			} else if (_needDeferredRegister != null) {
-				RegisterUnsafe(_needDeferredRegister);
-				_needDeferredRegister = null;
-			}
-
-			// A channel is removed only after its request succeeds. If one throws, it and the
-			// channels behind it stay queued for the next transition to online.
-			while (_needEnterChannels.Any())
+			try
 			{
-				EnterChatUnsafe(_needEnterChannels.First());
-				_needEnterChannels.RemoveAt(0);
+				// A deferred login takes priority over a deferred register, because LoginUnsafe also
+				// connects the device. Login always records the device in _needDeferredRegister, which
+				// is why that field can be passed here.
+				if (_needDeferredLogin != null) {
+					LoginUnsafe(_needDeferredRegister, _needDeferredLogin);
+					_needDeferredRegister = null;
+					_needDeferredLogin = null;
+				} else if (_needDeferredRegister != null) {
+					RegisterUnsafe(_needDeferredRegister);
+					_needDeferredRegister = null;
+				}
+
+				// A channel is removed only after its request succeeds. If one throws, it and the
+				// channels behind it stay queued for the next transition to online.
+				while (_needEnterChannels.Any())
+				{
+					EnterChatUnsafe(_needEnterChannels.First());
+					_needEnterChannels.RemoveAt(0);
+				}
+			}
+			catch (IncompatibleServerVersion)
+			{
+				throw;
+			}
+			catch (RestApiException)
+			{
+				// The request that brought the client online has succeeded all the same; what
+				// failed here stays queued.
 			}
 		}
 
