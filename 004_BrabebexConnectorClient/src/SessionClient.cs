@@ -39,6 +39,7 @@ namespace Brabebex.Connector.Client
         private WeakReference _geoEnabledTask;
         private WeakReference _geoDisabledTask;
         private ChatClient _currentChat;
+        private Boolean _disposed;
 
         private readonly List<Model.User> _blockedUsers = new List<Model.User>();
 
@@ -81,8 +82,13 @@ namespace Brabebex.Connector.Client
         public override void ForceUpdateAsync()
         {
             // Rescheduling first means any manual refresh pushes the next timed one a full two
-            // minutes (120000 ms) out, so timed and manual refreshes do not stack.
-            _refreshTimer.Change(RefreshTimeout, RefreshTimeout);
+            // minutes (120000 ms) out, so timed and manual refreshes do not stack. Offline or
+            // disposed, the timer stays stopped.
+            lock (_monitor)
+            {
+                if (_restApi.ConnectivityEnabled && !_disposed)
+                    _refreshTimer.Change(RefreshTimeout, RefreshTimeout);
+            }
 
             Task.Factory.StartNew(() =>
             {
@@ -180,8 +186,11 @@ namespace Brabebex.Connector.Client
         public override void ForceOfflineAsync()
         {
             _notificationListener.Stop();
-            _refreshTimer.Change(Timeout.Infinite, Timeout.Infinite);
-            _restApi.ConnectivityEnabled = false;
+            lock (_monitor)
+            {
+                _refreshTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                _restApi.ConnectivityEnabled = false;
+            }
         }
 
         public override void ConnectAs(Credentials credentials)
@@ -376,10 +385,14 @@ namespace Brabebex.Connector.Client
             if (_locationProvider != null)
                 _locationProvider.OnSignificantLocationChange -= PublishDeviceLocation;
 
-            _refreshTimer.Change(Timeout.Infinite, Timeout.Infinite);
+            lock (_monitor)
+            {
+                _disposed = true;
+                _refreshTimer.Dispose();
+            }
             _notificationListener.Stop();
-            // Disposal only detaches the location handler and stops the timer and listener; the
-            // instance is not meant to be reused afterwards.
+            // Disposal only detaches the location handler, disposes the timer and stops the
+            // listener; the instance is not meant to be reused afterwards.
             GC.SuppressFinalize(this);
         }
         
