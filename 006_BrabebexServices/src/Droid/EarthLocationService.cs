@@ -52,9 +52,9 @@ namespace Brabebex.Services.Droid
 				lock (looperWaiter) {
 					thread = new Thread (StartInner);
 					thread.Start ();
-					// Loops rather than waiting once, because the worker pulses even when
-					// preparing the looper fails, leaving looper null.
-					while (looper == null) {
+					// Waits once: the worker pulses a single time, also when preparing the looper
+					// fails and leaves looper null.
+					if (looper == null) {
 						Monitor.Wait (looperWaiter);
 					}
 				}
@@ -101,10 +101,13 @@ namespace Brabebex.Services.Droid
 
 				locationManager.GetProviders (false);
 
+				// A provider the device lacks throws IllegalArgumentException; the other request
+				// is still made.
 				try {
-					// An IllegalArgumentException from either request skips the rest of the block,
-					// so a failing network provider also prevents the passive request.
 					locationManager.RequestLocationUpdates (LocationManager.NetworkProvider, SAMPLING_RATE, PRECISION, this, looper);
+				} catch (Java.Lang.IllegalArgumentException) {
+				}
+				try {
 					locationManager.RequestLocationUpdates (LocationManager.PassiveProvider, SAMPLING_RATE, PRECISION, this, looper);
 				} catch (Java.Lang.IllegalArgumentException) {
 				}
