@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Brabebex.Connector;
 using Brabebex.Connector.Client;
 using Xunit;
@@ -113,6 +115,39 @@ namespace Brabebex.Tests
 				offline.QueryAvailableChats(Chat.Type.Private).ToList();
 				var music = guest.QueryAvailableChats(Chat.Type.Public).Single(x => x.Name == "Music");
 				Assert.Contains(credentials.userEMail, music.QueryParticipants().Select(x => x.Profile.Login));
+			}
+		}
+
+		[Fact]
+		public void AHistoryPageIsTheOneAskedForAlsoWhileAnotherIsOnItsWay()
+		{
+			using (var ann = _f.SignIn("Ann"))
+			{
+				var music = ann.QueryAvailableChats(Chat.Type.Public).Single(x => x.Name == "Music");
+				music.SendBit(new byte[] { 1 }, TimeSpan.FromSeconds(1));
+				music.SendBit(new byte[] { 2 }, TimeSpan.FromSeconds(2));
+				var all = music.QueryHistory().ToList();
+				Assert.Equal(all[all.Count - 2].ID, music.QueryHistory(1, 1).Single().ID);
+				music.EnterChat();
+				var latest = music.QueryHistoryAsync();
+				Assert.Equal(all[all.Count - 2].ID, music.QueryHistoryAsync(1, 1).Result.Single().ID);
+				Assert.Equal(all.Last().ID, latest.Result.Last().ID);
+			}
+		}
+
+		[Fact]
+		public void ASessionConnectedWhileTheServerIsDownEndsAtOnce()
+		{
+			_f.Server.Stop();
+			try
+			{
+				var session = _f.NewService().Connect(Credentials.None);
+				Thread.Sleep(1000);
+				Assert.True(Task.Run(() => session.Dispose()).Wait(5000));
+			}
+			finally
+			{
+				_f.Server.Start();
 			}
 		}
 	}
