@@ -445,7 +445,7 @@ namespace Com.Brabebex.Gui.Panels {
 						// A failed query hides the progress bar; a lost connection also gets its dialog.
 						if (this.privateChatsAdapter != null) {
 							HideProgressBar();
-							if (chats.Exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+							if (chats.IsFaulted && chats.Exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
 								Brabebex.Shared.Utils.ShowNoConnectionDialog(Activity);
 							}
 						}
