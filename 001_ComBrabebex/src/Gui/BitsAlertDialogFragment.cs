@@ -65,7 +65,6 @@ namespace Com.Brabebex.Gui
 			return frag;
 		}
 		
-		private Context context;
 		private int titleResId, messageResId, iconResId, positiveResId, negativeResId;
 		
 		/// <summary>
@@ -78,24 +77,36 @@ namespace Com.Brabebex.Gui
 		private Button negativeButton;
 		
 		/// <summary>
-		/// Constructor arguments are held in fields rather than in arguments, so a fragment
-		/// recreated by the system has none of them; RetainInstance keeps this instance across
-		/// rotation.
+		/// The system recreates the fragment with this constructor and gives back its arguments.
+		/// </summary>
+		public BitsAlertDialogFragment ()
+		{
+		}
+		
+		/// <summary>
+		/// Constructor arguments are held in the arguments, so a fragment recreated by the system
+		/// has them too; RetainInstance keeps this instance across rotation.
 		/// </summary>
 		public BitsAlertDialogFragment (Context context, int titleResId, int messageResId, int iconResId, int positiveResId, int negativeResId)
 		{
-			this.context = context;
-			this.titleResId = titleResId;
-			this.messageResId = messageResId;
-			this.iconResId = iconResId;
-			this.positiveResId = positiveResId;
-			this.negativeResId = negativeResId;
+			Bundle args = new Bundle ();
+			args.PutInt ("titleResId", titleResId);
+			args.PutInt ("messageResId", messageResId);
+			args.PutInt ("iconResId", iconResId);
+			args.PutInt ("positiveResId", positiveResId);
+			args.PutInt ("negativeResId", negativeResId);
+			Arguments = args;
 		}
 	
 		public override void OnCreate (Bundle savedInstanceState)
 		{
 			base.OnCreate (savedInstanceState);
 			RetainInstance = true;
+			titleResId = Arguments.GetInt ("titleResId");
+			messageResId = Arguments.GetInt ("messageResId");
+			iconResId = Arguments.GetInt ("iconResId");
+			positiveResId = Arguments.GetInt ("positiveResId");
+			negativeResId = Arguments.GetInt ("negativeResId");
 		}
 		
 		public override Android.Views.View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
@@ -104,7 +115,7 @@ namespace Com.Brabebex.Gui
 			Dialog.Window.RequestFeature(WindowFeatures.NoTitle); 
 			Android.Views.View view = inflater.Inflate (Resource.Layout.AlertDialog, container, true);
 				
-			Android.Content.Res.Resources rsc = context.Resources;
+			Android.Content.Res.Resources rsc = Activity.Resources;
 			string[] buttonLabels = null;
 			// positiveResId may name either a string array or a single string; a failed array
 			// lookup falls through to the single-string case below.

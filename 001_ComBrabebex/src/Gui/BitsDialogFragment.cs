@@ -100,11 +100,6 @@ namespace Com.Brabebex.Gui
 		public event BitsDialogFragmentMultiChoiceClicked MultiChoiceClicked;
 		
 		/// <summary>
-		/// Static, so the context passed most recently to either factory is the one every instance
-		/// builds its dialog with.
-		/// </summary>
-		private static Context sContext;
-		/// <summary>
 		/// Keys into the arguments bundle; changing them would break dialogs restored from a saved
 		/// bundle.
 		/// </summary>
@@ -122,7 +117,6 @@ namespace Com.Brabebex.Gui
 		public static BitsDialogFragment NewInstance (Context context, DialogType type, int titleResource, string[] array, int position = 0)
 		{
 			BitsDialogFragment frag = new BitsDialogFragment ();
-			sContext = context;
 			Bundle args = new Bundle ();
 			args.PutInt (BitsDialogFragment.Title, titleResource);
 			args.PutStringArray (BitsDialogFragment.Items, array);
@@ -138,7 +132,6 @@ namespace Com.Brabebex.Gui
 		public static BitsDialogFragment NewMultiChoiceInstance (Context context, int titleResource, string[] array, bool[] checkedItems, int positiveButtonRes, int negativeButtonRes)
 		{
 			BitsDialogFragment frag = new BitsDialogFragment ();
-			sContext = context;
 			Bundle args = new Bundle ();
 			args.PutInt (BitsDialogFragment.Title, titleResource);
 			args.PutStringArray(BitsDialogFragment.Items, array);
@@ -166,7 +159,7 @@ namespace Com.Brabebex.Gui
 			// Type is stored as its int value, so the enum values must not be renumbered.
 			DialogType type = (DialogType) args.GetInt (Type);
 			
-			AlertDialog.Builder builder = new AlertDialog.Builder (sContext);
+			AlertDialog.Builder builder = new AlertDialog.Builder (Activity);
 			builder.SetTitle (title);
 			
 			// Any other type gets a title only, with no items or buttons.
