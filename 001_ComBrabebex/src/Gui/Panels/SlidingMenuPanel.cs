@@ -224,6 +224,10 @@ namespace Com.Brabebex.Gui.Panels {
 
             adapter = new SlidingMenuAdapter(Activity);
             ListAdapter = adapter;
+            // Counts stored before the adapter existed are drawn now.
+            var stored = missedNotifications;
+            missedNotifications = null;
+            UpdateMissedNotifications(stored);
 
             ListView.ItemClick += (object sender, AdapterView.ItemClickEventArgs args) => {
                 SlidingMenuItem item = (SlidingMenuItem)(sender as ListView).GetItemAtPosition(args.Position);
