@@ -209,6 +209,7 @@ namespace Com.Brabebex.Gui
 			                                gallery);
 
 			gallery.Adapter = imageAdapter;
+			gallery.OnItemClickListener = this;
 
 			gallery.SetSpacing ((int)Android.Util.TypedValue.ApplyDimension (Android.Util.ComplexUnitType.Dip, 3,
 			                                                    Resources.DisplayMetrics));
@@ -347,6 +348,7 @@ namespace Com.Brabebex.Gui
 			
 			var thumbImage = context.Resources.OpenRawResource (thumbIds [position]);
 			var bitmap = BitmapFactory.DecodeStream(thumbImage);
+			thumbImage.Close();
 			chatPhoto.SetImageBitmap (PrepareBitmap (bitmap));
 			// PrepareBitmap draws into a new bitmap, so the decoded source can be recycled right
 			// away.
