@@ -113,6 +113,13 @@ namespace Com.Brabebex
 						return;
 					}
 					 
+					// Back has closed startup meanwhile: nothing is opened, and the service, which
+					// StartService may have started again after Back stopped it, is stopped.
+					if (IsFinishing)
+					{
+						app.StopService ();
+						return;
+					}
 					app.BrabebexChat = chat;
 					 
 					Intent intent = new Intent();
