@@ -80,10 +80,11 @@ namespace Com.Brabebex.Gui
 				else 
 				{
 					Camera.Parameters parameters = mCamera.GetParameters();
-					// Below Gingerbread the camera is selected through a raw parameter; if
+					// Below Gingerbread the front camera is selected through a raw parameter; if
 					// SetParameters rejects the result, the camera is released and mCamera
 					// cleared, so callers must not reuse the camera they passed in.
-					parameters.Set("camera-id", 2);
+					if (frontCamera)
+						parameters.Set("camera-id", 2);
 					try 
 					{
 						Camera.Size imageSize = GetOptimalImageSize(parameters.SupportedPictureSizes);
@@ -92,7 +93,7 @@ namespace Com.Brabebex.Gui
 						parameters.SetRotation(90);
 						mCamera.SetParameters(parameters);
 					}
-					catch(AndroidRuntimeException e) 
+					catch(Java.Lang.RuntimeException e) 
 					{
 						e.PrintStackTrace();
 						mCamera.Release();
@@ -142,10 +143,11 @@ namespace Com.Brabebex.Gui
 		public void SwitchCamera(Camera camera, bool frontCamera)
 		{
 			SetCamera (camera, frontCamera);
+			// SetCamera may release the camera and clear mCamera on older devices.
+			if (mCamera == null)
+				return;
 			try 
 			{
-				// SetCamera may release the camera and clear mCamera on older devices, but this
-				// still uses the camera it was given.
 				camera.SetPreviewDisplay (mHolder);
 			} 
 			catch (Java.IO.IOException exception) 
@@ -153,8 +155,8 @@ namespace Com.Brabebex.Gui
 				Log.Error (TAG, "IOException caused by setPreviewDisplay()", exception);
 			}
 			Camera.Parameters parameters = camera.GetParameters();
-			// mPreviewSize is only set after a measure pass with supported sizes known, so it is
-			// null if this runs before the first OnMeasure.
+			// The preview size is chosen anew from this camera's sizes, for the size last measured.
+			mPreviewSize = GetOptimalPreviewSize(mSupportedPreviewSizes, MeasuredWidth, MeasuredHeight);
 			parameters.SetPreviewSize(mPreviewSize.Width, mPreviewSize.Height);
 			RequestLayout();
 
@@ -243,14 +245,15 @@ namespace Com.Brabebex.Gui
 
 		
 		/// <summary>
-		/// Picks the size whose height is closest to h among sizes within 0.1 of the view's w/h
-		/// ratio; if none is that close, it picks the closest height overall. Returns null only
-		/// when the list is null or empty.
+		/// Camera sizes are landscape and the preview is shown rotated, so the view's sides are
+		/// taken long side first: picks the size whose height is closest to the view's short side
+		/// among sizes within 0.1 of its long/short ratio; if none is that close, it picks the
+		/// closest height overall. Returns null only when the list is null or empty.
 		/// </summary>
 		Camera.Size GetOptimalPreviewSize(IList<Camera.Size> sizes, int w, int h) 
 		{
 			const double ASPECT_TOLERANCE = 0.1;
-			double targetRatio = (double) w / h;
+			double targetRatio = (double) Math.Max(w, h) / Math.Min(w, h);
 			if (sizes == null) 
 			{
 				return null;
@@ -260,7 +263,7 @@ namespace Com.Brabebex.Gui
 			double minDiff = Double.MaxValue;
 
 			// Try to find an size match aspect ratio and size
-			int targetHeight = h;
+			int targetHeight = Math.Min(w, h);
 			foreach (var size in sizes) 
 			{
 				double ratio = (double) size.Width / size.Height;
