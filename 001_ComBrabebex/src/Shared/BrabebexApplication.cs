@@ -75,10 +75,13 @@ namespace Com.Brabebex.Shared {
         }
 
         public void Registered(string registrationId) {
-            if (BrabebexSession == null) {
-                gcmRegId = registrationId;
-            } else {
-                BrabebexSession.PublishPushTokenAsync(registrationId);
+            // StartService sets the session on a worker thread, under the same lock.
+            lock (this) {
+                if (BrabebexSession == null) {
+                    gcmRegId = registrationId;
+                } else {
+                    BrabebexSession.PublishPushTokenAsync(registrationId);
+                }
             }
             if (null != pushBroadcastReceiver) {        
                 UnregisterReceiver(pushBroadcastReceiver);
@@ -100,13 +103,15 @@ namespace Com.Brabebex.Shared {
                 TinyIoCContainer container = global::Brabebex.Services.Droid.BrabebexApplicationService.GetTinyIoCContainer(this, baseApiAddress, pushToken);
 
                 BrabebexService = container.Resolve<global::Brabebex.Connector.BrabebexService>();
-                BrabebexSession = container.Resolve<global::Brabebex.Connector.Session>();
-                // Each position the device takes goes to the location log.
-                container.Resolve<global::Brabebex.Connector.ILocationProvider>().OnSignificantLocationChange += location => FileLogger.AddLine(LocationLogActivity.LogLine(location));
+                lock (this) {
+                    BrabebexSession = container.Resolve<global::Brabebex.Connector.Session>();
+                    // Each position the device takes goes to the location log.
+                    container.Resolve<global::Brabebex.Connector.ILocationProvider>().OnSignificantLocationChange += location => FileLogger.AddLine(LocationLogActivity.LogLine(location));
 
-                if (!string.IsNullOrEmpty(gcmRegId)) {
-                    BrabebexSession.PublishPushTokenAsync(gcmRegId);
-                    gcmRegId = null;
+                    if (!string.IsNullOrEmpty(gcmRegId)) {
+                        BrabebexSession.PublishPushTokenAsync(gcmRegId);
+                        gcmRegId = null;
+                    }
                 }
             }
 

@@ -23,15 +23,15 @@ namespace Com.Brabebex.Shared.CrashManager {
 		/// <summary>
 		/// Null means no contact, description or user id is sent.
 		/// </summary>
-		public string getContact () {
+		public virtual string getContact () {
 			return null;
 		}
 		
-		public string getDescription () {
+		public virtual string getDescription () {
 			return null;
 		}
 		
-		public string getUserID () {
+		public virtual string getUserID () {
 			return null;
 		}
 	}
