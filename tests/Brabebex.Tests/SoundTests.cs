@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using Com.Brabebex.Shared.Sound;
+using Com.Brabebex.Shared.Sound.Ogg;
+using Com.Brabebex.Shared.Sound.Speex;
 using Xunit;
 
 namespace Brabebex.Tests
@@ -34,6 +37,15 @@ namespace Brabebex.Tests
 			var pages = Pages(result.Audio);
 			Assert.Equal("Speex   ", Encoding.ASCII.GetString(result.Audio, pages[0].Body, 8));
 			Assert.Equal(80, pages[0].Length);
+			var header = new SpeexHeader();
+			var packet = new OggPacket();
+			var pinned = GCHandle.Alloc(result.Audio, GCHandleType.Pinned);
+			packet.InternalStruct.packet = pinned.AddrOfPinnedObject() + pages[0].Body;
+			packet.InternalStruct.bytes = pages[0].Length;
+			header.FromPacket(packet);
+			pinned.Free();
+			Assert.Equal(8000, header.InternalStruct.rate);
+			Assert.Equal(2, header.InternalStruct.frames_per_packet);
 			Assert.True(pages.Count >= 3);
 			Assert.True(pages.Last().EndOfStream);
 			Assert.Equal(result.Duration.TotalSeconds, pages.Last().Granule / 8000.0, 3);

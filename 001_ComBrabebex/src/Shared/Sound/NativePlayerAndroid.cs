@@ -24,9 +24,12 @@ namespace Com.Brabebex.Shared.Sound
             audioPlayer = new Android.Media.AudioTrack(Android.Media.Stream.Music, SampleRate, Android.Media.ChannelConfiguration.Mono, Android.Media.Encoding.Pcm16bit, minBufferSize * 2, Android.Media.AudioTrackMode.Stream);
 
             // A track that failed to allocate reports an uninitialized state instead of throwing,
-            // so the state is checked here.
+            // so the state is checked here, and the track released.
             if (audioPlayer.State != Android.Media.AudioTrackState.Initialized)
+            {
+                audioPlayer.Release();
                 throw new Exception("NativePlayer initialization failed");
+            }
         }
 
         #region INativePlayer Members

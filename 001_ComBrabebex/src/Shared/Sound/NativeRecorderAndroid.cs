@@ -22,9 +22,12 @@ namespace Com.Brabebex.Shared.Sound
             audioRecorder = new Android.Media.AudioRecord(Android.Media.AudioSource.Mic, SampleRate, Android.Media.ChannelIn.Mono, Android.Media.Encoding.Pcm16bit, minBufferSize * 4);
 
             // Construction does not throw when the microphone cannot be opened, so the state is
-            // checked here.
+            // checked here, and the recorder released.
             if (audioRecorder.State != Android.Media.State.Initialized)
+            {
+                audioRecorder.Release();
                 throw new Exception("NativePlayer initialization failed");
+            }
         }
 
         #region INativeRecorder Members

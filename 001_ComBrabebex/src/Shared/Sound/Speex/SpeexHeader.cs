@@ -16,7 +16,7 @@ namespace Com.Brabebex.Shared.Sound.Speex
         public void FromPacket(OggPacket oggPacket)
         {
             IntPtr intPtr = SpeexNative.speex_packet_to_header(oggPacket.InternalStruct.packet, (int)oggPacket.InternalStruct.bytes);
-            var result = (speex_header)Marshal.PtrToStructure(intPtr, typeof(speex_header));
+            InternalStruct = (speex_header)Marshal.PtrToStructure(intPtr, typeof(speex_header));
             // The native header is freed right after it is copied to a managed struct, so intPtr
             // must not be used past this line.
             SpeexNative.speex_header_free(intPtr);
