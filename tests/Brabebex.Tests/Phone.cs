@@ -102,35 +102,36 @@ namespace Brabebex.Tests
 		}
 
 		/// <summary>
-		/// Plays a clip from a silent speaker and returns once it completed and the speaker has played it out.
+		/// Plays a clip from a silent speaker and returns its completions once the speaker has played it out.
 		/// </summary>
-		public static PlayerResult Play(byte[] audio)
+		public static List<PlayerResult> Play(byte[] audio, int starts = 1)
 		{
 			File.Delete(Speaker);
-			PlayerResult result = null;
+			var results = new List<PlayerResult>();
 			var done = new ManualResetEventSlim();
 			Action<AudioEvent<PlayerResult>> completion = e =>
 			{
-				result = e.Result;
+				results.Add(e.Result);
 				done.Set();
 			};
 			Device.Run(() =>
 			{
 				Player.Instance.OnCompletion += completion;
-				Player.Instance.StartAsync(audio);
+				for (var i = 0; i < starts; i++)
+					Player.Instance.StartAsync(audio);
 			});
 			try
 			{
 				Assert.True(done.Wait(TimeSpan.FromSeconds(20)), "the playback did not complete");
+				// the track plays out what it holds after the decoder reached the end
+				for (long length = -1; length != SpeakerLength(); Thread.Sleep(500))
+					length = SpeakerLength();
 			}
 			finally
 			{
 				Device.Run(() => Player.Instance.OnCompletion -= completion);
 			}
-			// the track plays out what it holds after the decoder reached the end
-			for (long length = -1; length != SpeakerLength(); Thread.Sleep(500))
-				length = SpeakerLength();
-			return result;
+			return results;
 		}
 
 		static long SpeakerLength()

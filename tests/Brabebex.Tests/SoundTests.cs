@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using Com.Brabebex.Shared.Sound;
 using Com.Brabebex.Shared.Sound.Ogg;
 using Com.Brabebex.Shared.Sound.Speex;
@@ -50,7 +52,7 @@ namespace Brabebex.Tests
 			Assert.True(pages.Last().EndOfStream);
 			Assert.Equal(result.Duration.TotalSeconds, pages.Last().Granule / 8000.0, 3);
 
-			var played = Phone.Play(result.Audio);
+			var played = Assert.Single(Phone.Play(result.Audio));
 			Assert.False(played.HasError, played.Error?.ToString());
 			int rate;
 			var speaker = Phone.ReadWav(Phone.Speaker, out rate);
@@ -77,8 +79,53 @@ namespace Brabebex.Tests
 			Assert.True(Pages(result.Audio).Last().EndOfStream);
 		}
 
+		[Fact]
+		public void PlaysAClipAloneAfterAPauseWhileStoppedACancelledClipOrQuickStarts()
+		{
+			var clip = Phone.Record(TimeSpan.FromSeconds(1)).Result;
+			Action<int> play = starts =>
+			{
+				Assert.False(Assert.Single(Phone.Play(clip.Audio, starts)).HasError);
+				int rate;
+				var seconds = Phone.ReadWav(Phone.Speaker, out rate).Length / (double)rate;
+				Assert.InRange(seconds, clip.Duration.TotalSeconds - 0.1, clip.Duration.TotalSeconds + 0.1);
+			};
+			Phone.Device.Run(() => Player.Instance.PauseAsync());
+			play(1);
+			// nothing more of a cancelled clip is heard, now or with the next one
+			Phone.Device.Run(() => Player.Instance.StartAsync(clip.Audio));
+			Thread.Sleep(300);
+			Phone.Device.Run(() => Player.Instance.CancelAsync());
+			var heard = new FileInfo(Phone.Speaker).Length;
+			Thread.Sleep(300);
+			Assert.InRange(new FileInfo(Phone.Speaker).Length - heard, 0, 1600);
+			play(1);
+			// the first of three quick starts plays
+			play(3);
+		}
+
+		[Fact]
+		public void ACorruptPacketEndsTheClipWithAFormatErrorAlone()
+		{
+			var audio = Phone.Record(TimeSpan.FromSeconds(1)).Result.Audio;
+			var page = Pages(audio)[2];
+			// a narrowband mode of 9 is no valid Speex packet; the page's CRC is made again
+			audio[page.Body] = 0x48;
+			Array.Clear(audio, page.Start + 22, 4);
+			uint crc = 0;
+			for (var i = page.Start; i < page.Body + page.Length; i++)
+			{
+				crc ^= (uint)audio[i] << 24;
+				for (var b = 0; b < 8; b++)
+					crc = (crc & 0x80000000) != 0 ? crc << 1 ^ 0x04c11db7 : crc << 1;
+			}
+			BitConverter.GetBytes(crc).CopyTo(audio, page.Start + 22);
+			Assert.IsType<FormatException>(Assert.Single(Phone.Play(audio)).Error);
+		}
+
 		sealed class Page
 		{
+			public int Start;
 			public int Body;
 			public int Length;
 			public long Granule;
@@ -92,7 +139,7 @@ namespace Brabebex.Tests
 			{
 				Assert.Equal("OggS", Encoding.ASCII.GetString(ogg, at, 4));
 				int segments = ogg[at + 26];
-				var page = new Page { Body = at + 27 + segments, EndOfStream = (ogg[at + 5] & 4) != 0, Granule = BitConverter.ToInt64(ogg, at + 6) };
+				var page = new Page { Start = at, Body = at + 27 + segments, EndOfStream = (ogg[at + 5] & 4) != 0, Granule = BitConverter.ToInt64(ogg, at + 6) };
 				for (var i = 0; i < segments; i++)
 					page.Length += ogg[at + 27 + i];
 				pages.Add(page);

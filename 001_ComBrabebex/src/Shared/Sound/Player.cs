@@ -84,8 +84,15 @@ namespace Com.Brabebex.Shared.Sound
                 Thread.CurrentThread.Priority = ThreadPriority.Highest;
                 try
                 {
-                    Prepare(audio);
-                    Start();
+                    // One clip is prepared and started at a time, and one that started meanwhile is
+                    // not replaced either.
+                    lock (this)
+                    {
+                        if (state == State.Playing || state == State.Paused)
+                            return;
+                        Prepare(audio);
+                        Start();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -96,6 +103,10 @@ namespace Com.Brabebex.Shared.Sound
 
                     state = State.Error;
                     FireOnCompletion(new PlayerResult(ex));
+                }
+                finally
+                {
+                    Thread.CurrentThread.Priority = ThreadPriority.Normal;
                 }
             });
 
@@ -143,7 +154,6 @@ namespace Com.Brabebex.Shared.Sound
             if (state == State.Playing || state == State.Paused || audio.Length == 0)
             {
                 Console.WriteLine("Prepare() method called on illegal state {0} or audio length {1}", state, audio.Length);
-                Release();
                 state = State.Error;
             }
             else
@@ -272,13 +282,16 @@ namespace Com.Brabebex.Shared.Sound
                 while (count < nativePlayer.MinBufferSize)
                 {
                     s = DecodeNextPacket();
-                    // A negative count means end of stream; while pre-filling, DecodeNextPacket
-                    // leaves stopping to this method.
+                    // A negative count means end of stream or a failed packet; at end of stream
+                    // while pre-filling, DecodeNextPacket leaves stopping to this method.
                     if (s < 0)
                         break;
                     count += s;
                 }
 
+                // A packet that failed to play, or a cancel, has ended the clip and reported it.
+                if (state == State.Error)
+                    return;
                 if (count == 0)
                 {
                     state = State.Stopped;
@@ -354,7 +367,8 @@ namespace Com.Brabebex.Shared.Sound
             try
             {
 
-                if (nativePlayer != null)
+                // Only a playing clip is paused; a paused state would keep StartAsync from playing.
+                if (nativePlayer != null && state == State.Playing)
                 {
                     Console.WriteLine("Resume(), PlaybackState: {0}", nativePlayer.PlaybackState);
 
@@ -406,6 +420,9 @@ namespace Com.Brabebex.Shared.Sound
             // from different threads.
             lock (this)
             {
+                // Notifications queued before the clip stopped or failed decode nothing more.
+                if (state == State.Stopped || state == State.Error)
+                    return -1;
                 bool finish = true;
 
                 int start = Environment.TickCount;
@@ -456,7 +473,13 @@ namespace Com.Brabebex.Shared.Sound
                     else
                         Console.WriteLine("Unknown Error occured in Resume()");
 
+                    // A packet that cannot be played ends the clip, with this error as its only
+                    // completion.
+                    state = State.Error;
+                    nativePlayer.Stop();
+                    nativePlayer.Flush();
                     FireOnCompletion(new PlayerResult(ex));
+                    return -1;
                 }
                 return count;
             }
