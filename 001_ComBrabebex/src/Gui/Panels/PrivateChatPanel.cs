@@ -136,12 +136,18 @@ namespace Com.Brabebex.Gui.Panels
 
 			rootView = root.FindViewById<ViewGroup>(Resource.Id.PrivateChatRootView);
 
+			// Removed first, so that a recreated view does not subscribe them twice.
+			Player.Instance.OnCompletion -= PlayerHandleOnCompletion;
 			Player.Instance.OnCompletion += PlayerHandleOnCompletion;
+			Player.Instance.OnProgress -= PlayerHandleOnProgress;
 			Player.Instance.OnProgress += PlayerHandleOnProgress;
 			
+			Recorder.Instance.OnCompletion -= RecorderHandleOnCompletion;
 			Recorder.Instance.OnCompletion += RecorderHandleOnCompletion;
+			Recorder.Instance.OnProgress -= RecorderHandleOnProgress;
 			Recorder.Instance.OnProgress += RecorderHandleOnProgress;
 			
+			panelObserver.Session.OnChatBitEvent -= OnChatBitEvent;
 			panelObserver.Session.OnChatBitEvent += OnChatBitEvent;
 			
 			return root;

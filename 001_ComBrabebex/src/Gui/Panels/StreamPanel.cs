@@ -600,9 +600,14 @@ namespace Com.Brabebex.Gui.Panels
                     }, uiScheduler);
                 };
             chatNameText = view.FindViewById<TextView>(Resource.Id.StreamChatNameText);
+            // Removed first, so that a recreated view does not subscribe them twice.
+            Player.Instance.OnCompletion -= PlayerHandleOnCompletion;
             Player.Instance.OnCompletion += PlayerHandleOnCompletion;
+            Player.Instance.OnProgress -= PlayerHandleOnProgress;
             Player.Instance.OnProgress += PlayerHandleOnProgress;
+            Recorder.Instance.OnCompletion -= RecorderHandleOnCompletion;
             Recorder.Instance.OnCompletion += RecorderHandleOnCompletion;
+            Recorder.Instance.OnProgress -= RecorderHandleOnProgress;
             Recorder.Instance.OnProgress += RecorderHandleOnProgress;
             streamPausedText = view.FindViewById<TextView>(Resource.Id.StreamStreamPausedText);
             streamResumedText = view.FindViewById<TextView>(Resource.Id.StreamStreamResumedText);
