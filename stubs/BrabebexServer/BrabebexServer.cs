@@ -508,9 +508,6 @@ namespace Brabebex.Server
 			return "";
 		}
 
-		/// <summary>
-		/// A push to each device of the user that gave a push token: its type and extras by name.
-		/// </summary>
 		/// <summary>Tells the users whose uploaded contacts hold this user's e-mail or phone that the user joined, once each.</summary>
 		void TellFriends(UserRecord user)
 		{
@@ -520,6 +517,9 @@ namespace Brabebex.Server
 					Push(friend, "3", "username", model.Name, "userId", model.ID);
 		}
 
+		/// <summary>
+		/// A push to each device of the user that gave a push token: its type and extras by name.
+		/// </summary>
 		void Push(UserRecord user, string type, params string[] extras)
 		{
 			var message = new Dictionary<string, string> { { "type", type } };
