@@ -203,12 +203,12 @@ namespace Com.Brabebex.Gui.Panels
 				if(currentPanelId == panelId)
 				{
 					Panel profilePanel = GetPanel(panelId);
-					profilePanel.ControllerAdapter = new ControllerAdapter((global::Brabebex.Connector.User)Session.User);
+					profilePanel.ControllerAdapter = new ControllerAdapter(Session.User);
 					profilePanel.UpdatePanel();
 					return;
 				}
 
-				SwitchToPanel(panelId, new ControllerAdapter((global::Brabebex.Connector.User)Session.User));
+				SwitchToPanel(panelId, new ControllerAdapter(Session.User));
 				return;
 			}
 
