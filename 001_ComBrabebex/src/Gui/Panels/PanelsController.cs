@@ -671,8 +671,7 @@ namespace Com.Brabebex.Gui.Panels
 			get
 			{
 				BrabebexApplication application = activity.Application as BrabebexApplication;
-				global::Brabebex.Connector.Chat currentChannel = application.BrabebexChat;
-				return currentChannel;
+				return application.BrabebexChat;
 			}
 		}
 
@@ -690,8 +689,7 @@ namespace Com.Brabebex.Gui.Panels
 		/// <returns>null or founded panel.</returns>
 		private Panel GetPanel(PanelId panelId)
 		{
-			Panel panel = (Panel)activity.SupportFragmentManager.FindFragmentByTag(panelId.ToString());	
-			return panel;
+			return (Panel)activity.SupportFragmentManager.FindFragmentByTag(panelId.ToString());	
 		}
 		
 		/// <summary>
