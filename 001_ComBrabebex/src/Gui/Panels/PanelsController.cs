@@ -725,13 +725,13 @@ namespace Com.Brabebex.Gui.Panels
 			AddOrUpdateNotificationDictionary(missedNotifications, PanelId.PrivateChatsPanel, settings.MissedNewMessages);
 			AddOrUpdateNotificationDictionary(missedNotifications, PanelId.ChannelsPanel, settings.MissedNewChannels);
 
-			int base_sum = 0;
+			int sum = 0;
 			foreach (PanelId key in missedNotifications.Keys) 
 			{
-				base_sum += missedNotifications[key];
+				sum += missedNotifications[key];
 			}
 			// Keeps the invariant that the total equals the sum of the per-panel counts.
-			totalMissedNotifications = base_sum;
+			totalMissedNotifications = sum;
 			Session.ForceUpdateAsync ();
 			
 			// Settings may change off the UI thread, so fragment updates are posted to it.
