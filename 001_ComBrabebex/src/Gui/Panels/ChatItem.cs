@@ -75,27 +75,27 @@ namespace Com.Brabebex.Gui.Panels
 			// Yesterday. A bit from today is negative and truncates to 0, or Today. Anything under
 			// 60 minutes old is LessOneHour whichever day it falls on.
 			var diffDay = (nowTime.Date - dateTime).TotalDays;
-			var diffDay2 = (int)(diffDay > 0 ? diffDay + 1 : diffDay);
+			var daysAgo = (int)(diffDay > 0 ? diffDay + 1 : diffDay);
 
-			if (diffDay2 < 2) {
+			if (daysAgo < 2) {
 				if ((nowTime - dateTime).TotalMinutes < 60) {
 					return StrokeType.LessOneHour;
 				}
-				if (diffDay2 == 0) {
+				if (daysAgo == 0) {
 					return StrokeType.Today;
 				} else {
 					return StrokeType.Yesterday;
 				}
-			} else if (diffDay2 < 7) {
-				if (diffDay2 == 2) {
+			} else if (daysAgo < 7) {
+				if (daysAgo == 2) {
 					return StrokeType.TwoDaysAgo;
-				} else if (diffDay2 == 3) {
+				} else if (daysAgo == 3) {
 					return StrokeType.ThreeDaysAgo;
-				} else if (diffDay2 == 4) {
+				} else if (daysAgo == 4) {
 					return StrokeType.FourDaysAgo;
-				} else if (diffDay2 == 5) {
+				} else if (daysAgo == 5) {
 					return StrokeType.FiveDaysAgo;
-				} else if (diffDay2 == 6) {
+				} else if (daysAgo == 6) {
 					return StrokeType.SixDaysAgo;
 				}
 			} else {
