@@ -130,7 +130,7 @@ namespace Com.Brabebex.Gui.Panels
                 FrameLayout frameLayout = convertView as FrameLayout;
                 // Captured in the continuation so it updates the cell for this position rather
                 // than whatever a recycled frame now shows.
-                var bitCounter = position;
+                var bitPosition = position;
                 if (frameLayout == null)
                 {
                     frameLayout = new FrameLayout(parent.Context);
@@ -179,7 +179,7 @@ namespace Com.Brabebex.Gui.Panels
                             // skipped.
                             bitmapTask.ContinueWith(x =>
                             {
-                                var view = gallery.GetView(bitCounter);
+                                var view = gallery.GetView(bitPosition);
                                 if (view != null)
                                 {
                                     var pic = view.FindViewById<ImageView>(Resource.Id.GalleryItemImage);
@@ -926,10 +926,10 @@ namespace Com.Brabebex.Gui.Panels
             streamPausedText.ClearAnimation();
             streamPausedText.Visibility = ViewStates.Gone;
             // The status text fades out over 2 s and is then hidden.
-            var a = new AlphaAnimation(1f, 0f);
-            a.Duration = 2000;
-            a.AnimationEnd += (sender, e) => { streamResumedText.Visibility = ViewStates.Gone; };
-            streamResumedText.StartAnimation(a);
+            var fadeOut = new AlphaAnimation(1f, 0f);
+            fadeOut.Duration = 2000;
+            fadeOut.AnimationEnd += (sender, e) => { streamResumedText.Visibility = ViewStates.Gone; };
+            streamResumedText.StartAnimation(fadeOut);
             // Playback that was paused resumes where it stopped; otherwise the selected bit is
             // fetched and played from the start, if the selection is within range.
             if (Player.Instance.PlayerState == Player.State.Paused)
@@ -947,10 +947,10 @@ namespace Com.Brabebex.Gui.Panels
             streamPausedText.Visibility = ViewStates.Visible;
             streamResumedText.ClearAnimation();
             streamResumedText.Visibility = ViewStates.Gone;
-            var a = new AlphaAnimation(1f, 0f);
-            a.Duration = 2000;
-            a.AnimationEnd += (sender, e) => { streamPausedText.Visibility = ViewStates.Gone; };
-            streamPausedText.StartAnimation(a);
+            var fadeOut = new AlphaAnimation(1f, 0f);
+            fadeOut.Duration = 2000;
+            fadeOut.AnimationEnd += (sender, e) => { streamPausedText.Visibility = ViewStates.Gone; };
+            streamPausedText.StartAnimation(fadeOut);
             if (Player.Instance.PlayerState == Player.State.Playing)
             {
                 Player.Instance.PauseAsync();
