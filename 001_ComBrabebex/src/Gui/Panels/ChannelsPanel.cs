@@ -266,7 +266,7 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
         filterLockedButton = view.FindViewById<Button>(Resource.Id.ChannelsLockedButton);
         filterLockedButton.SetOnTouchListener(this);
 
-        channelsList = (ListView)view.FindViewById<ListView>(Resource.Id.ChannelsListView);
+        channelsList = view.FindViewById<ListView>(Resource.Id.ChannelsListView);
         channelsAdapter = new ChannelsAdapter(Activity, panelObserver);
         channelsList.Adapter = channelsAdapter;
         channelsList.ItemClick += (sender, args) =>
@@ -486,10 +486,10 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
                 v = context.LayoutInflater.Inflate(Resource.Layout.ChannelsListItem, null);
             }
 
-            ImageView geoIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemGlobeIcon);
-            ImageView distanceIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemDistIcon);
-            TextView distTextView = (TextView)v.FindViewById<TextView>(Resource.Id.ChannelItemDistText);
-            ImageView newChatIcon = (ImageView)v.FindViewById<ImageView>(Resource.Id.ChannelItemNotVisited);
+            ImageView geoIcon = v.FindViewById<ImageView>(Resource.Id.ChannelItemGlobeIcon);
+            ImageView distanceIcon = v.FindViewById<ImageView>(Resource.Id.ChannelItemDistIcon);
+            TextView distTextView = v.FindViewById<TextView>(Resource.Id.ChannelItemDistText);
+            ImageView newChatIcon = v.FindViewById<ImageView>(Resource.Id.ChannelItemNotVisited);
 
             Chat channel = GetChannel(position);
 
