@@ -113,7 +113,7 @@ namespace Com.Brabebex.Gui.Panels
 						facebookAuthListener = new FacebookAuthListener (FacebookAuthHandler);
 					}
 					SessionEvents.AddAuthListener (facebookAuthListener);
-					FacebookAPI.Facebook.Authorize ((Activity) Activity, FacebookAPI.Permissions, new LoginDialogListener ());
+					FacebookAPI.Facebook.Authorize (Activity, FacebookAPI.Permissions, new LoginDialogListener ());
 				}
 			};
 			
@@ -242,7 +242,7 @@ namespace Com.Brabebex.Gui.Panels
 
 		private void RegistrationError (Exception exception) {
 				progressDialog.Dismiss ();
-				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+				if (exception.InnerException is RestApiException) {
 					// A taken e-mail is named in the server's answer; other request failures count as no connection.
 					Exception ex = exception.InnerException.InnerException;
 					if (ex != null && ex.Message.Contains ("User already exists")) {
@@ -262,7 +262,7 @@ namespace Com.Brabebex.Gui.Panels
 
 		private void LoginError (Exception exception) {
 				progressDialog.Dismiss ();
-				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+				if (exception.InnerException is RestApiException) {
 					Exception ex = exception.InnerException.InnerException;
 					if (ex != null && (ex.Message.Contains ("Invalid user ID") || ex.Message.Contains ("Invalid password"))) {
 						 ShowError (Resource.String.LoginInvalidUserOrPassText);
@@ -318,7 +318,7 @@ namespace Com.Brabebex.Gui.Panels
 		private void EnterChatAndDismiss (bool askPhone = true) {
 			if (panelObserver.CurrentChannel != null) {
 				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (y => {
-					((Activity) Activity).RunOnUiThread(() => {
+					Activity.RunOnUiThread(() => {
 					progressDialog.Dismiss ();
 					if (isLogin) {
 						ShowMessage (Resource.String.LoginLoginSuccessfulText);
@@ -338,7 +338,7 @@ namespace Com.Brabebex.Gui.Panels
 				}
 				panelObserver.RegistrationFinished (askPhone);
 			}
-			((BrabebexApplication)((Activity) Activity).Application).UploadProfilePhotoAsync (fbImagePath);
+			((BrabebexApplication)Activity.Application).UploadProfilePhotoAsync (fbImagePath);
 		}
 		
 		private void FacebookLoginDialogHandler (string message) {
@@ -379,7 +379,7 @@ namespace Com.Brabebex.Gui.Panels
 
 				fbProfile = new Profile () {
 							Login = viewModel.Login,
-							Domain = global::Brabebex.Connector.Domain.Brabebex,
+							Domain = Domain.Brabebex,
 							Name = viewModel.Name,
 							Gender = gender,
 							EMail = viewModel.Login
@@ -439,7 +439,7 @@ namespace Com.Brabebex.Gui.Panels
 				Task<string>.Factory.StartNew(() => {
 					return fbImagePath = Utils.DownloadWebPhoto (url);
 				}, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default).ContinueWith((res) => { 
-					((Activity) Activity).RunOnUiThread (() => {
+					Activity.RunOnUiThread (() => {
 						var viewModel = RegistrationViewModel;
 						if (!viewModel.HasErrors) {
 							viewModel.SubmitRegistration (fbProfile);
@@ -519,7 +519,7 @@ namespace Com.Brabebex.Gui.Panels
 		{
 			var activity = Activity;
 			var imm = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
-			var view = ((Activity) activity).CurrentFocus;
+			var view = activity.CurrentFocus;
 			var needToShowKeyboard = view != null;
 			if (needToShowKeyboard) {
 				imm.HideSoftInputFromWindow (view.WindowToken, HideSoftInputFlags.NotAlways);
