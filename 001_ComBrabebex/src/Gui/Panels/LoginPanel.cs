@@ -427,7 +427,7 @@ namespace Com.Brabebex.Gui.Panels
 					});
 					return;
 				}
-				FacebookAPI.AsyncRunner.Request(string.Format ("{0}", profileImageId), new FacebookRequestListener (
+				FacebookAPI.AsyncRunner.Request(profileImageId, new FacebookRequestListener (
 					FacebookRequestType.Image, 
 					new ResponseHandler (FacebookRequestHandler)
 					)
