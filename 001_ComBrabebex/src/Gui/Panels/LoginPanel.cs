@@ -102,8 +102,8 @@ namespace Com.Brabebex.Gui.Panels
 			signUpEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailLayout);
 			loginEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginLoginEmailLayout);
 	
-			var loginSignUpButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpFacebookButton);
-			loginSignUpButton.Click += delegate {
+			var loginSignUpFacebookButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpFacebookButton);
+			loginSignUpFacebookButton.Click += delegate {
 				FlurryAgent.LogEvent ("Enter FB login screen");
 				isLogin = true;
 				if (FacebookAPI.Facebook.IsSessionValid) {
@@ -317,7 +317,7 @@ namespace Com.Brabebex.Gui.Panels
 		
 		private void EnterChatAndDismiss (bool askPhone = true) {
 			if (panelObserver.CurrentChannel != null) {
-				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (y => {
+				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (task => {
 					Activity.RunOnUiThread(() => {
 					progressDialog.Dismiss ();
 					if (isLogin) {
@@ -390,8 +390,8 @@ namespace Com.Brabebex.Gui.Panels
 					}
 					if (me.Birthday != null) {
 						try {
-							var provider = new CultureInfo ("en-US", true);
-							fbProfile.BirthDate = DateTime.Parse(me.Birthday, provider, DateTimeStyles.NoCurrentDateDefault);
+							var culture = new CultureInfo ("en-US", true);
+							fbProfile.BirthDate = DateTime.Parse(me.Birthday, culture, DateTimeStyles.NoCurrentDateDefault);
 							DateTime now = DateTime.Now;
 							DateTime birth = (DateTime) fbProfile.BirthDate;
 							int age = now.Year - birth.Year;
@@ -467,8 +467,8 @@ namespace Com.Brabebex.Gui.Panels
 				twitterWaitingBrowser = false;
 				var scheduler = TaskScheduler.FromCurrentSynchronizationContext ();
 				Task.Factory.StartNew (() => {
-					var credentials = uri.GetQueryParameter ("oauth_verifier");
-					provider.RetrieveAccessToken (consumer, credentials);
+					var verifier = uri.GetQueryParameter ("oauth_verifier");
+					provider.RetrieveAccessToken (consumer, verifier);
 					var httpParameters = provider.ResponseParameters;
 					var screenName = httpParameters.GetFirst ("screen_name");
 					var userId = httpParameters.GetFirst ("user_id");
