@@ -255,8 +255,8 @@ namespace Com.Brabebex.Gui.Panels {
                 if ((existingCell == null) && (!positionsRequested.Contains(position))) {
                     positionsRequested.Enqueue(position);
                     while (positionsRequested.Count > 6) {
-                        int temp;
-                        if (!positionsRequested.TryDequeue(out temp)) {
+                        int dropped;
+                        if (!positionsRequested.TryDequeue(out dropped)) {
                             break;
                         }
                     }
@@ -277,18 +277,18 @@ namespace Com.Brabebex.Gui.Panels {
                                 }
 
                                 while (!positionsRequested.IsEmpty) {
-                                    int position1;
-                                    if (positionsRequested.TryDequeue(out position1)) {
+                                    int requestedPosition;
+                                    if (positionsRequested.TryDequeue(out requestedPosition)) {
                                         Avatar avatar = null;
                                         BitmapContainer existingBody = null;
                                         // A list set meanwhile gives the position to another chat.
                                         List<PrivateChatsItem> positionList = chatsList;
                                         try {
-                                            PrivateChatsItem chatsItem1 = (PrivateChatsItem)GetItem(position1);
-                                            avatar = chatsItem1.User.Avatar;
-                                            WeakReference weakRef1;
-                                            if (uniqueAvatars.TryGetValue(avatar.ID, out weakRef1)) {
-                                                existingBody = (BitmapContainer)weakRef1.Target;
+                                            PrivateChatsItem requestedItem = (PrivateChatsItem)GetItem(requestedPosition);
+                                            avatar = requestedItem.User.Avatar;
+                                            WeakReference cachedRef;
+                                            if (uniqueAvatars.TryGetValue(avatar.ID, out cachedRef)) {
+                                                existingBody = (BitmapContainer)cachedRef.Target;
                                             }
 
                                             // The weak reference may have been collected, so a
@@ -304,12 +304,12 @@ namespace Com.Brabebex.Gui.Panels {
                                             existingBody = new BitmapContainer { Target = defaultBitmap };
                                         }
 
-                                        WeakReference weakRef2 = new WeakReference(existingBody);
+                                        WeakReference bodyRef = new WeakReference(existingBody);
                                         if (avatar != null) {
-                                            uniqueAvatars[avatar.ID] = weakRef2;
+                                            uniqueAvatars[avatar.ID] = bodyRef;
                                         }
                                         if (positionList == chatsList) {
-                                            avatars[position1] = weakRef2;
+                                            avatars[requestedPosition] = bodyRef;
                                         }
 
                                         ((Activity)this.context).RunOnUiThread(() =>
@@ -317,11 +317,11 @@ namespace Com.Brabebex.Gui.Panels {
                                             // GetChildAt uses the index among visible children,
                                             // so the row on screen gets the bitmap here; a row
                                             // off screen takes it from the avatars map when shown.
-                                            View childView = this.privateChatsList.GetChildAt(position1 - this.privateChatsList.FirstVisiblePosition);
+                                            View childView = this.privateChatsList.GetChildAt(requestedPosition - this.privateChatsList.FirstVisiblePosition);
                                             if (childView != null) {
-                                                ViewHolder holder2 = (ViewHolder)childView.Tag;
-                                                if (holder2 != null) {
-                                                    holder2.userAvatar.SetImageBitmap(existingBody.Target);
+                                                ViewHolder childHolder = (ViewHolder)childView.Tag;
+                                                if (childHolder != null) {
+                                                    childHolder.userAvatar.SetImageBitmap(existingBody.Target);
                                                     NotifyDataSetChanged();
                                                 }
                                             }
