@@ -405,25 +405,24 @@ namespace Com.Brabebex.Gui.Panels {
 					foreach (Chat channel in chats.Result) {
 						if (channel.ChatType == Chat.Type.Private) {
 							var subscribers = channel.QuerySubscribers();
-							var unsortedHashSet = subscribers.Where(q => {
+							var otherSubscribers = subscribers.Where(q => {
 								return q != panelObserver.Session.User;
 							});
 
 							// Chats with no subscriber other than the session user are left out.
-							if (unsortedHashSet != null && unsortedHashSet.Count() > 0) {
+							if (otherSubscribers != null && otherSubscribers.Count() > 0) {
 								int numMissedMessages = 0;
 								var newMessages = pushSettings.NewMessages;
 								if (newMessages.Where(q => {
 									return q.Key == channel.ID;
 								}).Count() > 0) {
-									var tempVal = pushSettings.NewMessages;
-									numMissedMessages = tempVal.First(q => {
+									numMissedMessages = pushSettings.NewMessages.First(q => {
 										return q.Key == channel.ID;
 									}) .Value;
 								}
 								// The other party is the first subscriber that is not the session
 								// user.
-								PrivateChatsItem chatsItem = new PrivateChatsItem(channel, unsortedHashSet.First(), numMissedMessages, PrivateChatsItem.GetTime(Activity, channel.DateTime));
+								PrivateChatsItem chatsItem = new PrivateChatsItem(channel, otherSubscribers.First(), numMissedMessages, PrivateChatsItem.GetTime(Activity, channel.DateTime));
 								chatsList.Add(chatsItem);
 							}
 						}
