@@ -225,7 +225,7 @@ namespace Com.Brabebex.Gui.Panels {
                 // Placeholder row: user info is hidden and the method returns before anything
                 // touches chatsList.
                 if ((position == 0) && ((this.chatsList == null) || (this.chatsList.Count() == 0))) {
-                    MakeNoChatsVisibile(holder);
+                    MakeNoChatsVisible(holder);
                     return view;
                 }
 
@@ -343,7 +343,7 @@ namespace Com.Brabebex.Gui.Panels {
                 return view;
             }
 
-            private void MakeNoChatsVisibile(ViewHolder viewHolder) {
+            private void MakeNoChatsVisible(ViewHolder viewHolder) {
                 viewHolder.userInfoLayout.Visibility = ViewStates.Gone;
                 viewHolder.noChats.Visibility = ViewStates.Visible;
                 viewHolder.noChats.Text = noChatsText;
@@ -489,8 +489,8 @@ namespace Com.Brabebex.Gui.Panels {
             if (privateChatsAdapter != null) {
                 // Recycles only the bitmaps still held by the LRU; the default bitmap is never
                 // added to it, so it is never recycled here.
-                foreach (var l in privateChatsAdapter.lru) {
-                    var target = l.Target;
+                foreach (var container in privateChatsAdapter.lru) {
+                    var target = container.Target;
                     if (target != null) {
                         target.Recycle();
                     }
