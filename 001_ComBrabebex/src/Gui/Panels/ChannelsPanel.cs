@@ -34,10 +34,10 @@ public class ChannelsPanel : Panel, View.IOnClickListener, View.IOnTouchListener
     private ViewGroup rootView;
 
     /// <summary>
-    /// Packed ARGB values; both are negative because the alpha byte is 0xFF, so the colours are
+    /// The green is a packed ARGB value, negative because the alpha byte is 0xFF, so the colour is
     /// opaque.
     /// </summary>
-    private static Color BlackColor = new Color(-16777216);
+    private static Color BlackColor = Color.Black;
     private static Color GreenColor = new Color(-16737895);
 
     private Button filterAvailableButton;
