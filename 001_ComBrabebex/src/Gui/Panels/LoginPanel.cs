@@ -102,8 +102,8 @@ namespace Com.Brabebex.Gui.Panels
 			signUpEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginSignUpEmailLayout);
 			loginEmailLayout = rootView.FindViewById<View> (Resource.Id.LoginLoginEmailLayout);
 	
-			var loginSignUpButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpFacebookButton);
-			loginSignUpButton.Click += delegate {
+			var loginSignUpFacebookButton = rootView.FindViewById<View> (Resource.Id.LoginSignUpFacebookButton);
+			loginSignUpFacebookButton.Click += delegate {
 				FlurryAgent.LogEvent ("Enter FB login screen");
 				isLogin = true;
 				if (FacebookAPI.Facebook.IsSessionValid) {
@@ -113,7 +113,7 @@ namespace Com.Brabebex.Gui.Panels
 						facebookAuthListener = new FacebookAuthListener (FacebookAuthHandler);
 					}
 					SessionEvents.AddAuthListener (facebookAuthListener);
-					FacebookAPI.Facebook.Authorize ((Activity) Activity, FacebookAPI.Permissions, new LoginDialogListener ());
+					FacebookAPI.Facebook.Authorize (Activity, FacebookAPI.Permissions, new LoginDialogListener ());
 				}
 			};
 			
@@ -242,7 +242,7 @@ namespace Com.Brabebex.Gui.Panels
 
 		private void RegistrationError (Exception exception) {
 				progressDialog.Dismiss ();
-				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+				if (exception.InnerException is RestApiException) {
 					// A taken e-mail is named in the server's answer; other request failures count as no connection.
 					Exception ex = exception.InnerException.InnerException;
 					if (ex != null && ex.Message.Contains ("User already exists")) {
@@ -262,7 +262,7 @@ namespace Com.Brabebex.Gui.Panels
 
 		private void LoginError (Exception exception) {
 				progressDialog.Dismiss ();
-				if (exception.InnerException is global::Brabebex.Connector.Client.Model.RestApiException) {
+				if (exception.InnerException is RestApiException) {
 					Exception ex = exception.InnerException.InnerException;
 					if (ex != null && (ex.Message.Contains ("Invalid user ID") || ex.Message.Contains ("Invalid password"))) {
 						 ShowError (Resource.String.LoginInvalidUserOrPassText);
@@ -317,8 +317,8 @@ namespace Com.Brabebex.Gui.Panels
 		
 		private void EnterChatAndDismiss (bool askPhone = true) {
 			if (panelObserver.CurrentChannel != null) {
-				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (y => {
-					((Activity) Activity).RunOnUiThread(() => {
+				panelObserver.CurrentChannel.EnterChatAsync ().ContinueWith (task => {
+					Activity.RunOnUiThread(() => {
 					progressDialog.Dismiss ();
 					if (isLogin) {
 						ShowMessage (Resource.String.LoginLoginSuccessfulText);
@@ -338,7 +338,7 @@ namespace Com.Brabebex.Gui.Panels
 				}
 				panelObserver.RegistrationFinished (askPhone);
 			}
-			((BrabebexApplication)((Activity) Activity).Application).UploadProfilePhotoAsync (fbImagePath);
+			((BrabebexApplication)Activity.Application).UploadProfilePhotoAsync (fbImagePath);
 		}
 		
 		private void FacebookLoginDialogHandler (string message) {
@@ -379,7 +379,7 @@ namespace Com.Brabebex.Gui.Panels
 
 				fbProfile = new Profile () {
 							Login = viewModel.Login,
-							Domain = global::Brabebex.Connector.Domain.Brabebex,
+							Domain = Domain.Brabebex,
 							Name = viewModel.Name,
 							Gender = gender,
 							EMail = viewModel.Login
@@ -390,8 +390,8 @@ namespace Com.Brabebex.Gui.Panels
 					}
 					if (me.Birthday != null) {
 						try {
-							var provider = new CultureInfo ("en-US", true);
-							fbProfile.BirthDate = DateTime.Parse(me.Birthday, provider, DateTimeStyles.NoCurrentDateDefault);
+							var culture = new CultureInfo ("en-US", true);
+							fbProfile.BirthDate = DateTime.Parse(me.Birthday, culture, DateTimeStyles.NoCurrentDateDefault);
 							DateTime now = DateTime.Now;
 							DateTime birth = (DateTime) fbProfile.BirthDate;
 							int age = now.Year - birth.Year;
@@ -427,7 +427,7 @@ namespace Com.Brabebex.Gui.Panels
 					});
 					return;
 				}
-				FacebookAPI.AsyncRunner.Request(string.Format ("{0}", profileImageId), new FacebookRequestListener (
+				FacebookAPI.AsyncRunner.Request(profileImageId, new FacebookRequestListener (
 					FacebookRequestType.Image, 
 					new ResponseHandler (FacebookRequestHandler)
 					)
@@ -439,7 +439,7 @@ namespace Com.Brabebex.Gui.Panels
 				Task<string>.Factory.StartNew(() => {
 					return fbImagePath = Utils.DownloadWebPhoto (url);
 				}, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default).ContinueWith((res) => { 
-					((Activity) Activity).RunOnUiThread (() => {
+					Activity.RunOnUiThread (() => {
 						var viewModel = RegistrationViewModel;
 						if (!viewModel.HasErrors) {
 							viewModel.SubmitRegistration (fbProfile);
@@ -467,8 +467,8 @@ namespace Com.Brabebex.Gui.Panels
 				twitterWaitingBrowser = false;
 				var scheduler = TaskScheduler.FromCurrentSynchronizationContext ();
 				Task.Factory.StartNew (() => {
-					var credentials = uri.GetQueryParameter ("oauth_verifier");
-					provider.RetrieveAccessToken (consumer, credentials);
+					var verifier = uri.GetQueryParameter ("oauth_verifier");
+					provider.RetrieveAccessToken (consumer, verifier);
 					var httpParameters = provider.ResponseParameters;
 					var screenName = httpParameters.GetFirst ("screen_name");
 					var userId = httpParameters.GetFirst ("user_id");
@@ -519,7 +519,7 @@ namespace Com.Brabebex.Gui.Panels
 		{
 			var activity = Activity;
 			var imm = (InputMethodManager)activity.GetSystemService (Context.InputMethodService);
-			var view = ((Activity) activity).CurrentFocus;
+			var view = activity.CurrentFocus;
 			var needToShowKeyboard = view != null;
 			if (needToShowKeyboard) {
 				imm.HideSoftInputFromWindow (view.WindowToken, HideSoftInputFlags.NotAlways);

@@ -225,7 +225,7 @@ namespace Com.Brabebex.Gui.Panels {
                 // Placeholder row: user info is hidden and the method returns before anything
                 // touches chatsList.
                 if ((position == 0) && ((this.chatsList == null) || (this.chatsList.Count() == 0))) {
-                    MakeNoChatsVisibile(holder);
+                    MakeNoChatsVisible(holder);
                     return view;
                 }
 
@@ -255,8 +255,8 @@ namespace Com.Brabebex.Gui.Panels {
                 if ((existingCell == null) && (!positionsRequested.Contains(position))) {
                     positionsRequested.Enqueue(position);
                     while (positionsRequested.Count > 6) {
-                        int temp;
-                        if (!positionsRequested.TryDequeue(out temp)) {
+                        int dropped;
+                        if (!positionsRequested.TryDequeue(out dropped)) {
                             break;
                         }
                     }
@@ -277,18 +277,18 @@ namespace Com.Brabebex.Gui.Panels {
                                 }
 
                                 while (!positionsRequested.IsEmpty) {
-                                    int position1;
-                                    if (positionsRequested.TryDequeue(out position1)) {
+                                    int requestedPosition;
+                                    if (positionsRequested.TryDequeue(out requestedPosition)) {
                                         Avatar avatar = null;
                                         BitmapContainer existingBody = null;
                                         // A list set meanwhile gives the position to another chat.
                                         List<PrivateChatsItem> positionList = chatsList;
                                         try {
-                                            PrivateChatsItem chatsItem1 = (PrivateChatsItem)GetItem(position1);
-                                            avatar = chatsItem1.User.Avatar;
-                                            WeakReference weakRef1;
-                                            if (uniqueAvatars.TryGetValue(avatar.ID, out weakRef1)) {
-                                                existingBody = (BitmapContainer)weakRef1.Target;
+                                            PrivateChatsItem requestedItem = (PrivateChatsItem)GetItem(requestedPosition);
+                                            avatar = requestedItem.User.Avatar;
+                                            WeakReference cachedRef;
+                                            if (uniqueAvatars.TryGetValue(avatar.ID, out cachedRef)) {
+                                                existingBody = (BitmapContainer)cachedRef.Target;
                                             }
 
                                             // The weak reference may have been collected, so a
@@ -304,12 +304,12 @@ namespace Com.Brabebex.Gui.Panels {
                                             existingBody = new BitmapContainer { Target = defaultBitmap };
                                         }
 
-                                        WeakReference weakRef2 = new WeakReference(existingBody);
+                                        WeakReference bodyRef = new WeakReference(existingBody);
                                         if (avatar != null) {
-                                            uniqueAvatars[avatar.ID] = weakRef2;
+                                            uniqueAvatars[avatar.ID] = bodyRef;
                                         }
                                         if (positionList == chatsList) {
-                                            avatars[position1] = weakRef2;
+                                            avatars[requestedPosition] = bodyRef;
                                         }
 
                                         ((Activity)this.context).RunOnUiThread(() =>
@@ -317,11 +317,11 @@ namespace Com.Brabebex.Gui.Panels {
                                             // GetChildAt uses the index among visible children,
                                             // so the row on screen gets the bitmap here; a row
                                             // off screen takes it from the avatars map when shown.
-                                            View childView = this.privateChatsList.GetChildAt(position1 - this.privateChatsList.FirstVisiblePosition);
+                                            View childView = this.privateChatsList.GetChildAt(requestedPosition - this.privateChatsList.FirstVisiblePosition);
                                             if (childView != null) {
-                                                ViewHolder holder2 = (ViewHolder)childView.Tag;
-                                                if (holder2 != null) {
-                                                    holder2.userAvatar.SetImageBitmap(existingBody.Target);
+                                                ViewHolder childHolder = (ViewHolder)childView.Tag;
+                                                if (childHolder != null) {
+                                                    childHolder.userAvatar.SetImageBitmap(existingBody.Target);
                                                     NotifyDataSetChanged();
                                                 }
                                             }
@@ -343,7 +343,7 @@ namespace Com.Brabebex.Gui.Panels {
                 return view;
             }
 
-            private void MakeNoChatsVisibile(ViewHolder viewHolder) {
+            private void MakeNoChatsVisible(ViewHolder viewHolder) {
                 viewHolder.userInfoLayout.Visibility = ViewStates.Gone;
                 viewHolder.noChats.Visibility = ViewStates.Visible;
                 viewHolder.noChats.Text = noChatsText;
@@ -405,25 +405,24 @@ namespace Com.Brabebex.Gui.Panels {
 					foreach (Chat channel in chats.Result) {
 						if (channel.ChatType == Chat.Type.Private) {
 							var subscribers = channel.QuerySubscribers();
-							var unsortedHashSet = subscribers.Where(q => {
+							var otherSubscribers = subscribers.Where(q => {
 								return q != panelObserver.Session.User;
 							});
 
 							// Chats with no subscriber other than the session user are left out.
-							if (unsortedHashSet != null && unsortedHashSet.Count() > 0) {
+							if (otherSubscribers != null && otherSubscribers.Count() > 0) {
 								int numMissedMessages = 0;
 								var newMessages = pushSettings.NewMessages;
 								if (newMessages.Where(q => {
 									return q.Key == channel.ID;
 								}).Count() > 0) {
-									var tempVal = pushSettings.NewMessages;
-									numMissedMessages = tempVal.First(q => {
+									numMissedMessages = pushSettings.NewMessages.First(q => {
 										return q.Key == channel.ID;
 									}) .Value;
 								}
 								// The other party is the first subscriber that is not the session
 								// user.
-								PrivateChatsItem chatsItem = new PrivateChatsItem(channel, unsortedHashSet.First(), numMissedMessages, PrivateChatsItem.GetTime(Activity, channel.DateTime));
+								PrivateChatsItem chatsItem = new PrivateChatsItem(channel, otherSubscribers.First(), numMissedMessages, PrivateChatsItem.GetTime(Activity, channel.DateTime));
 								chatsList.Add(chatsItem);
 							}
 						}
@@ -490,8 +489,8 @@ namespace Com.Brabebex.Gui.Panels {
             if (privateChatsAdapter != null) {
                 // Recycles only the bitmaps still held by the LRU; the default bitmap is never
                 // added to it, so it is never recycled here.
-                foreach (var l in privateChatsAdapter.lru) {
-                    var target = l.Target;
+                foreach (var container in privateChatsAdapter.lru) {
+                    var target = container.Target;
                     if (target != null) {
                         target.Recycle();
                     }
