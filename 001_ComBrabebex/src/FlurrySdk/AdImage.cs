@@ -6,8 +6,8 @@ namespace FlurrySdk
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.flurry.android']/class[@name='AdImage']"
 	[global::Android.Runtime.Register ("com/flurry/android/AdImage", DoNotGenerateAcw=true)]
 	public sealed class AdImage : global::FlurrySdk.Ak {
-		internal static new IntPtr java_class_handle;
-		internal static new IntPtr class_ref {
+		internal static IntPtr java_class_handle;
+		internal static IntPtr class_ref {
 			get {
 				// Looks up the Java class once and caches the handle in java_class_handle for
 				// later calls.

@@ -16,10 +16,9 @@ namespace FlurrySdk
 	[global::Android.Runtime.Register ("com/flurry/android/AppCircle", DoNotGenerateAcw=true)]
 	public class AppCircle : global::Java.Lang.Object {
 		/// <summary>
-		/// Cached global reference to the Java class, filled on first use of class_ref. The new
-		/// modifier gives this type its own cache instead of the base class's field.
+		/// Cached global reference to the Java class, filled on first use of class_ref.
 		/// </summary>
-		internal new static IntPtr java_class_handle;
+		internal static IntPtr java_class_handle;
 		/// <summary>
 		/// Resolves com/flurry/android/AppCircle once and reuses it. Every method ID below is
 		/// looked up against this class, so the name must match the Java class exactly.
