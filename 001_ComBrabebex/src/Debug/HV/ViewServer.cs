@@ -9,7 +9,6 @@ using Android.Content.PM;
 using Android.Media;
 using Android.Views;
 using Android.Widget;
-using Android.Runtime;
 using Android.App;
 using Java.Lang;
 using Java.IO;
