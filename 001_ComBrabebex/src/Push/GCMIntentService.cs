@@ -36,8 +36,8 @@ namespace Com.Brabebex.Push
 		{	
 			Log.Info("GCMIntentService", "GCM Message Received!");
 			
-			StringBuilder s = new StringBuilder();
-			NotificationType t = NotificationType.NullNotification;
+			StringBuilder payload = new StringBuilder();
+			NotificationType type = NotificationType.NullNotification;
 			string bitId = null, chatId = null, username = null, userId = null, channelId = null, channelName = null;
 			
 			if (intent != null && intent.Extras != null)
@@ -48,13 +48,13 @@ namespace Com.Brabebex.Push
 					
 					if (key.Equals("bitId")) { bitId = value; }
 					else if (key.Equals("chatId")) { chatId = value; }
-					else if (key.Equals("type") && !string.IsNullOrEmpty(value)) { t = (NotificationType)Convert.ToInt32(value); }
+					else if (key.Equals("type") && !string.IsNullOrEmpty(value)) { type = (NotificationType)Convert.ToInt32(value); }
 					else if (key.Equals("username")) { username = value; }
 					else if (key.Equals("userId")) { userId = value; }
 					else if (key.Equals("channelId")) { channelId = value; }
 					else if (key.Equals("channelName")) { channelName = value; }
 				    
-					s.AppendLine(key + "=" + value);
+					payload.AppendLine(key + "=" + value);
 				}
 			}
 			
@@ -62,56 +62,54 @@ namespace Com.Brabebex.Push
 			// messages are still stored, as lines like "chatId=7".
 			var settings = this.GetSharedPreferences(context.PackageName, FileCreationMode.Private);
 		    var editor = settings.Edit();
-			editor.PutString("last_msg", s.ToString());
+			editor.PutString("last_msg", payload.ToString());
 			editor.Commit();
 			
-			var p = TinyIoCContainer.Current.Resolve<PushNotificationsSettings>();
-			var a = TinyIoCContainer.Current.Resolve<ApplicationSettings>();
+			var pushSettings = TinyIoCContainer.Current.Resolve<PushNotificationsSettings>();
+			var appSettings = TinyIoCContainer.Current.Resolve<ApplicationSettings>();
 			
-			if (t == NotificationType.NewBitNotification && a.Notifications.Contains(NotificationsEnum.NewPrivateMessage))
+			if (type == NotificationType.NewBitNotification && appSettings.Notifications.Contains(NotificationsEnum.NewPrivateMessage))
 			{
 				if (!String.IsNullOrEmpty(bitId) && !String.IsNullOrEmpty(chatId))
 				{
 					// Counts are kept per chat: the first message sets 1, and a chat already at 2
 					// becomes 3.
-					if (p.NewMessages.Where(q => q.Key == chatId).Count() > 0)
-						p.SetNewMessages(chatId, p.NewMessages.First(q => q.Key == chatId).Value + 1);
+					if (pushSettings.NewMessages.Where(q => q.Key == chatId).Count() > 0)
+						pushSettings.SetNewMessages(chatId, pushSettings.NewMessages.First(q => q.Key == chatId).Value + 1);
 					else
-						p.SetNewMessages(chatId, 1);
+						pushSettings.SetNewMessages(chatId, 1);
 
-					var m = p.MissedNewMessages;
+					var missed = pushSettings.MissedNewMessages;
 					
-					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewBitNotification), m);
-					var resultIntent = CreateNotificationIntent (this, t);
-					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
+					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewBitNotification), missed);
+					var resultIntent = CreateNotificationIntent (this, type);
+					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, type, resultIntent);
 				}
 			}
-			else if (t == NotificationType.NewGeoChannelNotification && a.Notifications.Contains(NotificationsEnum.NewChannelUnlocked))
+			else if (type == NotificationType.NewGeoChannelNotification && appSettings.Notifications.Contains(NotificationsEnum.NewChannelUnlocked))
 			{
 				// Channels are deduplicated by id, so repeated pushes for one channel notify only
 				// once.
-				if (!String.IsNullOrEmpty(channelName) && !String.IsNullOrEmpty(channelId) && !p.NewChannels.Contains(channelId))
+				if (!String.IsNullOrEmpty(channelName) && !String.IsNullOrEmpty(channelId) && !pushSettings.NewChannels.Contains(channelId))
 				{
-					p.SetNewChannels(channelId);
+					pushSettings.SetNewChannels(channelId);
 					
-					var m = p.MissedNewChannels;
+					var missed = pushSettings.MissedNewChannels;
 					
-					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewGeoChannelNotification), m);
-					var resultIntent = CreateNotificationIntent (this, t);
-					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
+					var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsNewGeoChannelNotification), missed);
+					var resultIntent = CreateNotificationIntent (this, type);
+					CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, type, resultIntent);
 				}
 			}
-			else if (t == NotificationType.ContactRegisteredNotification && a.Notifications.Contains(NotificationsEnum.FriendJoinedBrabebex) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !p.FriendsJoined.Contains(userId))
+			else if (type == NotificationType.ContactRegisteredNotification && appSettings.Notifications.Contains(NotificationsEnum.FriendJoinedBrabebex) && !String.IsNullOrEmpty(username) && !String.IsNullOrEmpty(userId) && !pushSettings.FriendsJoined.Contains(userId))
 			{
-				p.SetFriendsJoined(userId);
-					
-				var m = p.MissedFriendsJoined;
+				pushSettings.SetFriendsJoined(userId);
 					
 				var msg = String.Format(context.Resources.GetText(Resource.String.NotificationsContactRegistered), username);
-				var resultIntent = CreateNotificationIntent (this, t);
+				var resultIntent = CreateNotificationIntent (this, type);
 				resultIntent.PutExtra("username", username);
 				resultIntent.PutExtra("userId", userId);
-				CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, t, resultIntent);
+				CreateNotification(this, context.Resources.GetText(Resource.String.AppName), msg, type, resultIntent);
 			}
 		}
 		
@@ -148,23 +146,23 @@ namespace Com.Brabebex.Push
 		
 		public static void CreateNotification(Context context, string title, string desc, NotificationType type, Intent notificationIntent) 
 		{
-			NotificationManager noti = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
-            Notification note = new Android.App.Notification(Resource.Drawable.Icon, title);
-            note.Flags = NotificationFlags.AutoCancel;
+			NotificationManager notificationManager = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
+            Notification notification = new Android.App.Notification(Resource.Drawable.Icon, title);
+            notification.Flags = NotificationFlags.AutoCancel;
 
             // Request code 0 with UpdateCurrent replaces the extras of a matching pending intent
             // instead of keeping stale ones.
-            note.SetLatestEventInfo(context, title, desc, PendingIntent.GetActivity(context, 0, notificationIntent, PendingIntentFlags.UpdateCurrent));
+            notification.SetLatestEventInfo(context, title, desc, PendingIntent.GetActivity(context, 0, notificationIntent, PendingIntentFlags.UpdateCurrent));
 
             // The notification id is the type, so each type shows at most one notification, which
             // is replaced on update and cancelled by ClearNotifications.
-            noti.Notify((int)type, note);
+            notificationManager.Notify((int)type, notification);
 		}
 		
 		public static void ClearNotifications(Context context, NotificationType type)
 		{
-			NotificationManager noti = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
-			noti.Cancel((int)type);
+			NotificationManager notificationManager = context.GetSystemService(Context.NotificationService) as Android.App.NotificationManager;
+			notificationManager.Cancel((int)type);
 		}
 		
 		public static void UpdateNotifications(Context context, NotificationType type)
