@@ -22,8 +22,8 @@ namespace Com.Brabebex.Push
 			Log.Verbose("GCMIntentService", "GCM Registered: " + registrationId);
 			
 			// Broadcasts the registration id so other components can pick it up.
-			Intent i = new Intent("com.brabebex.push.REGISTERED");
-			i.PutExtra("regId", registrationId);
+			Intent i = new Intent(PushBroadcastReceiver.REGISTERED_MESSAGE_ACTION);
+			i.PutExtra(PushBroadcastReceiver.REG_ID_MESSAGE, registrationId);
 			context.SendBroadcast(i);
 		}
 		
