@@ -425,7 +425,6 @@ namespace Com.Brabebex.Shared.Sound
                     return -1;
                 bool finish = true;
 
-                int start = Environment.TickCount;
                 // First try a packet from the current page; if none is left, pull the next page
                 // and try once more.
                 if ((oggStreamState != null && oggStreamState.PacketOut(oggPacket) != 1))
@@ -453,10 +452,8 @@ namespace Com.Brabebex.Shared.Sound
 
                 int count = 0;
 
-                start = Environment.TickCount;
                 int offset = 0;
-                int ds = oggPacket.FillBuffer(inputBuf, ref offset);
-                int ttf = Environment.TickCount;
+                oggPacket.FillBuffer(inputBuf, ref offset);
                 try
                 {
                     int length = outputBuf.Length;
