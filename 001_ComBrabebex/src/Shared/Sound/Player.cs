@@ -278,15 +278,15 @@ namespace Com.Brabebex.Shared.Sound
                 nativePlayer.Play();
 
                 int count = 0;
-                int s = 0;
+                int decoded = 0;
                 while (count < nativePlayer.MinBufferSize)
                 {
-                    s = DecodeNextPacket();
+                    decoded = DecodeNextPacket();
                     // A negative count means end of stream or a failed packet; at end of stream
                     // while pre-filling, DecodeNextPacket leaves stopping to this method.
-                    if (s < 0)
+                    if (decoded < 0)
                         break;
-                    count += s;
+                    count += decoded;
                 }
 
                 // A packet that failed to play, or a cancel, has ended the clip and reported it.
@@ -306,7 +306,7 @@ namespace Com.Brabebex.Shared.Sound
                     lock (this)
                     {
                         state = State.Playing;
-                        if (s < 0)
+                        if (decoded < 0)
                             Stop();
                     }
                     Console.WriteLine("Playing.");
