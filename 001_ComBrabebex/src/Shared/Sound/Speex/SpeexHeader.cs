@@ -15,11 +15,11 @@ namespace Com.Brabebex.Shared.Sound.Speex
     {
         public void FromPacket(OggPacket oggPacket)
         {
-            IntPtr intPtr = SpeexNative.speex_packet_to_header(oggPacket.InternalStruct.packet, (int)oggPacket.InternalStruct.bytes);
-            InternalStruct = (speex_header)Marshal.PtrToStructure(intPtr, typeof(speex_header));
-            // The native header is freed right after it is copied to a managed struct, so intPtr
+            IntPtr nativeHeader = SpeexNative.speex_packet_to_header(oggPacket.InternalStruct.packet, (int)oggPacket.InternalStruct.bytes);
+            InternalStruct = (speex_header)Marshal.PtrToStructure(nativeHeader, typeof(speex_header));
+            // The native header is freed right after it is copied to a managed struct, so nativeHeader
             // must not be used past this line.
-            SpeexNative.speex_header_free(intPtr);
+            SpeexNative.speex_header_free(nativeHeader);
         }
 
         protected override void DisposeOverride() { }
