@@ -133,8 +133,7 @@ namespace Com.Brabebex.Shared {
 
 
         public void SendContacts() {
-            List<Contact> contacts = new List<Contact>();
-            contacts = Utils.PopulateContactsList(this);
+            List<Contact> contacts = Utils.PopulateContactsList(this);
             SendContacts(contacts);
         }
 
