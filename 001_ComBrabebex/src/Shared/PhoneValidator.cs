@@ -70,8 +70,7 @@ namespace Com.Brabebex.Shared {
 		/// </summary>
 		public static string FormatPhoneNumberToString (string inputString)
         {
-			string outputString = Regex.Replace(inputString, @"[^\d]", "");
-			return outputString;
+			return Regex.Replace(inputString, @"[^\d]", "");
 		}
 	}
 }
