@@ -278,15 +278,15 @@ namespace Com.Brabebex.Shared.Sound
                 nativePlayer.Play();
 
                 int count = 0;
-                int s = 0;
+                int decoded = 0;
                 while (count < nativePlayer.MinBufferSize)
                 {
-                    s = DecodeNextPacket();
+                    decoded = DecodeNextPacket();
                     // A negative count means end of stream or a failed packet; at end of stream
                     // while pre-filling, DecodeNextPacket leaves stopping to this method.
-                    if (s < 0)
+                    if (decoded < 0)
                         break;
-                    count += s;
+                    count += decoded;
                 }
 
                 // A packet that failed to play, or a cancel, has ended the clip and reported it.
@@ -306,7 +306,7 @@ namespace Com.Brabebex.Shared.Sound
                     lock (this)
                     {
                         state = State.Playing;
-                        if (s < 0)
+                        if (decoded < 0)
                             Stop();
                     }
                     Console.WriteLine("Playing.");
@@ -425,7 +425,6 @@ namespace Com.Brabebex.Shared.Sound
                     return -1;
                 bool finish = true;
 
-                int start = Environment.TickCount;
                 // First try a packet from the current page; if none is left, pull the next page
                 // and try once more.
                 if ((oggStreamState != null && oggStreamState.PacketOut(oggPacket) != 1))
@@ -453,10 +452,8 @@ namespace Com.Brabebex.Shared.Sound
 
                 int count = 0;
 
-                start = Environment.TickCount;
                 int offset = 0;
-                int ds = oggPacket.FillBuffer(inputBuf, ref offset);
-                int ttf = Environment.TickCount;
+                oggPacket.FillBuffer(inputBuf, ref offset);
                 try
                 {
                     int length = outputBuf.Length;
