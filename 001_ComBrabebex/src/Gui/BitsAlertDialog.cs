@@ -19,7 +19,6 @@ namespace Com.Brabebex.Gui
 			}
 			public void OnClick(IDialogInterface dialog, int which)
 			{
-				var alert = (Android.App.AlertDialog)dialog;
 				if (parent.OnClick != null)
 				{
 					parent.OnClick(parent);
@@ -38,8 +37,7 @@ namespace Com.Brabebex.Gui
 		
 		public static BitsAlertDialog NewInstance (Context context, int titleResource, int messageResource)
 		{
-			BitsAlertDialog frag = new BitsAlertDialog (context, titleResource, messageResource);
-			return frag;
+			return new BitsAlertDialog (context, titleResource, messageResource);
 		}
 		
 		public BitsAlertDialog (Context context, int titleResource, int messageResource)
@@ -57,7 +55,7 @@ namespace Com.Brabebex.Gui
 			}
 			
 			// The button label is a fixed string, not a resource, so it is not localized.
-			builder.SetPositiveButton ("OK", (IDialogInterfaceOnClickListener) new PositiveListener (this));
+			builder.SetPositiveButton ("OK", new PositiveListener (this));
 			
 			alertDialog = builder.Create ();
 		}

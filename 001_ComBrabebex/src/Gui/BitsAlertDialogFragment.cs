@@ -60,9 +60,7 @@ namespace Com.Brabebex.Gui
 		
 		public static BitsAlertDialogFragment NewInstance (Context context, int titleResId, int messageResId, int iconResId, int positiveResId, int negativeResId)
 		{
-			BitsAlertDialogFragment frag = new BitsAlertDialogFragment (context, titleResId, messageResId, iconResId, positiveResId, negativeResId);
-			
-			return frag;
+			return new BitsAlertDialogFragment (context, titleResId, messageResId, iconResId, positiveResId, negativeResId);
 		}
 		
 		private int titleResId, messageResId, iconResId, positiveResId, negativeResId;

@@ -22,7 +22,6 @@ namespace Com.Brabebex.Gui
 			}
 			public void OnClick(IDialogInterface dialog, int which)
 			{
-				var alert = (Android.App.AlertDialog)dialog;
 				// For ListDialogType and CheckboxDialogType, which is the index of the tapped
 				// item, so PositionSet reports that index and the dialog closes right away.
 				if (parent.PositionSet != null)
@@ -165,25 +164,23 @@ namespace Com.Brabebex.Gui
 			// Any other type gets a title only, with no items or buttons.
 			switch (type) {
 			case DialogType.ListDialogType:
-				builder.SetItems (items, (IDialogInterfaceOnClickListener) new PositiveListener (this));
+				builder.SetItems (items, new PositiveListener (this));
 				break;
 			case DialogType.CheckboxDialogType:
-				builder.SetSingleChoiceItems (items, position, (IDialogInterfaceOnClickListener) new PositiveListener (this));
+				builder.SetSingleChoiceItems (items, position, new PositiveListener (this));
 				break;
 			case DialogType.MultiChoiceDialogType:
 				int positiveButtonRes = args.GetInt (PositiveButtonRes);
 				int negativeButtonRes = args.GetInt (NegativeButtonRes);
 				bool[] checkedItems = args.GetBooleanArray (Checked);
 				
-				builder.SetPositiveButton (positiveButtonRes, (IDialogInterfaceOnClickListener) new ConfirmListener (this));
-				builder.SetNegativeButton (negativeButtonRes, (IDialogInterfaceOnClickListener) new NegativeListener (this));
-				builder.SetMultiChoiceItems (items, checkedItems, (IDialogInterfaceOnMultiChoiceClickListener) new MultiChoiceListener (this));
+				builder.SetPositiveButton (positiveButtonRes, new ConfirmListener (this));
+				builder.SetNegativeButton (negativeButtonRes, new NegativeListener (this));
+				builder.SetMultiChoiceItems (items, checkedItems, new MultiChoiceListener (this));
 				break;
 			}
 					
-			AlertDialog dialog = builder.Create();
-			
-			return dialog;
+			return builder.Create();
 		}
 	}
 }
