@@ -13,10 +13,10 @@ namespace Com.Brabebex.Gui
 	/// </summary>
 	public class BitsDialogFragment : Android.Support.V4.App.DialogFragment
 	{
-		internal class PositiveListener : Java.Lang.Object, IDialogInterfaceOnClickListener
+		internal class ItemClickListener : Java.Lang.Object, IDialogInterfaceOnClickListener
 		{
 			private BitsDialogFragment parent;
-			public PositiveListener(BitsDialogFragment parent)
+			public ItemClickListener(BitsDialogFragment parent)
 			{
 				this.parent = parent;
 			}
@@ -164,10 +164,10 @@ namespace Com.Brabebex.Gui
 			// Any other type gets a title only, with no items or buttons.
 			switch (type) {
 			case DialogType.ListDialogType:
-				builder.SetItems (items, new PositiveListener (this));
+				builder.SetItems (items, new ItemClickListener (this));
 				break;
 			case DialogType.CheckboxDialogType:
-				builder.SetSingleChoiceItems (items, position, new PositiveListener (this));
+				builder.SetSingleChoiceItems (items, position, new ItemClickListener (this));
 				break;
 			case DialogType.MultiChoiceDialogType:
 				int positiveButtonRes = args.GetInt (PositiveButtonRes);
