@@ -54,7 +54,7 @@ namespace Com.Brabebex.Gui
 		public event BitsAlertDialoButtonClicked OnButtonClick;
 		
 		/// <summary>
-		/// Presumably a fragment tag string; it is not used in this file.
+		/// The fragment tag the callers show the dialog under.
 		/// </summary>
 		public static string BitsAlertDialog = "BitsAlertDialogFragment";
 		
