@@ -45,10 +45,10 @@ namespace Com.Brabebex.Gui {
                 // through start-up.
                 bool fromSplash = extras.GetBoolean(SplashActivity.FromSplash);
                 if (!fromSplash) {
-                    Intent profileIntent = new Intent();
-                    profileIntent.SetClass(this, typeof(SplashActivity));
-                    profileIntent.PutExtras(extras);
-                    StartActivity(profileIntent);
+                    Intent splashIntent = new Intent();
+                    splashIntent.SetClass(this, typeof(SplashActivity));
+                    splashIntent.PutExtras(extras);
+                    StartActivity(splashIntent);
                     Finish();
                     return;
                 }
@@ -59,9 +59,9 @@ namespace Com.Brabebex.Gui {
             // Without a chat object the session is not ready; the splash screen is where it gets
             // created, so the activity hands over and closes.
             if (brabebexApplication.BrabebexChat == null) {
-                Intent profileIntent = new Intent();
-                profileIntent.SetClass(this, typeof(SplashActivity));
-                StartActivity(profileIntent);
+                Intent splashIntent = new Intent();
+                splashIntent.SetClass(this, typeof(SplashActivity));
+                StartActivity(splashIntent);
                 Finish();
                 return;
             }
