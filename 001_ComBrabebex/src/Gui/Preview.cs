@@ -38,9 +38,9 @@ namespace Com.Brabebex.Gui
 		internal Preview (Context context) : base(context)
 		{
 			mSurfaceView = new SurfaceView(context);
-			var previewRecording = FindViewById<LinearLayout>(Resource.Id.previewLayout);
-			if (previewRecording != null)	
-				previewRecording.AddView(mSurfaceView);
+			var previewLayout = FindViewById<LinearLayout>(Resource.Id.previewLayout);
+			if (previewLayout != null)	
+				previewLayout.AddView(mSurfaceView);
 			AddView(mSurfaceView, new LayoutParams(LayoutParams.FillParent, LayoutParams.FillParent));
 
 			// Install a SurfaceHolder.Callback so we get notified when the
@@ -118,14 +118,11 @@ namespace Com.Brabebex.Gui
 		/// </summary>
 		internal static Camera.Size GetOptimalImageSize (IList<Camera.Size> sizes)
 		{
-			const int REQUIRED_WIDTH = IMAGE_WIDTH;
-			const int REQUIRED_HEIGHT = IMAGE_HEIGHT;
-
 			Camera.Size optimalSize = null;
 
 			foreach (var size in sizes)
 			{
-				if (size.Width > REQUIRED_WIDTH && size.Height > REQUIRED_HEIGHT) 
+				if (size.Width > IMAGE_WIDTH && size.Height > IMAGE_HEIGHT) 
 				{
 					if (optimalSize != null)
 					{
