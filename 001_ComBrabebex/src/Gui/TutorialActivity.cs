@@ -306,7 +306,7 @@ namespace Com.Brabebex.Gui
 		    // The preview is square, with width and height taken from one dimension.
 		    imageWidth = imageHeight = (int) context.Resources.GetDimension(Resource.Dimension.tutorial_preview_size);
 
-		    inflater = (LayoutInflater)context.GetSystemService("layout_inflater");
+		    inflater = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
 		}
 
 		public override int Count {
@@ -344,7 +344,7 @@ namespace Com.Brabebex.Gui
 				selectedBackground.Visibility = ViewStates.Gone;
 			}
 			
-			var chatPhoto = v.FindViewById<ImageView> (Resource.Id.GalleryItemImage) as ImageView;
+			var chatPhoto = v.FindViewById<ImageView> (Resource.Id.GalleryItemImage);
 			
 			var thumbImage = context.Resources.OpenRawResource (thumbIds [position]);
 			var bitmap = BitmapFactory.DecodeStream(thumbImage);
