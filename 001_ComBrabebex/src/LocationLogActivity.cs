@@ -33,8 +33,7 @@ namespace Com.Brabebex {
 				}
 			}
 
-			string ss = File.ReadAllText(file);
-			logWindow.Text += ss;
+			logWindow.Text += File.ReadAllText(file);
         }
 
         protected override void OnDestroy() {
