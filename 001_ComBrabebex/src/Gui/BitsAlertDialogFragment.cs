@@ -54,15 +54,13 @@ namespace Com.Brabebex.Gui
 		public event BitsAlertDialoButtonClicked OnButtonClick;
 		
 		/// <summary>
-		/// Presumably a fragment tag string; it is not used in this file.
+		/// The fragment tag the callers show the dialog under.
 		/// </summary>
 		public static string BitsAlertDialog = "BitsAlertDialogFragment";
 		
 		public static BitsAlertDialogFragment NewInstance (Context context, int titleResId, int messageResId, int iconResId, int positiveResId, int negativeResId)
 		{
-			BitsAlertDialogFragment frag = new BitsAlertDialogFragment (context, titleResId, messageResId, iconResId, positiveResId, negativeResId);
-			
-			return frag;
+			return new BitsAlertDialogFragment (context, titleResId, messageResId, iconResId, positiveResId, negativeResId);
 		}
 		
 		private int titleResId, messageResId, iconResId, positiveResId, negativeResId;
