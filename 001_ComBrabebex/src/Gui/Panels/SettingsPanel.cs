@@ -21,7 +21,7 @@ namespace Com.Brabebex.Gui.Panels
 
     class SettingsPanel : Com.Brabebex.Gui.Panels.Panel
     {
-        private string[] workInbackground;
+        private string[] workInBackgroundOptions;
 
         private string[] notificationsStringArray;
 
@@ -29,7 +29,7 @@ namespace Com.Brabebex.Gui.Panels
 
         private TextView notificationsStatusText;
 
-        private Boolean wifiEnabled;
+        private bool wifiOnly;
 
         private View logoutButton;
 
@@ -59,7 +59,7 @@ namespace Com.Brabebex.Gui.Panels
             // Id.
             PreparePanel(this.Id);
 
-            workInbackground = this.Resources.GetStringArray(Resource.Array.WorkInBackgroundOptions);
+            workInBackgroundOptions = this.Resources.GetStringArray(Resource.Array.WorkInBackgroundOptions);
             notificationsStringArray = this.Resources.GetStringArray(Resource.Array.NotificationsOptions);
 
             {
@@ -85,24 +85,24 @@ namespace Com.Brabebex.Gui.Panels
             var context = this.Activity;
 
             var applicationSettings = TinyIoCContainer.Current.Resolve<ApplicationSettings>();
-            // The enum value doubles as the index into WorkInBackgroundArray.
+            // The enum value doubles as the index into WorkInBackgroundOptions.
             workInBackgroundPos = (int)applicationSettings.WorkInBackground;
 
             int notificationArraySize = notificationsStringArray.Length;
 
             CheckBox wifiOnlyCheckBox = view.FindViewById<CheckBox>(Resource.Id.WiFiOnlyCheckbox);
             wifiOnlyCheckBox.Checked = applicationSettings.WiFiOnly;
-            wifiEnabled = applicationSettings.WiFiOnly;
+            wifiOnly = applicationSettings.WiFiOnly;
 
             wifiOnlyCheckBox.CheckedChange += delegate(object sender, CheckBox.CheckedChangeEventArgs e)
             {
-                // Tapping the Wi-Fi row sets wifiEnabled first and then sets Checked, which raises
+                // Tapping the Wi-Fi row sets wifiOnly first and then sets Checked, which raises
                 // this event again. The comparison then finds them equal, so that path does not
                 // commit a second time. Only a direct tap on the check box gets through.
-                if (wifiEnabled != wifiOnlyCheckBox.Checked)
+                if (wifiOnly != wifiOnlyCheckBox.Checked)
                 {
-                    wifiEnabled = wifiOnlyCheckBox.Checked;
-                    applicationSettings.WiFiOnly = wifiEnabled;
+                    wifiOnly = wifiOnlyCheckBox.Checked;
+                    applicationSettings.WiFiOnly = wifiOnly;
                     applicationSettings.Commit();
                 }
             };
@@ -111,18 +111,18 @@ namespace Com.Brabebex.Gui.Panels
             {
                 // This flips the stored flag rather than reading the check box. Because of that,
                 // the CheckedChange handler sees no difference and skips its own commit.
-                wifiEnabled = !wifiEnabled;
-                applicationSettings.WiFiOnly = wifiEnabled;
+                wifiOnly = !wifiOnly;
+                applicationSettings.WiFiOnly = wifiOnly;
                 applicationSettings.Commit();
-                wifiOnlyCheckBox.Checked = wifiEnabled;
+                wifiOnlyCheckBox.Checked = wifiOnly;
             };
 
             TextView workInBackgroundStatusText = view.FindViewById<TextView>(Resource.Id.CurrentBackgroundStatus);
-            // When the status is Unset, the text keeps whatever the layout defines, and the array
+            // When the status is NotSelected, the text keeps whatever the layout defines, and the array
             // is not indexed.
             if (applicationSettings.WorkInBackground != WorkInBackgroundStatus.NotSelected)
             {
-                workInBackgroundStatusText.Text = workInbackground[workInBackgroundPos];
+                workInBackgroundStatusText.Text = workInBackgroundOptions[workInBackgroundPos];
             }
 
             view.FindViewById<View>(Resource.Id.WorkInBackgroundLayout).Click += delegate(object sender, EventArgs args)
@@ -131,16 +131,16 @@ namespace Com.Brabebex.Gui.Panels
                     context,
                     DialogType.CheckboxDialogType,
                     Resource.String.SettingsWorkInBackgroundDlg,
-                    workInbackground,
+                    workInBackgroundOptions,
                     workInBackgroundPos != -1 ? workInBackgroundPos : 0);
                 dialogFragment.PositionSet += delegate(object dialogSender, int position)
                 {
                     // The chosen position is cast straight to WorkInBackgroundStatus. The order of
-                    // WorkInBackgroundArray must therefore match the enum's numeric values.
+                    // WorkInBackgroundOptions must therefore match the enum's numeric values.
                     applicationSettings.WorkInBackground = (WorkInBackgroundStatus)position;
                     applicationSettings.Commit();
                     workInBackgroundPos = position;
-                    workInBackgroundStatusText.Text = workInbackground[workInBackgroundPos];
+                    workInBackgroundStatusText.Text = workInBackgroundOptions[workInBackgroundPos];
                 };
 
                 dialogFragment.Show(FragmentManager, "workInBackgroundDialog");
@@ -166,7 +166,7 @@ namespace Com.Brabebex.Gui.Panels
                 dialogFragment.MultiChoiceConfirmed += delegate(object dialogSender)
                 {
                     // The settings list is cleared and refilled in place. Index i of
-                    // NotificationsArray is taken to mean the NotificationsEnum value i.
+                    // NotificationsOptions is taken to mean the NotificationsEnum value i.
                     var notificationsList = applicationSettings.Notifications;
                     notificationsList.Clear();
                     for (int i = 0; i < notificationArraySize; i++)
