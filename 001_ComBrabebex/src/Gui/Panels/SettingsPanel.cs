@@ -19,7 +19,7 @@ namespace Com.Brabebex.Gui.Panels
     using System.Threading.Tasks;
     using TinyIoC;
 
-    class SettingsPanel : Com.Brabebex.Gui.Panels.Panel
+    class SettingsPanel : Panel
     {
         private string[] workInBackgroundOptions;
 
