@@ -150,14 +150,14 @@ namespace Com.Brabebex.Gui.Panels {
                 }
 
                 PanelId panelId = item.panelId;
-                int mn;
-                if (missedNotifications.TryGetValue(panelId, out mn)) {
+                int missedCount;
+                if (missedNotifications.TryGetValue(panelId, out missedCount)) {
                     // A count of zero hides the badge just like a missing entry.
-                    if (mn == 0) {
+                    if (missedCount == 0) {
                         badge.Visibility = ViewStates.Gone;
                     } else {
                         badge.Visibility = ViewStates.Visible;
-                        badge.Text = mn.ToString();
+                        badge.Text = missedCount.ToString();
                         // The selected row keeps its selected look even with unread items; only
                         // other rows switch to the event icon and colour.
                         if (position != selectedPosition) {
@@ -263,16 +263,16 @@ namespace Com.Brabebex.Gui.Panels {
 
         public void UpdateMissedNotifications(Dictionary<PanelId, int> missedNotifications) {
             // Skipped when the new counts equal the current ones, to avoid needless redraws.
-            bool isUpdated = Utils.DictionaryEquals(this.missedNotifications, missedNotifications);
-            if (isUpdated) {
+            bool isUnchanged = Utils.DictionaryEquals(this.missedNotifications, missedNotifications);
+            if (isUnchanged) {
                 return;
             }
             this.missedNotifications = missedNotifications;
             int total = 0;
             // The sum only decides the background: zero uses the normal colour, anything else the
             // event colour.
-            foreach (var item in this.missedNotifications.Keys) {
-                total += this.missedNotifications[item];
+            foreach (var panelId in this.missedNotifications.Keys) {
+                total += this.missedNotifications[panelId];
             }
             // Before the view and adapter exist the counts are stored but not drawn.
             if (rootView != null && adapter != null) {
