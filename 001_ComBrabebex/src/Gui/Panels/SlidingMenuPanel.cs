@@ -58,7 +58,7 @@ namespace Com.Brabebex.Gui.Panels {
             /// <summary>
             /// When nothing is selected, -1, the stream panel is reported as the current one.
             /// </summary>
-            public PanelId GetSelectedPosition() {
+            public PanelId GetSelectedPanelId() {
                 if (selectedPosition != -1) {
                     return items[selectedPosition].panelId;
                 }
@@ -253,8 +253,8 @@ namespace Com.Brabebex.Gui.Panels {
             }
         }
 
-        public PanelId GetSelectedPosition() {
-            return adapter.GetSelectedPosition();
+        public PanelId GetSelectedPanelId() {
+            return adapter.GetSelectedPanelId();
         }
 
         public void SetSelectedPosition(PanelId panelId) {
