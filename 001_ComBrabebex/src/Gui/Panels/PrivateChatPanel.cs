@@ -369,7 +369,6 @@ namespace Com.Brabebex.Gui.Panels
 		public void PlayBit (int position) 
 		{
 			playingPosition = position;														
-			int lastVisiblePosition = chatList.LastVisiblePosition;
 			int currentlyPlaying = chatAdapter.PlayingPosition;
 			if (currentlyPlaying != -1) 
 			{
