@@ -375,8 +375,8 @@ namespace Com.Brabebex.Gui.Panels
 				// GetChildAt takes an index among visible rows, so the adapter position is shifted
 				// by one for the header and by the first visible position to find the row view.
 				// That view may be null when the row is off screen.
-				View ni = chatList.GetChildAt(currentlyPlaying + 1 - chatList.FirstVisiblePosition);
-				chatAdapter.UpdateChatItem(currentlyPlaying, ni, false);
+				View rowView = chatList.GetChildAt(currentlyPlaying + 1 - chatList.FirstVisiblePosition);
+				chatAdapter.UpdateChatItem(currentlyPlaying, rowView, false);
 			}
 			chatAdapter.SetPlayingPosition(playingPosition, true);
 			
