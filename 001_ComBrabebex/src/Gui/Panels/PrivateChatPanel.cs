@@ -369,15 +369,14 @@ namespace Com.Brabebex.Gui.Panels
 		public void PlayBit (int position) 
 		{
 			playingPosition = position;														
-			int lastVisiblePosition = chatList.LastVisiblePosition;
 			int currentlyPlaying = chatAdapter.PlayingPosition;
 			if (currentlyPlaying != -1) 
 			{
 				// GetChildAt takes an index among visible rows, so the adapter position is shifted
 				// by one for the header and by the first visible position to find the row view.
 				// That view may be null when the row is off screen.
-				View ni = chatList.GetChildAt(currentlyPlaying + 1 - chatList.FirstVisiblePosition);
-				chatAdapter.UpdateChatItem(currentlyPlaying, ni, false);
+				View rowView = chatList.GetChildAt(currentlyPlaying + 1 - chatList.FirstVisiblePosition);
+				chatAdapter.UpdateChatItem(currentlyPlaying, rowView, false);
 			}
 			chatAdapter.SetPlayingPosition(playingPosition, true);
 			
