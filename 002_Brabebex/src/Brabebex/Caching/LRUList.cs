@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ThreadingT = System.Threading;
 
 
 namespace Brabebex.Caching {

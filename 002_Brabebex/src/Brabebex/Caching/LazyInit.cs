@@ -81,7 +81,7 @@ namespace Brabebex.Caching {
 		TValue CreateValue() {
 			try {
 
-				var factory = (Func<TValue>)this._factory;
+				var factory = this._factory;
 				// The factory is swapped before it runs, so a factory that reads Value on the same
 				// instance gets InvalidOperationException instead of recursing.
 				this._factory = delegate {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Collections = System.Collections;
 
 
 namespace Brabebex.Caching {

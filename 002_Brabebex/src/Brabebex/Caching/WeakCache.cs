@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using Threads = System.Threading;
-using Collections = System.Collections;
+using System.Threading;
 using Android.Workarounds;
 
 namespace Brabebex.Caching {
@@ -95,7 +94,7 @@ namespace Brabebex.Caching {
 
 			// One worker is queued per call, and each one drains the shared queue, so an action
 			// may run on any of the workers.
-			Threads.ThreadPool.QueueUserWorkItem(delegate {
+			ThreadPool.QueueUserWorkItem(delegate {
 				while (actions.Count > 0) {
 					Action action;
 					if (actions.TryDequeue(out action))
