@@ -216,7 +216,7 @@ namespace Brabebex.Connector {
         /// </summary>
         /// <param name="sender">Session</param>
         /// <param name="args">Event parameters</param>
-        protected void FireCharUserEvent(object sender, ChatUserEventArgs args) {
+        protected void FireChatUserEvent(object sender, ChatUserEventArgs args) {
             // Only the null check guards the call; a handler removed on another thread between the
             // check and the call can make this throw.
             if (OnChatUserEvent != null) {
