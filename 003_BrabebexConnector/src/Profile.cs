@@ -64,12 +64,12 @@ namespace Brabebex.Connector {
         /// <summary>
         /// Null and NoAnswer both produce "Not Specified".
         /// </summary>
-        public static string GetOrientationString( Orientation? orientantion )
+        public static string GetOrientationString( Orientation? orientation )
         {
             // A null value skips the switch; a value with no case also falls through to "Not
             // Specified".
-            if( orientantion != null )
-                switch( orientantion.Value )
+            if( orientation != null )
+                switch( orientation.Value )
                 {
                     case Connector.Orientation.Bi:
                         // The label "Bisexual" differs from the enum name Bi; GetOrientationObject
@@ -93,18 +93,18 @@ namespace Brabebex.Connector {
         /// Exact, case-sensitive match; anything else, including "Not Specified", returns null, so
         /// NoAnswer never comes back.
         /// </summary>
-        public static Orientation? GetOrientationObject( string orientantion )
+        public static Orientation? GetOrientationObject( string orientation )
         {
-            if( orientantion == "Bisexual" )
+            if( orientation == "Bisexual" )
                 return Connector.Orientation.Bi;
 
-            if( orientantion == "Gay" )
+            if( orientation == "Gay" )
                 return Connector.Orientation.Gay;
 
-            if( orientantion == "Hetero" )
+            if( orientation == "Hetero" )
                 return Connector.Orientation.Hetero;
 
-            if( orientantion == "Other" )
+            if( orientation == "Other" )
                 return Connector.Orientation.Other;
 
             return null;
