@@ -152,11 +152,11 @@ namespace Brabebex.Services.Droid
 			get { return lastKnownLocation; }
 		}
 
-		Action<Location> ac;
+		Action<Location> significantLocationChange;
 
 		public event Action<Location> OnSignificantLocationChange {
-			add { ac += value; }
-			remove { ac -= value; }
+			add { significantLocationChange += value; }
+			remove { significantLocationChange -= value; }
 		}
 
 		public Location CurrentLocation {
@@ -166,22 +166,22 @@ namespace Brabebex.Services.Droid
 		public void OnLocationChanged (Android.Locations.Location location)
 		{
 			var locationManager = (LocationManager)context.GetSystemService (Context.LocationService);
-			var lastKnownLocation = locationManager.GetLastKnownLocation (LocationManager.GpsProvider);
+			var lastGpsLocation = locationManager.GetLastKnownLocation (LocationManager.GpsProvider);
 			bool updated = false;
 			// A GPS fix replaces the incoming one only when it is more accurate (smaller radius)
 			// and less than TIME_GAP older.
-			if (lastKnownLocation != null &&
-			    lastKnownLocation.Accuracy < location.Accuracy &&
-			    lastKnownLocation.Time + TIME_GAP > location.Time) {
-				SetCurrentLocation (lastKnownLocation);
+			if (lastGpsLocation != null &&
+			    lastGpsLocation.Accuracy < location.Accuracy &&
+			    lastGpsLocation.Time + TIME_GAP > location.Time) {
+				SetCurrentLocation (lastGpsLocation);
 				updated = true;
 			}
 			if (!updated)
 				SetCurrentLocation (location);
 
 			// Subscribers are called on the looper thread, not the caller of Start.
-			if (ac != null)
-				ac (this.CurrentLocation);
+			if (significantLocationChange != null)
+				significantLocationChange (this.CurrentLocation);
 		}
 
 		public void OnProviderDisabled (string provider)
