@@ -161,7 +161,7 @@ namespace Brabebex.Connector.Client
 					}
 				}
 
-				var task1 = Task<IEnumerable<User>>.Factory.StartNew(() =>
+				var newTask = Task<IEnumerable<User>>.Factory.StartNew(() =>
 				{
 					// Select is lazy, so each enumeration of the result calls CreateUser again for
 					// every user.
@@ -179,9 +179,9 @@ namespace Brabebex.Connector.Client
 					return users;
 				});
 
-				_queryParticipantsTask = new WeakReference(task1);
+				_queryParticipantsTask = new WeakReference(newTask);
 
-				return task1;
+				return newTask;
 			}
 		}
 
@@ -200,7 +200,7 @@ namespace Brabebex.Connector.Client
 					}
 				}
 
-				var task1 = Task<IEnumerable<User>>.Factory.StartNew(() =>
+				var newTask = Task<IEnumerable<User>>.Factory.StartNew(() =>
 				{
 					return _restApi
 						.GetChannelSubscribers(_model)
@@ -210,9 +210,9 @@ namespace Brabebex.Connector.Client
 						});
 				});
 					
-				_querySubscribersTask = new WeakReference(task1);
+				_querySubscribersTask = new WeakReference(newTask);
 
-				return task1;
+				return newTask;
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace Brabebex.Connector.Client
 					}
 				}
 
-				var task1 = Task<IEnumerable<Bit>>.Factory.StartNew(() =>
+				var newTask = Task<IEnumerable<Bit>>.Factory.StartNew(() =>
 				{
 					return _restApi.GetChannelBits(_model, limit, start)
 						.Select(bit =>
@@ -245,11 +245,11 @@ namespace Brabebex.Connector.Client
 						});
 				});
 
-				_queryHistoryTask = new WeakReference(task1);
+				_queryHistoryTask = new WeakReference(newTask);
 				_queryHistoryLimit = limit;
 				_queryHistoryStart = start;
 
-				return task1;
+				return newTask;
 			}
 		}
 
@@ -263,9 +263,7 @@ namespace Brabebex.Connector.Client
 			// Heartbit is forced before the send, whether or not creating the bit succeeds.
 			_notificationListener.ForceHeartbit();
 
-			var result = _bitsFactory.CreateBit(_userClient().CreateBit(_model, audio, duration), _model);
-
-			return result;
+			return _bitsFactory.CreateBit(_userClient().CreateBit(_model, audio, duration), _model);
 		}
 
 		public override void EnterChat()
