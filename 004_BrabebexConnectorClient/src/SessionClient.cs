@@ -465,7 +465,7 @@ namespace Brabebex.Connector.Client
 			var chat = _chats.Request(model.ID, id => {
 				var client = new ChatClient(_restApi, model, GetCurrentUser, this, this, this, _notificationListener);
 				// Entering any chat makes it the current chat that ForceUpdateAsync refreshes.
-				client.OnChatEnter += chat2 => _currentChat = chat2;
+				client.OnChatEnter += enteredChat => _currentChat = enteredChat;
 				return client;
 			});
 
