@@ -16,7 +16,7 @@ namespace Brabebex.Connector.Client
         private const int PingsToSuicide = 30;
         
         public event Action OnConnected;
-        public event Action<Bit> OnNewBitID;
+        public event Action<Bit> OnNewBit;
         public event Action<Exception> OnConnectionError;
         public event Action OnDisconnected;
 
@@ -212,11 +212,11 @@ namespace Brabebex.Connector.Client
             {
                 // The REST calls are made only when someone is subscribed. Any failure drops that
                 // notification.
-                if (OnNewBitID != null)
+                if (OnNewBit != null)
                 {
                     var ch = this._restApi.GetOneChannel(channelId);
                     this._restApi.NotifyNewBitInChannel(channelId);
-                    this.OnNewBitID(_bitsFactory.CreateBit(this._restApi.GetOneBit(ch, newBitId), ch));
+                    this.OnNewBit(_bitsFactory.CreateBit(this._restApi.GetOneBit(ch, newBitId), ch));
                 }
             }
             catch (Exception)

@@ -59,7 +59,7 @@ namespace Brabebex.Connector.Client
             _bits = new WeakCache<String, BitClient>();
             _currentUserProxy = new UserClientProxy();
             _notificationListener = new NotificationListener(_restApi, listenerHost, listenerPort, device, this);
-            _notificationListener.OnNewBitID += bit => FireChatBitEvent(this, new BitEventArgs { Bit = bit });
+            _notificationListener.OnNewBit += bit => FireChatBitEvent(this, new BitEventArgs { Bit = bit });
             _notificationListener.OnConnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Online, null));
             _notificationListener.OnDisconnected += () => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Offline, null));
             _notificationListener.OnConnectionError += error => FireConnectionStateChangedEvent(this, new ConnectionStateEventArgs(ConnectionState.Error, error));
