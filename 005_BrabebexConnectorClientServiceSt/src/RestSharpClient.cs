@@ -45,10 +45,10 @@ namespace Brabebex.Connector.Client.ServiceStack
 		/// </summary>
 		void checkApiVersion(string clientVersion, string serverVersion)
 		{
-			var pair1 = clientVersion.Split('.');
-			var pair2 = serverVersion.Split('.');
+			var clientParts = clientVersion.Split('.');
+			var serverParts = serverVersion.Split('.');
 
-			if (pair2[0] != pair1[0])
+			if (serverParts[0] != clientParts[0])
 				throw new IncompatibleServerVersion(String.Format("Server version {0} incompatible with client version {1}", serverVersion, clientVersion));
 		}
 
@@ -193,7 +193,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 			if (_user == null)
 				throw new RestApiException("Not authorized");
 
-			var clean = _storage.Authenticator;
+			var previousAuthenticator = _storage.Authenticator;
 
 			try
 			{
@@ -210,7 +210,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 			}
 			catch
 			{
-				_client.Authenticator = _storage.Authenticator = clean; // restore
+				_client.Authenticator = _storage.Authenticator = previousAuthenticator; // restore
 
 				throw;
 			}
