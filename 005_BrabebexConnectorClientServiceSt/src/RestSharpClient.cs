@@ -97,7 +97,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 				throw new RestApiException("Not authorized");
 
 			InvokeRestRequest(() =>
-				_client.Post(new RestRequest(WithLog((string) (string.Format("users/{0}/contacts", _user.ID)) ))
+				_client.Post(new RestRequest(WithLog(string.Format("users/{0}/contacts", _user.ID)))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)  
 					.AddParameter("application/json", JsonConvert.SerializeObject(contacts), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
@@ -126,8 +126,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 				_needDeferredRegister = null;
 				_needDeferredLogin = null;
 
-				var result = RegisterUnsafe(device);
-				return result;
+				return RegisterUnsafe(device);
 			}
 			catch (IncompatibleServerVersion)
 			{
@@ -199,12 +198,12 @@ namespace Brabebex.Connector.Client.ServiceStack
 			{
 				_client.Authenticator = _storage.Authenticator = null;
 
-				var content = InvokeRestRequest(() =>
+				InvokeRestRequest(() =>
 					_client.Post(new RestRequest(WithLog("connect"))
 						.AddHeader("Accept", "application/json")
 						.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
 						.AddParameter("application/json", JsonConvert.SerializeObject(_registeredDevice), ParameterType.RequestBody)),
-					HttpStatusCode.OK).Content;
+					HttpStatusCode.OK);
 
 				_user = null;
 			}
@@ -340,7 +339,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 		{
 			if (_user == null)
 				throw new RestApiException("Not authorized");
-			var resource = string.Format("channels/geo");
+			var resource = "channels/geo";
 			if (!enabled)
 			{
 				resource += "?unlocked=false";
