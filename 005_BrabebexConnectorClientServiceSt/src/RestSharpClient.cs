@@ -45,10 +45,10 @@ namespace Brabebex.Connector.Client.ServiceStack
 		/// </summary>
 		void checkApiVersion(string clientVersion, string serverVersion)
 		{
-			var pair1 = clientVersion.Split('.');
-			var pair2 = serverVersion.Split('.');
+			var clientParts = clientVersion.Split('.');
+			var serverParts = serverVersion.Split('.');
 
-			if (pair2[0] != pair1[0])
+			if (serverParts[0] != clientParts[0])
 				throw new IncompatibleServerVersion(String.Format("Server version {0} incompatible with client version {1}", serverVersion, clientVersion));
 		}
 
@@ -97,7 +97,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 				throw new RestApiException("Not authorized");
 
 			InvokeRestRequest(() =>
-				_client.Post(new RestRequest(WithLog((string) (string.Format("users/{0}/contacts", _user.ID)) ))
+				_client.Post(new RestRequest(WithLog(string.Format("users/{0}/contacts", _user.ID)))
 					.AddHeader("X-Device-Id", _registeredDevice.DeviceID)  
 					.AddParameter("application/json", JsonConvert.SerializeObject(contacts), ParameterType.RequestBody)),
 				HttpStatusCode.NoContent);
@@ -126,8 +126,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 				_needDeferredRegister = null;
 				_needDeferredLogin = null;
 
-				var result = RegisterUnsafe(device);
-				return result;
+				return RegisterUnsafe(device);
 			}
 			catch (IncompatibleServerVersion)
 			{
@@ -193,24 +192,24 @@ namespace Brabebex.Connector.Client.ServiceStack
 			if (_user == null)
 				throw new RestApiException("Not authorized");
 
-			var clean = _storage.Authenticator;
+			var previousAuthenticator = _storage.Authenticator;
 
 			try
 			{
 				_client.Authenticator = _storage.Authenticator = null;
 
-				var content = InvokeRestRequest(() =>
+				InvokeRestRequest(() =>
 					_client.Post(new RestRequest(WithLog("connect"))
 						.AddHeader("Accept", "application/json")
 						.AddHeader("X-Device-Id", _registeredDevice.DeviceID)
 						.AddParameter("application/json", JsonConvert.SerializeObject(_registeredDevice), ParameterType.RequestBody)),
-					HttpStatusCode.OK).Content;
+					HttpStatusCode.OK);
 
 				_user = null;
 			}
 			catch
 			{
-				_client.Authenticator = _storage.Authenticator = clean; // restore
+				_client.Authenticator = _storage.Authenticator = previousAuthenticator; // restore
 
 				throw;
 			}
@@ -340,7 +339,7 @@ namespace Brabebex.Connector.Client.ServiceStack
 		{
 			if (_user == null)
 				throw new RestApiException("Not authorized");
-			var resource = string.Format("channels/geo");
+			var resource = "channels/geo";
 			if (!enabled)
 			{
 				resource += "?unlocked=false";
