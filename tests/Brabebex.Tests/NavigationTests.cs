@@ -4,8 +4,7 @@ using Xunit;
 namespace Brabebex.Tests
 {
 	/// <summary>
-	/// The sliding menu, Back and the settings screen, through the Android stand-in with the server running
-	/// (issue 16).
+	/// The sliding menu, Back and the settings screen, through the Android stand-in with the server running.
 	/// </summary>
 	[Collection("Server")]
 	public class NavigationTests

@@ -10,7 +10,7 @@ namespace Brabebex.Tests
 {
 	/// <summary>
 	/// Profiles, my profile, a channel's people and inviting friends, through the Android stand-in with the
-	/// server running (issue 15).
+	/// server running.
 	/// </summary>
 	[Collection("Server")]
 	public class ProfilesTests
