@@ -63,7 +63,7 @@ namespace Com.Brabebex.Shared {
                         pushBroadcastReceiver = new PushBroadcastReceiver(this);
                     }
 					
-                    RegisterReceiver(pushBroadcastReceiver, new IntentFilter("com.brabebex.push.REGISTERED"));
+                    RegisterReceiver(pushBroadcastReceiver, new IntentFilter(PushBroadcastReceiver.REGISTERED_MESSAGE_ACTION));
                     GCMRegistrar.Register(this, new string[] { "YOUR_GCM_SENDER_ID" });
                 }
 
