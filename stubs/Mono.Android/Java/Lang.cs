@@ -200,7 +200,6 @@ namespace Java.Lang
 		{
 			Android.Util.Log.Error("System.err", ToString());
 		}
-
 	}
 
 	public class Exception : Throwable
@@ -265,7 +264,6 @@ namespace Java.Lang
 		{
 			void UncaughtException(Thread thread, Throwable ex);
 		}
-
 	}
 }
 
